@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CinematicController : MonoBehaviour
+{
+    public bool B_Cinematic1;
+}
