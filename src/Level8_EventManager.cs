@@ -258,7 +258,7 @@ public class Level8_EventManager : EventManager
         // the bird is put down does nothing.
         if (AnimatorUriWithBird.gameObject.activeInHierarchy == true)
         {
-            Achivement.ReportProgress("6");
+            Archivement.ReportProgress("6");
             Event4.SetActive(true);
             Player.GetComponent<UriMovement>().PauseMovement();
             Player.GetComponent<UriMovement>().TurnRight(true); // turnRight

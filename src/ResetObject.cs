@@ -1,0 +1,100 @@
+using UnityEngine;
+
+/// <summary>
+/// A snap target for the dragged reset button. The snap position is chosen by screen shape.
+/// </summary>
+public class ResetObject : MonoBehaviour
+{
+
+    public Vector3 SnapPositionIphone;
+    public Vector3 SnapPositionIpad;
+    public Vector3 SnapPositionIphoneX;
+    public ParticleSystem HintParticle;
+    public UIReset ResetButton;
+    private GameObject Temp;
+    private string ScreenSize;
+
+    protected virtual void Start()
+    {
+        ScreenSize = PlayerPrefs.GetString("ScreenSize");
+        ResetButton.ResetHintStart += PlayHint;
+        ResetButton.ResetHintEnd += StopHint;
+        // A zero IphoneX position means it is unset, and the 16:9 position is used instead.
+        if (SnapPositionIphoneX == Vector3.zero)
+        {
+            SnapPositionIphoneX = SnapPositionIphone;
+        }
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "ResetButton")
+        {
+            ResetButton.OnDragAnimation();
+            OnTriggerFunction();
+
+            // The parent of the reset collider is what moves. It is kept so Update can see when a
+            // drag starts again.
+            Temp = other.transform.parent.gameObject;
+            if (ScreenSize == "IphoneX")
+            {
+                LeanTween.moveLocalX(Temp, SnapPositionIphoneX.x, 0.5f);
+                LeanTween.moveLocalY(Temp, SnapPositionIphoneX.y, 0.5f);
+            }
+            else if (ScreenSize == "16:9")
+            {
+                LeanTween.moveLocalX(Temp, SnapPositionIphone.x, 0.5f);
+                LeanTween.moveLocalY(Temp, SnapPositionIphone.y, 0.5f);
+            }
+            else if (ScreenSize == "4:3")
+            {
+                LeanTween.moveLocalX(Temp, SnapPositionIpad.x, 0.5f);
+                LeanTween.moveLocalY(Temp, SnapPositionIpad.y, 0.5f);
+            }
+        }
+    }
+
+    protected virtual void OnTriggerFunction()
+    {
+    }
+
+    protected virtual void OffTriggerFunction()
+    {
+        HintParticle.Stop();
+        HintParticle.Clear();
+        Temp = null;
+    }
+
+    public void PlayHint()
+    {
+        if (!HintParticle.isPlaying)
+        {
+            HintParticle.Play();
+            HintParticle.Simulate(Time.unscaledDeltaTime, true, false);
+        }
+    }
+
+    public void StopHint()
+    {
+        HintParticle.Stop();
+        HintParticle.Clear();
+    }
+
+    public virtual void Update()
+    {
+        if (Temp != null)
+        {
+            // Dragging the snapped button again releases it and stops the hint.
+            if (Temp.GetComponent<UIReset>().B_Drag)
+            {
+                OffTriggerFunction();
+            }
+        }
+    }
+
+    public virtual void Reset()
+    {
+        HintParticle.Stop();
+        HintParticle.Clear();
+    }
+}
