@@ -5,10 +5,14 @@ using Xunit;
 // The engine stand-in is static, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on an empty engine.</summary>
+/// <summary>Each test starts on an empty engine, with no reset listeners left from another test.</summary>
 public abstract class EngineTest : IDisposable
 {
-    protected EngineTest() => EngineHost.Clear();
+    protected EngineTest()
+    {
+        EngineHost.Clear();
+        FadeFilter.Clear();
+    }
 
     public void Dispose() => EngineHost.Clear();
 
