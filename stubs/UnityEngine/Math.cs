@@ -51,7 +51,7 @@ namespace UnityEngine
             get
             {
                 float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
+                return m > 1e-5f ? this * (1f / m) : zero;
             }
         }
 
@@ -62,7 +62,7 @@ namespace UnityEngine
             Vector3 d = target - current;
             float dist = d.magnitude;
             if (dist <= maxDistanceDelta || dist == 0f) return target;
-            return current + d / dist * maxDistanceDelta;
+            return current + d * (maxDistanceDelta / dist);
         }
 
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
@@ -83,7 +83,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         // As in the engine, equality is approximate: vectors closer than 1e-5 compare equal.
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
@@ -224,15 +223,15 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin;
-        public Vector3 direction;
+        internal Vector3 origin;
+        internal Vector3 direction;
 
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public struct LayerMask
     {
-        public int value;
+        internal int value;
 
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };

@@ -22,7 +22,7 @@ namespace UnityEngine
         public string name
         {
             get => this is Component c && c.gameObject is not null ? c.gameObject.name : objectName ?? "";
-            set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
+            internal set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
         }
 
         public HideFlags hideFlags { get; set; }
@@ -75,8 +75,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
