@@ -186,8 +186,12 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
+        float intensityValue = 1f;
+
         public Color color { get; set; } = new Color(1, 1, 1, 1);
-        public float intensity { get; set; } = 1f;
+
+        /// <summary>Never below zero, as in the engine.</summary>
+        public float intensity { get => intensityValue; set => intensityValue = Math.Max(0f, value); }
     }
 
     /// <summary>Keeps its parameters and triggers; clips do not run.</summary>
