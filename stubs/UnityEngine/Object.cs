@@ -22,7 +22,7 @@ namespace UnityEngine
         public string name
         {
             get => this is Component c && c.gameObject is not null ? c.gameObject.name : objectName ?? "";
-            internal set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
+            set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
         }
 
         public HideFlags hideFlags { get; set; }
