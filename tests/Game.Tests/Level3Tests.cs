@@ -38,7 +38,7 @@ public class Level3Scene
         rig.Mute.B_Dragable = false;
         rig.Reset.DragEffect = new GameObject("PinkEffect").AddComponent<ParticleSystem>();
         LevelRig.Box("Ground", null, new Vector3(20, -0.5f, 0), new Vector3(140, 1, 40));
-        LevelRig.Box("Ground2", null, new Vector3(168, -0.5f, 0), new Vector3(144, 1, 40));
+        LevelRig.Box("Ground2", null, new Vector3(178, -0.5f, 0), new Vector3(164, 1, 40));
         LevelRig.Box("Wall", null, new Vector3(-3, 2, 0), new Vector3(1, 4, 40), "Wall");
 
         var cam = new GameObject("Camera");
@@ -85,7 +85,7 @@ public class Level3Scene
         EventAt("Scene2Event4", 60);
         EventAt("Scene3Event1", 110);
         EventAt("Scene4Event2", 160);
-        em.scene5event1 = EventAt("Scene5Event1", 180);
+        em.scene5event1 = EventAt("Scene5Event1", 190);
 
         var bird = s.Bird = LevelRig.Sprite("Bird", null, new Vector3(53, 9, -12)).AddComponent<Level3_Bird>();
         (bird.Player, bird.Mute, bird.eventmanager, bird.AM, bird.UIfeithbar, bird.UIreset, em.Bird, cp.Bird, ca.Level3Bird) =
@@ -104,7 +104,7 @@ public class Level3Scene
         (sign.CameraAnimation, sign.AM, ca.SignBoard, ca.Shoutingguy) = (ca, am, sign, guy);
         (guy.Mute, guy.AM, guy.achievement, guy.SignBoard, guy.SnapPositionIphone) = (rig.Mute, am, rig.Achievement, sign, new Vector3(4, 8, 1));
 
-        var guard = s.Guard = LevelRig.Box("Guard", null, new Vector3(150, 1, 15), new Vector3(1, 2, 2), "Untagged", 0, true).AddComponent<Level3_Guard>();
+        var guard = s.Guard = LevelRig.Box("Guard", null, new Vector3(150, 1, 15), new Vector3(2, 2, 2), "Untagged", 0, true).AddComponent<Level3_Guard>();
         guard.gameObject.AddComponent<CharacterController>();
         guard.transform.eulerAngles = new Vector3(0, 180, 0);
         (guard.WalkSpeed, guard.SnakePosition, guard.AM) = (4, new Vector3(142, 1, 15), am);
@@ -113,7 +113,7 @@ public class Level3Scene
         var cloth = s.Cloth = Trigger("Cloth", 150).AddComponent<Level3_JumpingCloth>();
         (cloth.animator, cloth.Uri, cloth.AM) = (cloth.gameObject.AddComponent<Animator>(), rig.Uri, am);
 
-        var girl = LevelRig.Sprite("LotusGirl", null, new Vector3(186, 1, 2));
+        var girl = LevelRig.Sprite("LotusGirl", null, new Vector3(196, 1, 2));
         girl.AddComponent<Animator>();
         var fg = s.FlowerGirl = girl.AddComponent<Level3_FlowerGirl>();
         (fg.PlayerAnimator, fg.UICont, fg.Checkpoint, fg.FlowerGirl, fg.AM, fg.Rendere, em.FlowerGirl) =
@@ -195,16 +195,214 @@ public class Level3Tests : EngineTest
         EngineHost.Run(0.5f);
         Assert.True(uri.transform.position.y > 4, "cloth " + uri.transform.position);
         RunUntil(() => PlayerPrefs.GetInt("Level3") == 5, 20);
+        Assert.Equal(5, NPBinding.CloudServices.GetDouble("Level3"));
         Assert.Equal(new[] { "Pass3-1", "Pass3-2", "Pass3-3", "Pass3-4" }, EngineHost.AnalyticsEvents);
 
         RunUntil(() => s.Rig.UriAnimator.GetBool("Level3Cinematic"), 20);
         s.Rig.UriModel.SendMessage("TheifRun");
         EngineHost.Run(2f);
         Assert.False(s.Lotus.activeSelf);
+        s.FlowerGirl.SendMessage("EndAnimation");
+        Assert.Contains("StartPink", EngineHost.Triggers(s.FlowerGirl.ResetButton));
+        Assert.Equal(new Vector3(-19, 9, 1), s.Rig.Reset.transform.localPosition);
         s.Rig.UriModel.SendMessage("ChaseTheif");
         EngineHost.Run(6f);
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal("Pass3-5", EngineHost.AnalyticsEvents.Last());
         Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void StageOneDropsUriFromTheCartIntoTheFirstCheckpoint()
+    {
+        PlayerPrefs.SetInt("Level3", 1);
+        var s = Level3Scene.Build();
+        EngineHost.Step();
+        Assert.False(s.Rig.Uri.gameObject.activeSelf);
+        Assert.Equal(7f, s.Rig.MainCamera.orthographicSize);
+        Assert.Equal(new Vector3(-18, -8.3f, -8), s.Horse.transform.localPosition);
+        Assert.False(s.Points[1].activeSelf);
+        RunUntil(() => s.Points[1].activeSelf);
+        RunUntil(() => s.Rig.Uri.gameObject.activeSelf);
+        Assert.Equal(s.Controller.PlayerPosition[1], s.Rig.Uri.transform.localPosition);
+        EngineHost.Step();
+        Assert.False(s.Points[1].activeSelf);
+    }
+
+    [Theory]
+    [InlineData(2, true)]
+    [InlineData(3, false)]
+    [InlineData(4, false)]
+    public void AMidChapterStagePlacesUriInItsCheckpointAndArmsItAfterTheFade(int stage, bool muteLocked)
+    {
+        PlayerPrefs.SetInt("Level3", stage);
+        var s = Level3Scene.Build();
+        EngineHost.Step();
+        Assert.Equal(s.Controller.CameraPosition[stage], s.Controller.Camera.transform.localPosition);
+        Assert.Equal(s.Controller.PlayerPosition[stage], s.Rig.Uri.transform.localPosition);
+        Assert.Equal(muteLocked, s.Controller.Mute.sprite == s.Controller.MuteDefault);
+        Assert.Equal(!muteLocked, s.Rig.Mute.B_Dragable);
+        Assert.False(s.Points[stage].activeSelf);
+        RunUntil(() => s.Points[stage].activeSelf);
+        EngineHost.Step();
+        Assert.False(s.Points[stage].activeSelf);
+        Assert.Equal(2, s.Rig.FaithBar.TotalPages);
+    }
+
+    [Fact]
+    public void TheLastStageShowsTheCinematicBarsAndLetsUriWalkAfterTheFade()
+    {
+        PlayerPrefs.SetInt("Level3", 5);
+        var s = Level3Scene.Build();
+        EngineHost.Run(6f);
+        Assert.Equal(13f, s.Controller.Camera.GetComponent<CameraAnimation>().TopBar.transform.localPosition.y, 2);
+        Assert.Equal(170f, s.Rig.Uri.transform.position.x, 2);
+        RunUntil(() => s.Rig.Uri.transform.position.x > 171);
+    }
+
+    [Fact]
+    public void ARetryAfterTheBirdLocksTheMuteAgain()
+    {
+        PlayerPrefs.SetInt("Level3", 2);
+        var s = Level3Scene.Build();
+        EngineHost.Run(7f);
+        s.Events.SendMessage("Scene2Event3");
+        EngineHost.Run(7f);
+        Assert.True(s.Rig.Mute.B_Dragable && s.Events.MuteUnlock);
+        Assert.Equal(s.Bird.MuteDefaultUnlock, s.Bird.MuteDefaultRenderer.sprite);
+        Assert.False(s.Bird.gameObject.activeSelf);
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.5f);
+        Assert.True(s.Bird.gameObject.activeSelf);
+        Assert.Equal(new Vector3(53, 9, -12), s.Bird.transform.localPosition);
+        Assert.False(s.Rig.Mute.B_Dragable || s.Events.MuteUnlock || s.Bird.Scene2Event6.activeSelf);
+        Assert.Equal(s.Bird.MuteDefault, s.Bird.MuteDefaultRenderer.sprite);
+        Assert.Equal(28f, s.Rig.Uri.transform.position.x, 1);
+    }
+
+    [Fact]
+    public void ARetryAtTheSignPutsItBackUpAndTheMuteBringsItDownAgain()
+    {
+        PlayerPrefs.SetInt("Level3", 3);
+        var s = Level3Scene.Build();
+        var sign = s.SignBoard.Animator_SignBoard;
+        RunUntil(() => s.Rig.FaithBar.GetCurrentPages() > 0, 40);
+        Drop(s.Rig.Mute, 100, 8);
+        RunUntil(() => EngineHost.Triggers(sign).Contains("Collape"));
+        s.SignBoard.SendMessage("EnableCollider");
+        Assert.True(s.Audio.SFX[3].isPlaying);
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.5f);
+        Assert.False(s.SignBoard.Collider.activeSelf);
+        Assert.True(s.SignBoard.TopCollider.activeSelf);
+        Assert.Equal("Reset", EngineHost.Triggers(sign).Last());
+        Assert.False(s.Audio.SFX[3].isPlaying || s.ShoutingGuy.Crowd.GetBool("StartAnimation"));
+        Assert.Equal(74f, s.Rig.Uri.transform.position.x, 1);
+        Drop(s.Rig.Mute, 100, 8);
+        RunUntil(() => EngineHost.Triggers(sign).Count(t => t == "Collape") == 2);
+    }
+
+    [Fact]
+    public void TheGuardWatchesTheSnakeOnlyWhileTheMuteStaysOnItsCharmer()
+    {
+        PlayerPrefs.SetInt("Level3", 4);
+        var s = Level3Scene.Build();
+        RunUntil(() => s.Rig.FaithBar.GetCurrentPages() > 0);
+        Drop(s.Rig.Mute, 140, 8);
+        EngineHost.Run(2.5f);
+        Assert.Equal(142f, s.Guard.transform.position.x, 0);
+        Assert.False(s.Guard.animator.GetBool("Walk"));
+        Assert.True(s.SnakeGuy.snake1.GetBool("Unpause"));
+        Assert.DoesNotContain("4: 100%", Achieved());
+        Drop(s.Rig.Mute, 126, 8);
+        EngineHost.Run(3.5f);
+        Assert.Equal(150f, s.Guard.transform.position.x, 0);
+        Assert.False(s.SnakeGuy.snake1.GetBool("Unpause") || s.Audio.SFX[4].isPlaying);
+        Assert.Equal(180f, s.Guard.transform.eulerAngles.y, 0);
+    }
+
+    [Fact]
+    public void ARetryAtTheSnakeSendsTheGuardHomeAndStillsTheSnakes()
+    {
+        PlayerPrefs.SetInt("Level3", 4);
+        var s = Level3Scene.Build();
+        RunUntil(() => s.Rig.FaithBar.GetCurrentPages() > 0);
+        Drop(s.Rig.Mute, 140, 8);
+        EngineHost.Run(2.5f);
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.5f);
+        Assert.Equal(new Vector3(150, 1, 15), s.Guard.transform.position);
+        Assert.Contains("Initial", EngineHost.Triggers(s.SnakeGuy.snake1));
+        Assert.False(s.SnakeGuy.snake1.GetBool("Unpause") || s.Audio.SFX[4].isPlaying);
+        Assert.Equal(124f, s.Rig.Uri.transform.position.x, 1);
+    }
+
+    [Fact]
+    public void TheGuardKillsUriWhoWalksIntoHim()
+    {
+        PlayerPrefs.SetInt("Level3", 4);
+        var s = Level3Scene.Build();
+        s.Guard.transform.position = new Vector3(130, 1, 1);
+        RunUntil(() => s.Rig.Uri.b_Die, 20);
+        Assert.Contains("HitFront", EngineHost.Triggers(s.Rig.UriAnimator));
+        Assert.True(s.Guard.animator.GetBool("Hit") && s.Audio.SFX[1].isPlaying);
+    }
+
+    [Fact]
+    public void TheFlowerGirlKeepsAHigherUnlockAndStillLeavesForTheBook()
+    {
+        PlayerPrefs.SetInt("Level3", 5);
+        PlayerPrefs.SetInt("OldUnlockedLevel", 4);
+        PlayerPrefs.SetInt("UnlockedLevel", 4);
+        var s = Level3Scene.Build();
+        EngineHost.Run(6f);
+        s.FlowerGirl.StartFadeOut();
+        EngineHost.Run(5.5f);
+        Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void UriLooksUpAtTheGuardFromTheDeadEndUntilTheMuteIsHis()
+    {
+        PlayerPrefs.SetInt("Level3", 2);
+        var s = Level3Scene.Build();
+        var uri = s.Rig.Uri;
+        EngineHost.Run(7f);
+        s.Events.SendMessage("Scene2Event1");
+        Assert.DoesNotContain("LookUp", EngineHost.Triggers(s.Rig.UriAnimator));
+        uri.TurnLeft();
+        s.Events.SendMessage("Scene2Event1");
+        Assert.Contains("LookUp", EngineHost.Triggers(s.Rig.UriAnimator));
+        EngineHost.Run(3.5f);
+        Assert.Equal(1, uri.Direction);
+        s.Events.MuteUnlock = true;
+        uri.TurnLeft();
+        s.Events.SendMessage("Scene2Event1");
+        Assert.Single(EngineHost.Triggers(s.Rig.UriAnimator), "LookUp");
+        Assert.False(s.Rig.UriAnimator.GetBool("Walking"));
+        EngineHost.Run(3.1f);
+        Assert.True(uri.Direction == 1 && s.Rig.UriAnimator.GetBool("Walking"));
+    }
+
+    [Fact]
+    public void AHintHoldsUriWithoutTheButtonsForEightSeconds()
+    {
+        PlayerPrefs.SetInt("Level3", 5);
+        var s = Level3Scene.Build();
+        EngineHost.Run(7f);
+        foreach (var (hint, shown) in new[] { ("Scene2Event5", s.Events.Hint1), ("Scene3Event2", s.Events.Hint2) })
+        {
+            s.Events.SendMessage(hint);
+            EngineHost.Run(1f);
+            Assert.False(s.Rig.UriAnimator.GetBool("Walking"));
+            Assert.Equal(0f, Alpha(s.Rig.Mute.gameObject));
+            EngineHost.Run(7.1f);
+            Assert.True(s.Rig.UriAnimator.GetBool("Walking"));
+            Assert.False(shown.activeSelf);
+            EngineHost.Run(2f);
+            Assert.Equal(1f, Alpha(s.Rig.Mute.gameObject));
+        }
     }
 
     /// <summary>Drags the button onto the world point; its triggers meet there a frame later.</summary>
