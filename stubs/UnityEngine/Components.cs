@@ -218,9 +218,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         bool paused;
+        float volumeValue = 1f;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
+
+        /// <summary>Kept between 0 and 1, as in the engine.</summary>
+        public float volume { get => volumeValue; set => volumeValue = Math.Clamp(value, 0f, 1f); }
         public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
