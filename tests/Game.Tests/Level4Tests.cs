@@ -33,14 +33,14 @@ class Level4Scene
     public Level4_DogDoor DogDoor;
     public Level4_LastCinematic Last;
 
-    static T Make<T>(string name, float x, float y, float z = 0) where T : Component
+    public static T Make<T>(string name, float x, float y, float z = 0) where T : Component
     {
         var go = new GameObject(name);
         go.transform.position = new Vector3(x, y, z);
         return go.AddComponent<T>();
     }
 
-    static T Target<T>(string name, float x, float y, float z = 0) where T : Component
+    public static T Target<T>(string name, float x, float y, float z = 0) where T : Component
     {
         var go = LevelRig.Box(name, null, new Vector3(x, y, z), new Vector3(2, 2, 60), "Untagged", 0, true);
         go.AddComponent<Animator>();
@@ -107,6 +107,7 @@ class Level4Scene
         s.Tutorial.gameObject.SetActive(false);
         rig.Pause.TutorialObject = s.Tutorial.gameObject;
         e.scene2event7 = Trigger("Scene2Event7", 50, false);
+        (e.event3, s.Tower.Scene2Event6) = (s.Boy1.Event = new GameObject("Scene2Event1"), Trigger("Scene2Event6", 70, false));
         (e.NaughtBoy1, e.NaughtBoy2, e.Spider, e.WatchGuardTower) = (s.Boy1, s.Boy2, s.Spider, s.Tower);
         (c.NaughtBoy1, c.NaughtBoy2, c.Spider, c.WatchGuardTower, c.DoorRing, c.TutorialObject, c.Puase) =
             (s.Boy1, s.Boy2, s.Spider, s.Tower, s.DoorRing, s.Tutorial, rig.Pause);
@@ -114,7 +115,7 @@ class Level4Scene
         (s.DoorRing.NaughtBoy1, s.DoorRing.NaughtBoy2, s.DoorRing.AM, s.DoorRing.Mute) = (s.Boy1, s.Boy2, s.AM, rig.Mute);
         (s.Spider.Player, s.Spider.Pause, s.Spider.PauseObject, s.Spider.Scene2Event7, s.Spider.WatchGuardTower, s.Spider.UIreset) =
             (rig.Uri, rig.Pause, pauseObject, e.scene2event7, s.Tower, rig.Reset);
-        (s.Tower._Camera, s.Tower.AM, s.Tower.CollapeTime) = (s.CameraAnimation, s.AM, 10);
+        (s.Tower._Camera, s.Tower.AM, s.Tower.CollapeTime) = (s.CameraAnimation, s.AM, 6);
         (s.Tutorial.Pause, s.Tutorial.Player, s.Tutorial.AM, s.Tutorial.WatchGuard) = (rig.Pause, rig.Uri, s.AM, e.WatchGuardAnimator);
         (s.Tutorial.FeithBar, s.Tutorial.Reset, s.Tutorial.Mute, s.Tutorial.Exit) = (e.Feithbar, e.Reset, e.Mute, e.Exit);
 
@@ -225,6 +226,7 @@ public class Level4Tests : EngineTest
         Assert.Equal(new[] { "7" }, Reported());
         Level4Scene.Until(() => s.Rig.UriAnimator.GetBool("Level4Cinematic"), 20);
         Assert.Equal(20.7f, uri.transform.position.z);
+        Assert.True(s.AM.BGMusic.volume < 1 && s.AM.CinematicAudio.isPlaying);
         Assert.True(s.CameraRig.transform.position.x > 264);
 
         s.Rig.UriModel.gameObject.SendMessage("StartCinematic");
@@ -248,6 +250,18 @@ public class Level4Tests : EngineTest
         Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
     }
 
+    /// <summary>The saved stage's spawn: Uri, camera, its checkpoint off until the title has faded.</summary>
+    static Level4Scene Resume(int stage)
+    {
+        var s = Level4Scene.Build(stage);
+        EngineHost.Step();
+        Assert.Equal(s.Selector.PlayerPosition[stage], s.Rig.Uri.transform.position);
+        Assert.Equal(s.Selector.CameraPosition[stage], s.CameraRig.transform.position);
+        Assert.False(s.Selector.CheckPoint[stage].activeSelf);
+        Level4Scene.Until(() => s.Selector.CheckPoint[stage].activeSelf, 8);
+        return s;
+    }
+
     static void Drop(UIBaseClass button, Vector3 at)
     {
         LevelRig.DragTo(button, at);
@@ -255,18 +269,13 @@ public class Level4Tests : EngineTest
     }
 
     [Fact]
-    public void TheRingSendsTheBoysHomeTheSpiderFreesThePauseAndTheTutorialEndsOnTheDrop()
+    public void TheRingFreesThePauseForItsTutorialAndTheFallenTowerResetsSceneTwo()
     {
-        var s = Level4Scene.Build(1);
+        var s = Resume(1);
         var uri = s.Rig.Uri;
-        Level4Scene.Trigger("Scene2Event3", 40);
-        EngineHost.Step();
-        Assert.Equal(new Vector3(30, 1, 0), uri.transform.position);
-        Assert.Equal(new Vector3(48, 0, -10), s.CameraRig.transform.position);
+        s.Spider.Event = Level4Scene.Trigger("Scene2Event3", 40);
         Assert.True(s.Checkpoints.VirtualWall2.activeSelf);
-        Assert.False(s.Selector.CheckPoint[1].activeSelf);
         Assert.False(s.Events.PauseFunction.GetComponent<BoxCollider>().enabled);
-        Level4Scene.Until(() => s.Selector.CheckPoint[1].activeSelf, 8);
         EngineHost.Run(13);
         Assert.False(s.Rig.Pause.B_Dragable);
         Drop(s.Rig.Mute, s.DoorRing.transform.position);
@@ -299,5 +308,170 @@ public class Level4Tests : EngineTest
         Level4Scene.Until(() => EngineHost.Triggers(s.Tower.GetComponent<Animator>()).Contains("Collapse"), 12);
         Assert.True(s.Tower.Scene2Event6.activeSelf);
         Assert.False(s.Tower.Scene2Event2.activeSelf || s.Tower.Collider.activeSelf);
+        Level4Scene.Until(() => uri.b_Die, 5);
+        EngineHost.Run(2.5f);
+        Assert.Equal(new Vector3(30, 1, 0), uri.transform.position);
+        Assert.False(uri.b_Die || s.Rig.Pause.B_Dragable);
+        Assert.True(s.Boy1.gameObject.activeSelf && s.Spider.gameObject.activeSelf && s.Tower.Scene2Event2.activeSelf);
+        Assert.Equal(new Vector3(59, 12, -12), s.Spider.transform.position);
+    }
+
+    [Fact]
+    public void TheCableCarRingWakesTheOperatorAndTheCarCarriesUri()
+    {
+        var s = Resume(2);
+        var uri = s.Rig.Uri;
+        Assert.True(s.Rig.Pause.B_Dragable);
+        EngineHost.Run(1);
+        Drop(s.Rig.Mute, s.CarRing.transform.position);
+        Assert.Contains("Wakeup", EngineHost.Triggers(s.Operator.animator));
+        Assert.True(s.CarRing.GetComponent<Animator>().GetBool("StartAnimation"));
+        s.Operator.gameObject.SendMessage("CablecarStart");
+        Level4Scene.Until(() => uri.transform.position.x > 100, 20);
+        Assert.Equal(s.Car.transform.position.x, uri.transform.position.x, 0.3f);
+        Assert.True(s.Car.animator.GetBool("Backward"));
+        Level4Scene.Until(() => uri.transform.position.x > 109, 10);
+        Assert.Equal(108, s.Car.transform.position.x);
+    }
+
+    [Fact]
+    public void ThePatrolGuardChasesUriAndCatchesHim()
+    {
+        var s = Resume(3);
+        s.Guard4.transform.position = new Vector3(136, 1, 0);
+        Level4Scene.Until(() => s.Rig.Uri.b_Die, 30);
+        Assert.True(s.Guard4.transform.position.x < 135);
+        Assert.True(s.Guard4.animator.GetBool("Hit"));
+        Assert.True(s.AM.SFX[3].isPlaying);
+        Assert.True(s.Rig.Achievement.B_GetHit);
+    }
+
+    [Fact]
+    public void PauseOnTheDogDoorHoldsItUntilThePauseIsDraggedAgain()
+    {
+        var s = Resume(4);
+        var door = s.DogDoor;
+        EngineHost.Run(1);
+        LevelRig.Box("Dog", null, door.transform.position + new Vector3(0.8f, 0, 0), new Vector3(1, 1, 1), "Enemy_Dog", 0);
+        EngineHost.Step();
+        Assert.True(door.animator.GetBool("Open"));
+        Drop(s.Rig.Pause, door.transform.position);
+        Assert.False(door.animator.GetBool("Open"));
+        Assert.Contains("Reset", EngineHost.Triggers(door.animator));
+        Assert.False(door.GetComponent<BoxCollider>().enabled);
+        Assert.True(door.LockCollider.activeSelf);
+        EngineHost.Press(s.Rig.Pause.gameObject);
+        EngineHost.Run(0.3f);
+        Assert.True(door.GetComponent<BoxCollider>().enabled);
+        Assert.False(door.LockCollider.activeSelf);
+    }
+
+    [Fact]
+    public void TheTreeSceneResumesWithTheThiefRunningAndUriWalking()
+    {
+        var s = Level4Scene.Build(5);
+        EngineHost.Step();
+        Assert.Equal(new Vector3(222, 1, 20.7f), s.Rig.Uri.transform.position);
+        Assert.Equal(new Vector3(240, 0, -10), s.CameraRig.transform.position);
+        Level4Scene.Until(() => s.Events.Scene5Theif.B_Start, 8);
+        Assert.True(s.Selector.CheckPoint[5].activeSelf);
+        EngineHost.Run(2);
+        Assert.True(s.Rig.Uri.transform.position.x > 228);
+        Assert.Equal(13f, s.CameraAnimation.TopBar.transform.localPosition.y);
+        Assert.Equal(1.5f, s.Rig.MainCamera.transform.localPosition.y, 0.1f);
+    }
+
+    [Fact]
+    public void AHitSinceTheFirstCheckpointWithholdsTheAchievement()
+    {
+        var s = Level4Scene.Build(0);
+        s.Guard6.transform.position = new Vector3(-8, 1, 0);
+        Level4Scene.Until(() => s.Rig.Uri.b_Die, 30);
+        Assert.True(s.Rig.Achievement.B_StartAchivement);
+        Assert.True(s.Guard6.animator.GetBool("Hit"));
+        Assert.True(s.AM.SFX[3].isPlaying);
+        s.Events.SendMessage("Scene5Event2");
+        Assert.Empty(Reported());
+    }
+
+    [Fact]
+    public void AFallInSceneOneRebuildsTheBridgeAndBringsTheThiefBack()
+    {
+        var s = Level4Scene.Build(0);
+        Level4Scene.Trigger("Scene1Event2", -5);
+        Level4Scene.Trigger("Scene1Event1", 5);
+        Level4Scene.Until(() => s.Events.BrokenBridge.GetBool("Start"), 30);
+        Level4Scene.Until(() => !s.Events.BrokenBridge.GetBool("Start"), 10);
+        Assert.True(s.Thief.gameObject.activeSelf);
+        Assert.Equal(new Vector3(-15, 1, 5), s.Thief.transform.position);
+        Assert.Equal(new Vector3(-20, 1, 0), s.Rig.Uri.transform.position);
+    }
+
+    [Fact]
+    public void AHigherUnlockIsKeptWhenTheChapterEnds()
+    {
+        var s = Level4Scene.Build(5);
+        PlayerPrefs.SetInt("OldUnlockedLevel", 4);
+        PlayerPrefs.SetInt("UnlockedLevel", 6);
+        EngineHost.Step();
+        s.Checkpoints.LoadLevel();
+        EngineHost.Run(0.4f);
+        Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void TheBoyTurnsUriBackUntilTheBoysHaveGoneHome()
+    {
+        var s = Resume(1);
+        var uri = s.Rig.Uri;
+        uri.TurnLeft(true);
+        s.Events.SendMessage("Scene2Event1");
+        Assert.False(s.Events.event3.activeSelf);
+        EngineHost.Run(4.6f);
+        Assert.Equal(1, uri.Direction);
+        Assert.True(s.Events.event3.activeSelf);
+        Assert.Contains("Reject", EngineHost.Triggers(s.Boy2.animator));
+        uri.TurnLeft(true);
+        s.Boy1.GoBackHouse();
+        s.Events.SendMessage("Scene2Event1");
+        EngineHost.Run(4.6f);
+        Assert.Equal(-1, uri.Direction);
+        Assert.False(s.Events.event3.activeSelf);
+    }
+
+    [Fact]
+    public void TheWatchGuardTurnsToAndFroAndStrikesUriOnTouch()
+    {
+        var s = Level4Scene.Build(0);
+        var guard = Level4Scene.Target<Level4_WatchGuard>("WatchGuard", -10, 1);
+        var audio = guard.AudioController = Level4Scene.Make<Level4_AudioController>("AudioController", 0, 0).gameObject;
+        audio.GetComponent<Level4_AudioController>().Mute = s.Rig.Mute;
+        LevelRig.Fill(guard, audio.GetComponent<Level4_AudioController>());
+        EngineHost.Run(3.4f);
+        Assert.True(guard.animator.GetBool("Walk"));
+        EngineHost.Run(1.1f);
+        Assert.False(guard.animator.GetBool("Walk"));
+        Level4Scene.Until(() => s.Rig.Uri.b_Die, 30);
+        Assert.True(guard.animator.GetBool("Hit"));
+        Assert.True(audio.GetComponent<Level4_AudioController>().GuardHit.isPlaying);
+    }
+
+    [Fact]
+    public void TheBrothersBellAndThePlankEachShowTheirDoor()
+    {
+        var s = Resume(2);
+        var brother = Level4Scene.Target<Level4_Brother2>("Brother2", 90, 6);
+        var plank = Level4Scene.Target<Level4_Plank>("Plank", 100, 6);
+        (brother.Mute, plank.Exit, plank.PlankObject) = (s.Rig.Mute, s.Rig.Exit, plank.gameObject.AddComponent<MeshRenderer>());
+        LevelRig.Fill(brother, plank);
+        brother.Door.SetActive(false);
+        plank.Door.SetActive(false);
+        EngineHost.Run(1);
+        Drop(s.Rig.Mute, brother.transform.position);
+        Drop(s.Rig.Exit, plank.transform.position);
+        Assert.True(brother.RingEffect.isPlaying && brother.Door.activeSelf);
+        Assert.True(plank.Door.activeSelf);
+        Assert.False(plank.PlankObject.enabled);
     }
 }
