@@ -109,6 +109,6 @@ public class Level1_BookNew : MonoBehaviour
     public void ResetEarly()
     {
         b_Reset = true;
-        LeanTween.cancelAll(gameObject);
+        LeanTween.cancel(gameObject);
     }
 }

@@ -190,7 +190,7 @@ public class Level4_Spider : MonoBehaviour {
 		b_Reset = true;
 		// Cancels the slide and rotate tweens so their callbacks cannot set b_Unlock after the
 		// reset.
-		LeanTween.cancelAll (this.gameObject);
+		LeanTween.cancel (this.gameObject);
 
 	}
 

@@ -221,6 +221,21 @@ public class Level1Tests : EngineTest
         Assert.Same(s.Locked, rig.Reset.GetComponent<SpriteRenderer>().sprite);
     }
 
+    [Fact]
+    public void TheBooksEarlyResetStopsOnlyItsOwnTweens()
+    {
+        var s = Build();
+        EngineHost.Step();
+        s.Book2.gameObject.SetActive(true);
+        s.Book2.StartUnlock();
+        EngineHost.Run(0.5f);
+        s.Book2.ResetEarly();
+        EngineHost.Step();
+        // The opening white fade goes on, and its end does not start the cinematic early.
+        Assert.InRange(Alpha(s.White), 0.5f, 0.7f);
+        Assert.DoesNotContain("Cinematic1", EngineHost.Triggers(s.Rig.UriAnimator));
+    }
+
     [Theory]
     [InlineData("IphoneX", 2436, 1125, 4f, -15f, -66.9f, 11f, -11.6f, 16f)]
     [InlineData("4:3", 1024, 768, 5f, -14f, -69.7f, 16f, -14.2f, 19.5f)]
