@@ -211,15 +211,17 @@ public class UIFeithBar : UIBaseClass {
 
 	public void RemovePage()
 	{
-		if (PageList.Count > -1)
+		if (PageList.Count > 0)
 		{
+			PageList[PageList.Count - 1].GetComponent<UIPage>().Remove();
+			PageList.RemoveAt(PageList.Count - 1);
 			CalculateCollider ();
 		}
 	}
 
 	/// <summary>
-	/// Only the counter drops here; the page object stays in PageList, so ReturnPageNumber and
-	/// GetCurrentPages can differ.
+	/// Only the counter drops here; RemovePage took the page object out of PageList when the drag
+	/// began, so ReturnPageNumber and GetCurrentPages differ during a drag.
 	/// </summary>
 	public void AfterRemovePage()
 	{
