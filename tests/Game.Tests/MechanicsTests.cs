@@ -295,4 +295,160 @@ public class MechanicsTests : EngineTest
         Assert.False(book.gameObject.activeSelf);
         Assert.True(rig.Uri.transform.position.x > 6.5f, "walks on from " + rig.Uri.transform.position);
     }
+
+    static T Target<T>(float x) where T : MonoBehaviour
+    {
+        var target = LevelRig.Box(typeof(T).Name, null, new Vector3(x, 0, 0), new Vector3(2, 2, 4), "Untagged", 0).AddComponent<T>();
+        LevelRig.Fill(target);
+        typeof(T).GetField("SnapPositionIphone").SetValue(target, new Vector3(x, -3, 0));
+        return target;
+    }
+
+    [Fact]
+    public void DroppedOnItsObjectAButtonSnapsThereTriggersItAndDraggedAwayLetsGo()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>(5);
+        var cam = new GameObject("Camera").AddComponent<CameraAnimation>();
+        var mute = Target<Level7_DoorMute>(-12);
+        (mute.Mute, mute.Camera, mute.Uri) = (rig.Mute, cam, rig.Uri);
+        var pause = Target<Level7_DoorPause>(-8);
+        (pause.Pause, pause.Camera, pause.Uri) = (rig.Pause, cam, rig.Uri);
+        var exit = Target<Level7_DoorExit>(-4);
+        (exit.Exit, exit.Camera, exit.Uri) = (rig.Exit, cam, rig.Uri);
+        Target<Level7_DoorReset>(8).ResetButton = rig.Reset;
+        EngineHost.Step();
+        rig.UI.Spawn();
+        var buttons = new UIBaseClass[] { rig.Mute, rig.Pause, rig.Exit, rig.Reset };
+        foreach (var b in buttons)
+            LevelRig.DragTo(b, b.transform.localPosition + new Vector3(-4, -9, 0));
+        EngineHost.Step();
+        Assert.True(mute.b_DoorOpen && pause.b_DoorOpen && exit.b_DoorOpen);
+        EngineHost.Run(0.6f);
+        foreach (var b in buttons)
+        {
+            Assert.Equal(-3f, b.transform.localPosition.y, 3);
+            Assert.True(b.GetComponentInChildren<Animator>().GetBool("OnDrag"), b.name);
+        }
+        Assert.Equal(new float[] { -12, -8, -4, 8 }, System.Array.ConvertAll(buttons, b => b.transform.localPosition.x));
+        EngineHost.Run(4.5f);
+        Assert.Equal(4.5f, exit.transform.localPosition.y);
+        Assert.False(mute.Event.activeSelf);
+        EngineHost.Press(rig.Mute.gameObject);
+        EngineHost.Run(0.3f);
+        Assert.True(mute.HintParticle.isPlaying);
+        EngineHost.Drag(LevelRig.ScreenPoint(new Vector3(-16, 0, 0)));
+        EngineHost.Step();
+        EngineHost.Release();
+        EngineHost.Run(1f);
+        Assert.False(mute.HintParticle.isPlaying);
+        Near(new Vector3(-16, 1.5f, 1), rig.Mute.transform.localPosition);
+    }
+
+    [Fact]
+    public void TheFaithBarDroppedOverAGapSnapsIntoPlaceAndUriWalksAcrossIt()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        LevelRig.Box("Ground", null, new Vector3(-6, -0.5f, 0), new Vector3(20, 1, 4));
+        LevelRig.Box("Ground", null, new Vector3(16, -0.5f, 0), new Vector3(20, 1, 4));
+        var snap = LevelRig.Box("Snap", null, new Vector3(5, -0.5f, 0), new Vector3(2, 3, 4), "Untagged", 0, true).AddComponent<UISnap>();
+        (snap.FaithBar, snap.SnapY, snap.ResetButton) = (true, -0.5f, rig.Reset.gameObject);
+        EngineHost.Step();
+        rig.UI.Spawn();
+        LevelRig.DragTo(rig.FaithBar, new Vector3(4.8f, 0.3f, 0));
+        EngineHost.Run(0.1f);
+        Near(new Vector3(4.8f, -0.5f, 1), rig.FaithBar.transform.localPosition);
+        Near(new Vector3(5.8f, -2, 1), rig.Reset.transform.localPosition);
+        var platform = System.Array.Find(rig.FaithBar.GetComponentsInChildren<BoxCollider>(), b => b.tag == "FaithPlatform");
+        Assert.True(platform.isTrigger);
+        EngineHost.Run(1.2f);
+        Assert.False(platform.isTrigger);
+        Assert.True(rig.Reset.GetComponentInChildren<Animator>().GetBool("OnDrag"));
+        Assert.InRange(rig.Uri.transform.position.x, 4.5f, 5.5f);
+        Assert.Equal(1f, rig.Uri.transform.position.y, 2);
+        EngineHost.Run(1f);
+        Assert.True(rig.Uri.transform.position.x > 6.5f);
+        Assert.Equal(1f, rig.Uri.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void AResetTapFadesOutAndBringsUriThePagesAndTheCheckpointsObjectsBack()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        LevelRig.Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 4));
+        var cm = rig.CheckpointManager.AddComponent<CheckpointManager_Level1>();
+        var bridge = LevelRig.Box("Bridge", null, new Vector3(20, 0, 0), new Vector3(2, 1, 4), "Untagged", 0);
+        bridge.AddComponent<Animator>();
+        (cm.UICont, cm.Player, cm.Uri, cm.Step, cm.FeithBar, cm.ResetButton) = (rig.UI, rig.Uri, rig.Uri, new[] { 2 }, rig.FaithBar, rig.Reset);
+        (cm.Book2, cm.Bridge) = (new GameObject("Book").AddComponent<Level1_BookNew>(), bridge.AddComponent<Level1_Bridge>());
+        cm.Bridge.Boxcollider = bridge.GetComponent<BoxCollider>();
+        LevelRig.Fill(cm, cm.Bridge);
+        EngineHost.Step();
+        rig.Fade.FadeInSpawn();
+        rig.Uri.UnPauseMovement();
+        EngineHost.Run(2f);
+        Assert.Equal(0f, Alpha(rig.Fade.gameObject), 3);
+        cm.SendMessage("CheckPoint1");
+        Assert.Equal(2, rig.FaithBar.TotalPages);
+        cm.event1.SetActive(false);
+        cm.Bridge.BridgeCollasp();
+        cm.Book2.StartUnlock();
+        LevelRig.DragTo(rig.Mute, new Vector3(-10, 5, 0));
+        rig.Uri.Die(0);
+        Tap(rig.Reset.gameObject);
+        Assert.False(rig.EventManager.activeSelf || rig.Mute.GetComponent<BoxCollider>().enabled);
+        Assert.Equal(0, rig.FaithBar.ReturnPageNumber());
+        EngineHost.Run(1.9f);
+        Assert.True(rig.Uri.b_Die);
+        Assert.True(Alpha(rig.Fade.gameObject) > 0.9f);
+        EngineHost.Run(0.2f);
+        Near(new Vector3(8, 1, 0), rig.Uri.transform.position);
+        Assert.False(rig.Uri.b_Die);
+        Near(new Vector3(-8, 9.5f, 1), rig.Mute.transform.localPosition);
+        Assert.Equal(2, rig.FaithBar.GetCurrentPages());
+        Assert.True(cm.event1.activeSelf);
+        Assert.False(bridge.GetComponent<Animator>().GetBool("Collasp"));
+        Assert.Equal(0, cm.Book2.transform.localPosition.y);
+        EngineHost.Run(0.6f);
+        Assert.True(rig.EventManager.activeSelf);
+        EngineHost.Run(1.5f);
+        Assert.Equal(0f, Alpha(rig.Fade.gameObject), 3);
+        Assert.True(rig.Uri.transform.position.x > 8.5f);
+    }
+
+    [Fact]
+    public void UriWalksThroughACheckpointAndAnEventIntoAGuardWhoKillsHim()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        LevelRig.Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 4));
+        var cm = rig.CheckpointManager.AddComponent<CheckpointManager_Level1>();
+        (cm.UICont, cm.Player, cm.Step) = (rig.UI, rig.Uri, new[] { 4 });
+        var em = rig.EventManager.AddComponent<EventManager_Level1>();
+        (em.Player, em.PlayerAnimator) = (rig.Uri.gameObject, rig.UriAnimator);
+        var checkpoint = LevelRig.Box("CheckPoint1", null, new Vector3(3, 1, 0), new Vector3(1, 2, 4), "Untagged", 0, true);
+        checkpoint.AddComponent<CheckPoint>();
+        LevelRig.Box("Event3", null, new Vector3(6, 1, 0), new Vector3(1, 2, 4), "Untagged", 0, true).AddComponent<Event>().Player = true;
+        var guard = LevelRig.Box("Guard", null, new Vector3(10, 1, 0), new Vector3(1, 2, 4), "Untagged", 0, true).AddComponent<Level4_PatrolGuard>();
+        LevelRig.Fill(guard);
+        rig.Achievement.StartAchievement();
+        EngineHost.Step();
+        rig.Uri.UnPauseMovement();
+        EngineHost.Run(0.7f);
+        Assert.False(checkpoint.activeSelf);
+        Assert.Equal(4, rig.FaithBar.TotalPages);
+        EngineHost.Run(0.8f);
+        Assert.Equal(new[] { "Cinematic2" }, EngineHost.Triggers(rig.UriAnimator));
+        var x = rig.Uri.transform.position.x;
+        EngineHost.Run(0.5f);
+        Assert.Equal(x, rig.Uri.transform.position.x);
+        rig.Uri.UnPauseMovement();
+        EngineHost.Run(1f);
+        Assert.True(rig.Uri.b_Die);
+        Assert.Equal("HitFront", EngineHost.Triggers(rig.UriAnimator)[1]);
+        Assert.True(guard.animator.GetBool("Hit"));
+        Assert.True(rig.Achievement.B_GetHit);
+        x = rig.Uri.transform.position.x;
+        rig.Uri.UnPauseMovement();
+        EngineHost.Run(1f);
+        Assert.Equal(x, rig.Uri.transform.position.x);
+    }
 }
