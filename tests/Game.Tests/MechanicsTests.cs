@@ -365,6 +365,8 @@ public class MechanicsTests : EngineTest
         Assert.True(rig.Reset.GetComponentInChildren<Animator>().GetBool("OnDrag"));
         Assert.InRange(rig.Uri.transform.position.x, 4.5f, 5.5f);
         Assert.Equal(1f, rig.Uri.transform.position.y, 2);
+        Tap(rig.Reset.gameObject);
+        Assert.True(rig.Reset.b_Reset);
         EngineHost.Run(1f);
         Assert.True(rig.Uri.transform.position.x > 6.5f);
         Assert.Equal(1f, rig.Uri.transform.position.y, 2);
@@ -450,5 +452,21 @@ public class MechanicsTests : EngineTest
         rig.Uri.UnPauseMovement();
         EngineHost.Run(1f);
         Assert.Equal(x, rig.Uri.transform.position.x);
+    }
+
+    [Fact]
+    public void AButtonDroppedOnAnotherIsPushedOffIt()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>(5);
+        EngineHost.Step();
+        rig.UI.Spawn();
+        LevelRig.DragTo(rig.Pause, new Vector3(0, 0, 0));
+        LevelRig.DragTo(rig.Mute, new Vector3(0.5f, 0, 0));
+        EngineHost.Run(0.1f);
+        Assert.True(Vector3.Distance(rig.Mute.transform.position, rig.Pause.transform.position) >= 1, "pushed apart");
+        LevelRig.DragTo(rig.Reset, new Vector3(8, 0, 0));
+        LevelRig.DragTo(rig.Exit, new Vector3(8.5f, 0, 0));
+        EngineHost.Run(0.1f);
+        Near(new Vector3(8.5f, -3, 1), rig.Exit.transform.localPosition);
     }
 }
