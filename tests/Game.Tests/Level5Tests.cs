@@ -124,7 +124,7 @@ public class Level5Scene
 
         s.Gate = s.Make<Level5_Gate>("Gate", 770, 5, new Vector3(2, 2, 10));
         s.GateThug = s.Enemy<LEvel5_Thug5_7_2>("GateThug", 780, new Vector3(1, 2, 1));
-        s.Enemy<Level5_Thug5_7_1>("Thug571", 940, One);
+        s.Enemy<Level5_Thug5_7_1>("Thug571", 940, new Vector3(2, 2, 1));
         s.ThugEvent<Level5_ThugEvent2>(776, 0, "Event2");
         s.EM.scene7event2 = s.CK.scene7event2 = s.Make<Event>("Scene7Event2", 766, 1, new Vector3(1, 4, 4)).gameObject;
 
@@ -361,6 +361,7 @@ public class Level5Tests : EngineTest
     public void MuteOnTheSlaveBringsTheThugToBeatHimAndTheBricksTripTheThug()
     {
         var s = Puzzle(740);
+        s.CK.SendMessage("CheckPoint5");
         LevelRig.DragTo(s.Rig.Mute, s.Slave.transform.position);
         EngineHost.Step();
         var slave = s.Slave.GetComponent<Animator>();
@@ -381,6 +382,13 @@ public class Level5Tests : EngineTest
         Assert.True(s.Thug.animator.GetBool("Trip"));
         Assert.Contains("GetKey", EngineHost.Triggers(s.Theif.GetComponent<Animator>()));
         Assert.Empty(Reported());
+        s.Rig.UI.ResetLevel();
+        Assert.False(slave.GetBool("Beat"));
+        EngineHost.Run(2.5f);
+        Assert.False(s.Thug.animator.GetBool("Trip"));
+        Assert.Equal(750f, s.Thug.transform.position.x);
+        Assert.False(s.ThugEvent4.activeSelf);
+        Assert.True(s.Bricks[1].GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
@@ -437,5 +445,107 @@ public class Level5Tests : EngineTest
         Assert.False(s.Bridge.DrawBridgeAnimator.GetBool("Open"));
         Assert.Equal(790f, s.Guards[0].transform.position.x);
         Assert.True(s.EM.scene9event2.activeSelf);
+    }
+
+    [Fact]
+    public void TheThiefsSceneShowsTheGuardThenWalksUriToTheGate()
+    {
+        var s = Restore(9);
+        var uri = s.Rig.Uri;
+        uri.transform.position = new Vector3(-40, 1, 0);
+        s.EM.SendMessage("Scene6Event2");
+        Assert.Contains("Start", EngineHost.Triggers(s.Theif.GetComponent<Animator>()));
+        EngineHost.Run(5f);
+        Assert.InRange(s.Rig.MainCamera.orthographicSize, 3f, 3.2f);
+        s.Theif.SendMessage("PointToGuard");
+        RunUntil(() => uri.transform.position.x > -39);
+        Assert.False(s.Bricks[0].GetComponent<Rigidbody>().isKinematic);
+        Assert.InRange(s.Rig.MainCamera.orthographicSize, 13.445f, 13.45f);
+        EngineHost.Run(3.5f);
+        s.Theif.SendMessage("OpenDoor");
+        Assert.True(s.Theif.CellDoor.GetBool("Open"));
+        RunUntil(() => uri.transform.position.z == 24, 5);
+        Assert.Equal(285.5f, uri.transform.position.x);
+        Assert.Equal(7f, s.Rig.MainCamera.orthographicSize);
+        EngineHost.Run(0.6f);
+        Assert.Contains("OpenGate", EngineHost.Triggers(s.Theif.GetComponent<Animator>()));
+        s.Model.SendMessage("GetPush");
+        EngineHost.Run(6.5f);
+        Assert.Equal(290f, uri.transform.position.x, 3);
+        Assert.Contains("LV5Cinematic4", EngineHost.Triggers(s.Rig.UriAnimator));
+        s.Model.SendMessage("EndPush");
+        EngineHost.Run(0.5f);
+        Assert.True(uri.transform.position.x > 291);
+    }
+
+    [Fact]
+    public void TheGuardByTheGateStartsAfterItsCueAndRunsDownUri()
+    {
+        var s = Restore(9);
+        var thug = s.EM.Thug5_7;
+        s.Rig.Uri.transform.position = new Vector3(934, 1, 0);
+        s.EM.SendMessage("Scene7Event3");
+        EngineHost.Run(0.7f);
+        Assert.True(s.AM.SFX[6].isPlaying);
+        Assert.Contains("Confuse", EngineHost.Triggers(thug.animator));
+        thug.SendMessage("Rotate");
+        EngineHost.Run(1.5f);
+        Assert.True(s.Rig.Uri.b_Die);
+        Assert.True(thug.animator.GetBool("Hit"));
+    }
+
+    [Fact]
+    public void TheCinematicControllerOpensOnTheFilterAndArmsTheFirstCheckpoint()
+    {
+        var s = Level5Scene.Build(9);
+        var c = new GameObject("Cinematic").AddComponent<Level5_CinematicController>();
+        (c.UICont, c.Camera, c.Title, c.UriAnimator, c.ExitRenderer, c.CheckPoint1, c.B_Cinematic1) =
+            (s.Rig.UI, s.Cam, s.Level.Title, s.Rig.UriAnimator, s.Level.ExitRenderer, s.CheckPoints[0], true);
+        EngineHost.Step();
+        Assert.True(s.Rig.UriAnimator.GetBool("Level5Cinematic"));
+        EngineHost.Run(2.1f);
+        Assert.False(s.Rig.UriAnimator.GetBool("Level5Cinematic"));
+        EngineHost.Run(2f);
+        Assert.True(s.CheckPoints[0].activeSelf);
+    }
+
+    [Fact]
+    public void AfterADeathTheEndReportsNo9AndKeepsAHigherUnlock()
+    {
+        var s = Restore(9);
+        PlayerPrefs.SetInt("OldUnlockedLevel", 6);
+        s.CK.SendMessage("CheckPoint1");
+        s.Rig.Uri.Die(0);
+        s.EM.SendMessage("Scene9Event1");
+        EngineHost.Run(8.5f);
+        Assert.Empty(Reported());
+        Assert.Equal(0, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void QuittingFromTheExitDialogLoadsTheBookWithoutUnlocking()
+    {
+        var s = Restore(9);
+        s.Rig.Exit.Y.GetComponent<UIButton>().Ck5 = s.CK;
+        Tap(s.Rig.Exit.gameObject);
+        Tap(s.Rig.Exit.Y);
+        EngineHost.Run(2.5f);
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+        Assert.Equal(0, PlayerPrefs.GetInt("UnlockedLevel"));
+    }
+
+    [Fact]
+    public void TheCageSwingsAndTheDoorOpensAfterItsRandomWait()
+    {
+        var cage = new GameObject("Cage").AddComponent<Level5_Cage>();
+        cage.transform.eulerAngles = new Vector3(270, 300, 0);
+        var door = new GameObject("Door").AddComponent<Level5_RandomStartAnimation>();
+        door.animator = door.gameObject.AddComponent<Animator>();
+        var turns = new List<float>();
+        for (int i = 0; i < 600; i++, EngineHost.Step()) turns.Add(cage.transform.eulerAngles.y);
+        Assert.InRange(turns.Max(), 319.5f, 320.5f);
+        Assert.InRange(turns.Min(), 269.5f, 270.5f);
+        Assert.True(door.animator.GetBool("Open"));
     }
 }
