@@ -259,6 +259,7 @@ public class Level5Tests : EngineTest
             s.Model.SendMessage(clipEvent);
             EngineHost.Run(4f);
         }
+        Assert.True(s.AM.BackgroundMusic2.isPlaying);
         RunUntil(() => !s.CheckPoints[5].activeSelf);
         s.Theif.SendMessage("ObjectCollap");
         RunUntil(() => EngineHost.SceneLoads.Count > 0, 90);
