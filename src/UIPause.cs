@@ -72,6 +72,7 @@ public class UIPause : UIBaseClass
     {
         if (B_PauseButtonPause == true)
         {
+            UICont.EnableButtonFunction();
             B_PauseButtonPause = false;
             LeanTween.resumeAll();
             PauseMenu.SetActive(false);

@@ -182,6 +182,7 @@ public class MechanicsTests : EngineTest
         EngineHost.Step();
         Assert.False(rig.Pause.PauseMenu.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(rig.Mute.GetComponent<BoxCollider>().enabled);
         LevelRig.DragTo(rig.Pause, new Vector3(5, 1, 0));
         EngineHost.Run(1.5f);
         var x = rig.Uri.transform.position.x;
