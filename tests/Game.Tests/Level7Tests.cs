@@ -1,0 +1,199 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+/// <summary>
+/// Level 7: Uri and the golem. Scene k sits at x 48 (k - 1); the ground runs along y 0; Uri's event
+/// and checkpoint triggers and the golem's event triggers lie on layer 0, the golem's walls on
+/// layer 10.
+/// </summary>
+public class Level7Tests : EngineTest
+{
+    const int GolemWall = 10;
+    LevelRig rig;
+    Level7_LevelController lc;
+    Level7_EventManager em;
+    Level7_CheckPointManager ck;
+    Level7_GolemEventManager gem;
+    Level7_Golem golem;
+    Level7_GolemAnimation golemAnimation;
+    Level7_CameraAnimation cam;
+    Level7_AudioManager am;
+    Level7_UriAnimation uriAnimation;
+    Level7_FallingBridge bridge;
+    Level7_DoorMute muteDoor;
+    Level7_DoorPause pauseDoor;
+    Level7_DoorExit exitDoor;
+    GameObject door1;
+    GameObject[] scene1Events;
+
+    Transform Uri => rig.Uri.transform;
+
+    static void Until(Func<bool> done, float seconds = 20)
+    {
+        for (float t = 0; !done(); t += EngineHost.FrameTime)
+        {
+            Assert.True(t < seconds, "timed out");
+            EngineHost.Step();
+        }
+    }
+
+    static GameObject Trigger(string name, float x, float y = 1)
+    {
+        return LevelRig.Box(name, null, new Vector3(x, y, 0), new Vector3(1, 4, 4), "Untagged", 0, true);
+    }
+
+    static GameObject EventTrigger(string name, float x) => Trigger(name, x).AddComponent<Event>().gameObject;
+
+    static T With<T>(GameObject go, Action<T> wire) where T : MonoBehaviour
+    {
+        var script = go.AddComponent<T>();
+        wire(script);
+        LevelRig.Fill(script);
+        return script;
+    }
+
+    /// <summary>A door in scene 1: a wall whose parent sits 5 up, so local y -3.8 blocks Uri and
+    /// local 4.5 clears him.</summary>
+    static GameObject Door(string name, float x)
+    {
+        return LevelRig.Box(name, LevelRig.Child(name + "Slot", null, new Vector3(0, 5, 0)), new Vector3(x, 1.2f, 0), new Vector3(1, 6, 4), "Wall");
+    }
+
+    void Build(int stage = -1)
+    {
+        if (stage >= 0) PlayerPrefs.SetInt("Level7", stage);
+        rig = LevelRig.Build<Level7_UriAnimation>();
+        uriAnimation = (Level7_UriAnimation)rig.UriModel;
+        LevelRig.Box("Ground", null, new Vector3(200, -0.5f, 0), new Vector3(500, 1, 4));
+        var camRoot = new GameObject("CameraRig");
+        camRoot.transform.position = new Vector3(0, 0, -10);
+        rig.MainCamera.transform.parent = camRoot.transform;
+        cam = With<Level7_CameraAnimation>(camRoot, c => (c.MainCamera, c.UICont) = (rig.MainCamera, rig.UI));
+        am = With<Level7_AudioManager>(new GameObject("Audio"), a => a.Mute = rig.Mute);
+
+        var g = LevelRig.Box("Golem", null, new Vector3(60, 1.2f, 0), new Vector3(2, 2, 4), "Golem", 0, true);
+        var model = LevelRig.Child("GolemModel", g, Vector3.zero);
+        model.transform.localEulerAngles = new Vector3(0, 180, 0);
+        golem = g.AddComponent<Level7_Golem>();
+        (golem.Golem, golem.GolemAnimator) = (model, model.AddComponent<Animator>());
+        (golem.Mute, golem.Pause, golem.Exit, golem.ResetButton, golem.Feithbar, golem.UICamera) = (rig.Mute, rig.Pause, rig.Exit, rig.Reset, rig.FaithBar, rig.UIRoot);
+        (golem.collisionMaskVertical, golem.collisionMaskHorizontal, golem.Gravity) = (1 << LevelRig.Ground, 1 << GolemWall, 20);
+        var runes = Enumerable.Range(0, 4).Select(i => LevelRig.Sprite("Rune" + i, model, Vector3.zero).AddComponent<Level7_GolemRune>()).ToArray();
+        (golem.Rune1, golem.Rune2, golem.Rune3, golem.Rune4) = (runes[0], runes[1], runes[2], runes[3]);
+        LevelRig.Fill(golem);
+        foreach (UIBaseClass b in new UIBaseClass[] { rig.Mute, rig.Pause, rig.Exit, rig.Reset, rig.FaithBar }) b.Golem = golem;
+        golemAnimation = With<Level7_GolemAnimation>(model, a => (a.UriAnimator, a.Golem, a.Mute, a.MuteEffect, a.Camera, a.UICont, a.LV7Camera, a.AM) =
+            (rig.UriAnimator, golem, rig.Mute, golem.MuteEffect, cam, rig.UI, cam, am));
+
+        var bridgeGo = new GameObject("Bridge");
+        bridgeGo.AddComponent<Animator>();
+        bridge = With<Level7_FallingBridge>(bridgeGo, b => (b.UriAnimator, b.Camera, b.UICont, b.Uri, b.AM) = (rig.UriAnimator, cam, rig.UI, rig.Uri.gameObject, am));
+
+        // Scene 1: Door1 behind its event, then the mute, pause and exit doors, each behind its event.
+        scene1Events = new[] { EventTrigger("Scene1Event1", -16), EventTrigger("Scene1Event2", -4), EventTrigger("Scene1Event3", 4), EventTrigger("Scene1Event4", 12) };
+        foreach (var e in scene1Events) e.GetComponent<Event>().Player = true;
+        EventTrigger("Scene1Event5", 20).GetComponent<Event>().Player = true;
+        Trigger("CheckPoint1", -18).AddComponent<CheckPoint>();
+        door1 = Door("Door1", -10);
+        muteDoor = With<Level7_DoorMute>(Door("MuteDoor", 0), d => (d.Mute, d.Event, d.Uri, d.Camera, d.AM, d.SnapPositionIphone) = (rig.Mute, scene1Events[1], rig.Uri, cam, am, new Vector3(-8, 9.5f, 1)));
+        pauseDoor = With<Level7_DoorPause>(Door("PauseDoor", 8), d => (d.Pause, d.Event, d.Uri, d.Camera, d.AM, d.SnapPositionIphone) = (rig.Pause, scene1Events[2], rig.Uri, cam, am, new Vector3(-4, 9.5f, 1)));
+        exitDoor = With<Level7_DoorExit>(Door("ExitDoor", 16), d => (d.Exit, d.Event, d.Uri, d.Camera, d.AM, d.SnapPositionIphone) = (rig.Exit, scene1Events[3], rig.Uri, cam, am, new Vector3(0, 9.5f, 1)));
+
+        ck = With<Level7_CheckPointManager>(rig.CheckpointManager, c =>
+        {
+            (c.UICont, c.Player, c.Step, c.Golem, c.Ach) = (rig.UI, rig.Uri, new[] { 3, 3, 3, 3, 3, 3, 3 }, golem, rig.Achievement);
+            (c.MuteDoor, c.PauseDoor, c.ExitDoor, c.Scene1_Door1) = (muteDoor, pauseDoor, exitDoor, door1);
+            (c.scene1event1, c.scene1event2, c.scene1event3, c.scene1event4) = (scene1Events[0], scene1Events[1], scene1Events[2], scene1Events[3]);
+        });
+        var torches = With<Level7_EpicTorchGroup>(new GameObject("Torches"), t => { });
+        var torch = Enumerable.Range(0, 5).Select(i => With<Level7_EpicTorch>(new GameObject("Torch" + i), t => { })).ToArray();
+        (torches.Torch1, torches.Torch2, torches.Torch3, torches.Torch4, torches.Torch5) = (torch[0], torch[1], torch[2], torch[3], torch[4]);
+        em = With<Level7_EventManager>(rig.EventManager, e =>
+        {
+            (e.Player, e.PlayerAnimator, e.UICont, e.Camera, e.CameraAnimation, e.CheckPoint, e.Golem, e.AM, e.ach) =
+                (rig.Uri.gameObject, rig.UriAnimator, rig.UI, cam, cam, ck, golem, am, rig.Achievement);
+            (e.scene1event1, e.scene1event2, e.scene1event3, e.scene1event4) = (scene1Events[0], scene1Events[1], scene1Events[2], scene1Events[3]);
+            (e.Door1, e.TourchGroup, e.FalingBridge) = (door1, torches.gameObject, bridgeGo);
+            e.CS = new GameObject("CloudSave").AddComponent<CloundSave>();
+        });
+        var escalator = With<Level7_Escalator>(new GameObject("Escalator"), e => (e.Camera, e.Uri, e.Golem, e.AM) = (cam, rig.UriAnimator, golem.GolemAnimator, am));
+        gem = With<Level7_GolemEventManager>(new GameObject("GolemEventManager") { tag = "GolemEventManager" }, m =>
+            (m.Golem, m.GolemAnimation, m.GolemAnimator, m.UIcont, m.Camera, m.Escalator) = (golem, golemAnimation, golem.GolemAnimator, rig.UI, cam, escalator));
+
+        lc = new GameObject("LevelController").AddComponent<Level7_LevelController>();
+        (lc.UICont, lc.Uri, lc.UriAnimator, lc.Camera, lc.Maincamera, lc.UIcamera, lc.CK, lc.Level7, lc._level) =
+            (rig.UI, rig.Uri.gameObject, rig.UriAnimator, camRoot, rig.MainCamera, rig.UICamera, ck, true, 5);
+        (lc.camere7, lc.AM, lc.GolemAnimator, lc.Golem) = (cam, am, golem.GolemAnimator, g);
+        lc.PlayerPosition = Enumerable.Range(0, 9).Select(i => new Vector3(48 * i - 20, 1, 0)).ToArray();
+        lc.CameraPosition = Enumerable.Range(0, 9).Select(i => new Vector3(48 * i, 0, -10)).ToArray();
+        lc.GolemPosition = Enumerable.Range(0, 9).Select(i => new Vector3(48 * i - 14, 1.2f, 0)).ToArray();
+        lc.Title = With<ChapterTitle>(new GameObject("Title"), t => t.LevelController = lc);
+        LevelRig.Fill(lc);
+
+        (uriAnimation.GolemAnimator, uriAnimation.Camera, uriAnimation.FaillingBridge, uriAnimation.AM, uriAnimation.Golem, uriAnimation.CK, uriAnimation.UICont, uriAnimation.Ach) =
+            (golem.GolemAnimator, cam, bridgeGo.GetComponent<Animator>(), am, golem, ck, rig.UI, rig.Achievement);
+    }
+
+    [Fact]
+    public void TheChapterRunsFromTheDoorsToTheEnding()
+    {
+        Build();
+        EngineHost.Step();
+        Assert.Equal(7, PlayerPrefs.GetInt("Lastplaylevel"));
+        Assert.Equal(5.5f, rig.MainCamera.orthographicSize);
+        Assert.Equal(new Vector3(-20, 1, 0), Uri.position);
+        Assert.True(am.SandSound.isPlaying);
+
+        Until(() => rig.UriAnimator.GetBool("Walking"));
+        Until(() => !scene1Events[0].activeSelf);
+        Assert.Equal(3, rig.FaithBar.GetCurrentPages());
+        float x = Uri.position.x;
+        EngineHost.Run(2);
+        Assert.Equal(x, Uri.position.x);
+        Until(() => Uri.position.x > -9);
+        Assert.Equal(4.8f, door1.transform.localPosition.y);
+
+        var drops = new (UIBaseClass button, float x)[] { (rig.Mute, 0), (rig.Pause, 8), (rig.Exit, 16) };
+        for (int i = 0; i < 3; i++)
+        {
+            Until(() => !scene1Events[i + 1].activeSelf);
+            x = Uri.position.x;
+            EngineHost.Run(1);
+            Assert.Equal(x, Uri.position.x);
+            LevelRig.DragTo(drops[i].button, new Vector3(drops[i].x, 2, 0));
+            Until(() => Uri.position.x > drops[i].x + 1);
+        }
+        Until(() => PlayerPrefs.GetInt("Level7") == 1);
+        Assert.Equal(new[] { "Pass6-1" }, EngineHost.AnalyticsEvents);
+        Assert.Equal(1, NPBinding.CloudServices.GetDouble("Level7"));
+
+        // Uri's later event triggers, sent as they would be.
+        string[] events = { "Scene2Event4", "Scene3Event1", "Scene4Event1", "Scene5Event1", "Scene6Event1", "Scene7Event1", "Scene8Event1" };
+        for (int i = 0; i < events.Length; i++)
+        {
+            em.SendMessage(events[i]);
+            Assert.Equal(i + 2, PlayerPrefs.GetInt("Level7"));
+            Assert.Equal(i + 2, NPBinding.CloudServices.GetDouble("Level7"));
+            EngineHost.Run(0.5f);
+        }
+        Until(() => cam.transform.position.x > 383.9f);
+        em.SendMessage("Scene9Event1");
+        Assert.Equal(new[] { "11: 100%" }, AchievementTests.Reported());
+        gem.SendMessage("Scene9Event1");
+        EngineHost.Run(4);
+        Assert.Equal(-35.5f, gem.Escalator.transform.localPosition.y, 3);
+        gem.SendMessage("Scene9Event2");
+        em.SendMessage("Scene9Event2");
+        Assert.Equal(355, golem.transform.position.x);
+        Assert.Equal(Enumerable.Range(1, 9).Select(i => "Pass6-" + i), EngineHost.AnalyticsEvents);
+        rig.UriModel.SendMessage("Ending_LoadScene");
+        EngineHost.Run(4.2f);
+        Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Empty(EngineHost.SceneLoads);
+        EngineHost.Run(0.2f);
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+}
