@@ -26,6 +26,7 @@ public class Level7Tests : EngineTest
     Level7_DoorMute muteDoor;
     Level7_DoorPause pauseDoor;
     Level7_DoorExit exitDoor;
+    Level7_FallingBalcony balcony;
     GameObject door1;
     GameObject[] scene1Events;
 
@@ -46,6 +47,8 @@ public class Level7Tests : EngineTest
     }
 
     static GameObject EventTrigger(string name, float x) => Trigger(name, x).AddComponent<Event>().gameObject;
+
+    static void GolemTrigger(string name, float x) => Trigger(name, x).AddComponent<Level7_GolemEvent>();
 
     static T With<T>(GameObject go, Action<T> wire) where T : MonoBehaviour
     {
@@ -119,9 +122,11 @@ public class Level7Tests : EngineTest
             (e.Door1, e.TourchGroup, e.FalingBridge) = (door1, torches.gameObject, bridgeGo);
             e.CS = new GameObject("CloudSave").AddComponent<CloundSave>();
         });
+        balcony = With<Level7_FallingBalcony>(LevelRig.Sprite("Balcony", null, new Vector3(100, 5, 0)), b => (b.Uri, b.UriObject, b.AM) = (rig.Uri, rig.Uri.gameObject, am));
+        balcony.gameObject.AddComponent<Animator>();
         var escalator = With<Level7_Escalator>(new GameObject("Escalator"), e => (e.Camera, e.Uri, e.Golem, e.AM) = (cam, rig.UriAnimator, golem.GolemAnimator, am));
         gem = With<Level7_GolemEventManager>(new GameObject("GolemEventManager") { tag = "GolemEventManager" }, m =>
-            (m.Golem, m.GolemAnimation, m.GolemAnimator, m.UIcont, m.Camera, m.Escalator) = (golem, golemAnimation, golem.GolemAnimator, rig.UI, cam, escalator));
+            (m.Golem, m.GolemAnimation, m.GolemAnimator, m.UIcont, m.Camera, m.Escalator, m.FallingBalcony) = (golem, golemAnimation, golem.GolemAnimator, rig.UI, cam, escalator, balcony));
 
         lc = new GameObject("LevelController").AddComponent<Level7_LevelController>();
         (lc.UICont, lc.Uri, lc.UriAnimator, lc.Camera, lc.Maincamera, lc.UIcamera, lc.CK, lc.Level7, lc._level) =
@@ -195,5 +200,97 @@ public class Level7Tests : EngineTest
         Assert.Empty(EngineHost.SceneLoads);
         EngineHost.Run(0.2f);
         Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void StageOneWakesTheGolemInTheCinematic()
+    {
+        Build(1);
+        lc.GolemPosition[1] = new Vector3(56, -38.6f, 0);
+        LevelRig.Box("Chamber", null, new Vector3(60, -40.3f, 0), new Vector3(40, 1, 4));
+        EventTrigger("Scene2Event1", 31).GetComponent<Event>().Player = true;
+        EventTrigger("Scene2Event2", 34).GetComponent<Event>().Player = true;
+        EngineHost.Step();
+        Assert.True(golem.GolemAnimator.GetBool("Cinematic"));
+        Assert.Equal((new Vector3(48, 0, -10), new Vector3(28, 1, 0), new Vector3(56, -38.6f, 0)), (cam.transform.position, Uri.position, golem.transform.position));
+
+        Until(() => rig.UriAnimator.GetBool("LV7Cinematic1"));
+        Assert.False(rig.UriAnimator.GetBool("Walking"));
+        rig.UriModel.SendMessage("GolemWakeUp");
+        EngineHost.Run(1.1f);
+        Assert.True(golem.GolemAnimator.GetBool("WakeUp"));
+        rig.UriModel.SendMessage("BridgeFall");
+        Assert.Contains("Collape", EngineHost.Triggers(bridge.GetComponent<Animator>()));
+        bridge.SendMessage("Fall");
+        EngineHost.Run(0.7f);
+        Assert.Equal(new Vector3(47, -38.8f, 0), Uri.position);
+        EngineHost.Run(2.1f);
+        Assert.Equal((8f, new Vector3(48, -30, -20)), (rig.MainCamera.orthographicSize, cam.transform.position));
+        EngineHost.Run(1);
+        Assert.Equal(new[] { "LV7Cinematic1", "LV7Cinematic2", "LV7Cinematic3" }, EngineHost.Triggers(rig.UriAnimator).Where(t => t.StartsWith("LV7")));
+        golem.Golem.SendMessage("HiUri");
+        Assert.True(rig.UriAnimator.GetBool("LV7Cinematic4"));
+        rig.UriModel.SendMessage("GolemSceneEnd");
+        EngineHost.Run(1.1f);
+        Assert.True(rig.UriAnimator.GetBool("Walking") && am.BGMusic.isPlaying);
+        Assert.True(golem.transform.position.x > 57);
+        Until(() => rig.MainCamera.orthographicSize >= 13.449f);
+        Assert.True(Uri.position.x > 48);
+    }
+
+    [Fact]
+    public void TheGolemStopsAtItsTriggerAndTakesTheDroppedButtons()
+    {
+        Build(2);
+        GolemTrigger("Scene3Event1", 92);
+        LevelRig.Box("Wall", null, new Vector3(70, 1, 0), new Vector3(1, 6, 4), "Wall");
+        LevelRig.Box("Wall", null, new Vector3(86, 1, 0), new Vector3(1, 6, 4), "Wall");
+        EngineHost.Step();
+        Assert.Equal((new Vector3(96, 0, -10), new Vector3(76, 1, 0), new Vector3(82, 1.2f, 0)), (cam.transform.position, Uri.position, golem.transform.position));
+        Assert.True(am.BGMusic.isPlaying);
+        Until(() => golem.GolemAnimator.GetBool("Tutorial"));
+        float x = golem.transform.position.x;
+        EngineHost.Run(1);
+        Assert.Equal(x, golem.transform.position.x);
+        Until(() => rig.MainCamera.orthographicSize <= 7.1f);
+        golem.Golem.SendMessage("TutorialEnd");
+        Until(() => rig.FaithBar.GetCurrentPages() == 3);
+
+        // Mute: the golem turns to the camera and its mute clip drops the balcony.
+        LevelRig.DragTo(rig.Mute, golem.transform.position);
+        EngineHost.Run(0.6f);
+        Assert.True(golem.GolemAnimator.GetBool("Mute_On") && golem.MuteEffect.isPlaying);
+        Assert.Equal(180, golem.Golem.transform.localEulerAngles.y);
+        golem.Golem.SendMessage("MuteParticle");
+        EngineHost.Step();
+        Assert.True(balcony.GetComponent<Animator>().GetBool("Falling"));
+
+        // Pause: a tap sends the golem off alone while Uri stays frozen.
+        LevelRig.DragTo(rig.Pause, golem.transform.position);
+        EngineHost.Run(0.6f);
+        Assert.False(golem.GolemAnimator.GetBool("Mute_On"));
+        Assert.Equal(golem.Golem.transform, rig.Pause.transform.parent);
+        Tap(rig.Pause.gameObject);
+        Assert.Equal(new[] { "10: 100%" }, AchievementTests.Reported());
+        (x, float uriX) = (golem.transform.position.x, Uri.position.x);
+        EngineHost.Run(1);
+        Assert.True(golem.transform.position.x > x + 2);
+        Assert.Equal(uriX, Uri.position.x);
+        Tap(rig.Pause.gameObject);
+        x = golem.transform.position.x;
+        EngineHost.Run(1);
+        Assert.Equal(x, golem.transform.position.x);
+        Assert.NotEqual(uriX, Uri.position.x);
+
+        // Exit: it rides on the golem, its door open.
+        LevelRig.DragTo(rig.Exit, golem.transform.position);
+        EngineHost.Run(0.6f);
+        Assert.True(rig.Exit.b_DoorOpen && rig.Exit.ExitDoor.activeSelf);
+        Assert.Equal(rig.UIRoot.transform, rig.Pause.transform.parent);
+        golem.WalkRight();
+        EngineHost.Run(0.6f);
+        (x, float exitX) = (golem.transform.position.x, rig.Exit.transform.position.x);
+        EngineHost.Run(1);
+        Assert.Equal(golem.transform.position.x - x, rig.Exit.transform.position.x - exitX, 3);
     }
 }
