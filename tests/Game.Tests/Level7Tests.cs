@@ -50,6 +50,9 @@ public class Level7Tests : EngineTest
 
     static void GolemTrigger(string name, float x) => Trigger(name, x).AddComponent<Level7_GolemEvent>();
 
+    Level7_NewButton Plate(float x, Level7_NewDoor door) =>
+        With<Level7_NewButton>(Trigger("Plate", x, -0.3f), b => (b.NewDoor, b.AM) = (door, am));
+
     static T With<T>(GameObject go, Action<T> wire) where T : MonoBehaviour
     {
         var script = go.AddComponent<T>();
@@ -292,5 +295,28 @@ public class Level7Tests : EngineTest
         (x, float exitX) = (golem.transform.position.x, rig.Exit.transform.position.x);
         EngineHost.Run(1);
         Assert.Equal(golem.transform.position.x - x, rig.Exit.transform.position.x - exitX, 3);
+    }
+
+    [Fact]
+    public void TheGolemAndUriPlatesOpenTheNewDoor()
+    {
+        Build(2);
+        GolemTrigger("Scene3Event1", 90);
+        var door = With<Level7_NewDoor>(new GameObject("NewDoor"), d => (d.Uri, d.Golem, d.Camera, d.AM, d.UICont) = (rig.Uri, golem, cam, am, rig.UI));
+        (door.Button1, door.Button2) = (Plate(80, door), Plate(100, door));
+        (door.Button1.b_UriDoor, door.Button2.b_GolemDoor) = (true, true);
+        With<Level7_ButtonOnComplete_3>(new GameObject("OnComplete3"), c => (c.Golem, c.NewButton) = (golem, door.Button1));
+        Until(() => golem.GolemAnimator.GetBool("Tutorial"));
+        rig.Uri.UnPauseMovement();
+        Until(() => door.Button1.transform.localPosition.y < -0.5f);
+        float x = Uri.position.x;
+        EngineHost.Run(1.1f);
+        Assert.True(golem.GolemAnimator.GetBool("Walk"));
+        Until(() => !golem.GolemAnimator.GetBool("Walk"));
+        Assert.True(golem.transform.position.x > 97);
+        Until(() => door.GolemDoor.transform.localPosition.y == -24);
+        Assert.Equal((8f, x), (door.UriDoor.transform.localPosition.y, Uri.position.x));
+        EngineHost.Run(0.6f);
+        Assert.True(Uri.position.x > x + 1 && golem.GolemAnimator.GetBool("Walk"));
     }
 }
