@@ -53,6 +53,15 @@ public class Level7Tests : EngineTest
     Level7_NewButton Plate(float x, Level7_NewDoor door) =>
         With<Level7_NewButton>(Trigger("Plate", x, -0.3f), b => (b.NewDoor, b.AM) = (door, am));
 
+    /// <summary>A part of the slot-mode mechanics; each of its colliders is the part's own box.</summary>
+    static T Part<T>(GameObject go) where T : MonoBehaviour
+    {
+        var box = go.AddComponent<BoxCollider>();
+        var part = go.AddComponent<T>();
+        foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(Collider))) f.SetValue(part, box);
+        return part;
+    }
+
     static T With<T>(GameObject go, Action<T> wire) where T : MonoBehaviour
     {
         var script = go.AddComponent<T>();
@@ -61,11 +70,11 @@ public class Level7Tests : EngineTest
         return script;
     }
 
-    /// <summary>A door in scene 1: a wall whose parent sits 5 up, so local y -3.8 blocks Uri and
-    /// local 4.5 clears him.</summary>
+    /// <summary>A door: a wall at local (10, -3.8, 6.5) in a slot placed so that it blocks Uri there
+    /// and clears him at local y 4.5.</summary>
     static GameObject Door(string name, float x)
     {
-        return LevelRig.Box(name, LevelRig.Child(name + "Slot", null, new Vector3(0, 5, 0)), new Vector3(x, 1.2f, 0), new Vector3(1, 6, 4), "Wall");
+        return LevelRig.Box(name, LevelRig.Child(name + "Slot", null, new Vector3(x - 10, 5, -6.5f)), new Vector3(x, 1.2f, 0), new Vector3(1, 6, 4), "Wall");
     }
 
     void Build(int stage = -1)
@@ -318,5 +327,154 @@ public class Level7Tests : EngineTest
         Assert.Equal((8f, x), (door.UriDoor.transform.localPosition.y, Uri.position.x));
         EngineHost.Run(0.6f);
         Assert.True(Uri.position.x > x + 1 && golem.GolemAnimator.GetBool("Walk"));
+    }
+
+    [Fact]
+    public void AResetSinceCheckPoint1RestoresScene1AndCostsTheAchievement()
+    {
+        Build();
+        PlayerPrefs.SetInt("OldUnlockedLevel", 6);
+        PlayerPrefs.SetInt("UnlockedLevel", 7);
+        EngineHost.Step();
+        Until(() => !scene1Events[1].activeSelf);
+        LevelRig.DragTo(rig.Mute, new Vector3(0, 2, 0));
+        EngineHost.Step();
+        Assert.True(muteDoor.b_DoorOpen);
+        Tap(rig.Reset.gameObject);
+        EngineHost.Run(2.1f);
+        Assert.Equal(new Vector3(10, -3.8f, 6.5f), door1.transform.localPosition);
+        Assert.False(muteDoor.b_DoorOpen);
+        Assert.True(Uri.position.x < -17);
+        EngineHost.Run(0.5f);
+        Assert.True(scene1Events.All(e => e.activeSelf));
+        Until(() => !scene1Events[0].activeSelf);
+        Assert.True(Uri.position.x < -10);
+        em.SendMessage("Scene9Event1");
+        ck.LoadLevel();
+        Assert.Empty(AchievementTests.Reported());
+        Assert.Equal(7, PlayerPrefs.GetInt("UnlockedLevel"));
+    }
+
+    [Fact]
+    public void EachLaterStagePlacesUriTheCameraAndTheGolem()
+    {
+        for (int stage = 3; stage <= 9; stage++)
+        {
+            EngineHost.Clear();
+            Build(stage);
+            EngineHost.Step();
+            bool placed = stage < 9;
+            Assert.Equal(placed ? (lc.CameraPosition[stage], lc.PlayerPosition[stage], lc.GolemPosition[stage]) : (new Vector3(0, 0, -10), new Vector3(0, 1, 0), new Vector3(60, 1.2f, 0)),
+                (cam.transform.position, Uri.position, golem.transform.position));
+            Assert.Equal(lc.Door.Select((d, i) => i != stage || stage > 7), lc.Door.Select(d => d.activeSelf));
+            Assert.Equal(placed, am.BGMusic.isPlaying);
+            EngineHost.Run(8);
+            Assert.Equal((placed, stage == 8), (golem.GolemAnimator.GetBool("Walk"), rig.UriAnimator.GetBool("Walking")));
+            Assert.Equal(stage == 8 ? 13 : 0, cam.TopBar.transform.localPosition.y);
+        }
+    }
+
+    [Fact]
+    public void TheGolemPausedOnADoorButtonHoldsTheDoorOpen()
+    {
+        Build(3);
+        GolemTrigger("Scene4Event1", 134);
+        var gate = With<Level7_Door>(Door("Gate", 150), d => (d.Uri, d.Camera, d.AM, d.DoorEndPosition) = (rig.Uri, cam, am, new Vector3(0, 4.5f, 0)));
+        gem.Scene4Button = With<Level7_DoorButton>(Trigger("DoorButton", 140, -0.3f), b => (b.Door, b.B_GolemButton) = (gate, true));
+        gem.Scene4DoorButton = Plate(200, null);
+        Until(() => rig.FaithBar.GetCurrentPages() == 3);
+        LevelRig.DragTo(rig.Pause, golem.transform.position);
+        EngineHost.Run(0.6f);
+        Tap(rig.Pause.gameObject);
+        Until(() => golem.transform.position.x > 140);
+        Assert.Equal(-3.8f, gate.transform.localPosition.y);
+        Tap(rig.Pause.gameObject);
+        EngineHost.Run(3.1f);
+        Assert.Equal(4.5f, gate.transform.localPosition.y);
+        Assert.True(rig.UriAnimator.GetBool("Walking"));
+    }
+
+    [Fact]
+    public void UrisPlateSinksThePillarsAndSendsTheGolemOn()
+    {
+        Build(4);
+        var plate = Plate(176, null);
+        var pillars = Enumerable.Range(0, 4).Select(i => With<Level7_Pillar>(new GameObject("Pillar" + i), p =>
+            (p.TopPostion, p.EndPosition, p.speed, p.B_StartTween, p.AM) = (new Vector3(0, 3, 0), new Vector3(0, -9, 0), 1, true, am))).ToArray();
+        With<Level7_ButtonOnComplete_5>(new GameObject("OnComplete5"), c =>
+            (c.Pillar_1, c.Pillar_2, c.Pillar_3, c.Pillar_4, c.Golem, c.Camera, c.NewButton, c.AM) = (pillars[0], pillars[1], pillars[2], pillars[3], golem, cam, plate, am));
+        Until(() => golem.GolemAnimator.GetBool("Walk"));
+        golem.StopMove();
+        rig.Uri.UnPauseMovement();
+        Until(() => !rig.UriAnimator.GetBool("Walking"));
+        EngineHost.Run(1.1f);
+        Assert.True(pillars.All(p => p.transform.localPosition.y == -9));
+        EngineHost.Run(3.8f);
+        Assert.False(golem.GolemAnimator.GetBool("Walk"));
+        EngineHost.Run(0.2f);
+        Assert.True(golem.GolemAnimator.GetBool("Walk"));
+    }
+
+    [Fact]
+    public void ARotatingPlatformTurnsUrisWorld()
+    {
+        Build(5);
+        var platform = With<Level7_RotatePlatform>(Trigger("Rotate", 224), p => (p.Uri, p.Golem, p.Rotation, p.Type, p.AM, p._camera) = (rig.Uri, golem, new Vector3(0, 0, 90), 1, am, cam));
+        EngineHost.Step();
+        rig.Uri.UnPauseMovement();
+        Until(() => Uri.parent == platform.transform);
+        Assert.False(rig.Uri.GetRotateWorldStatus());
+        Until(() => Uri.parent == null);
+        Assert.Equal(90, platform.transform.localEulerAngles.z);
+        Assert.True(rig.Uri.GetRotateWorldStatus() && golem.GolemAnimator.GetBool("Walk"));
+    }
+
+    [Fact]
+    public void SlotModeDropsSetThePlatformPatterns()
+    {
+        Build(6);
+        var m = With<Level7_Mechanics>(new GameObject("Mechanics"), x => (x.Camera, x.UICont, x.Golem) = (cam, rig.UI, golem));
+        (_, _, _) = (Part<Level7_Platform>(m.Object1), Part<Level7_Platform>(m.Object2), Part<Level7_PlatformCheckingArea>(m.Object3));
+        (m.Object4Checking1, m.Object4Checking2) = (Part<Level7_PlatformCheckingArea>(m.Object4), Part<Level7_PlatformCheckingArea>(new GameObject("Checking2")));
+        golem.Mechanics = m;
+        GolemTrigger("Scene7Event1", 280);
+        var slot = With<Level7_Mechanics_Mute>(Trigger("MuteSlot", 300, 8), x => (x.Mute, x.Mechanics, x.SnapPositionIphone) = (rig.Mute, m, new Vector3(-8, 9.5f, 1)));
+        foreach (float x in new[] { 266f, 272 }) LevelRig.Box("Wall", null, new Vector3(x, 1, 0), new Vector3(1, 6, 4), "Wall");
+        var plate = Plate(270, null);
+        plate.gameObject.SetActive(false);
+        With<Level7_ButtonOnComplete_7>(new GameObject("OnComplete7"), c => (c.Mechanics, c.Golem, c.NewButton, c.Uri) = (m, golem, plate, rig.Uri.gameObject));
+
+        Until(() => golem.GolemAnimator.GetBool("Slot") && rig.FaithBar.GetCurrentPages() == 3);
+        LevelRig.DragTo(rig.Pause, golem.transform.position);
+        EngineHost.Run(1.1f);
+        Assert.Equal((new Vector3(-0.5f, -2, 0), new Vector3(1, -5, 0)), (m.Object1.transform.localPosition, m.Object4.transform.localPosition));
+        Assert.Contains("SPause", EngineHost.Triggers(golem.GolemAnimator));
+        EngineHost.Run(0.5f);
+        Assert.Equal(rig.UIRoot.transform, rig.Pause.transform.parent);
+        LevelRig.DragTo(rig.Mute, slot.transform.position);
+        EngineHost.Run(1.1f);
+        Assert.Equal((new Vector3(0.6f, 6, 0), new Vector3(9.4f, -4.8f, 0)), (m.Object1.transform.localPosition, m.Object4.transform.localPosition));
+
+        plate.gameObject.SetActive(true);
+        Until(() => !golem.GolemAnimator.GetBool("Slot"));
+        EngineHost.Run(1.1f);
+        Assert.Equal(-12.79f, m.Object1.transform.localPosition.y, 4);
+        Assert.True(golem.GolemAnimator.GetBool("Walk"));
+    }
+
+    [Fact]
+    public void AFloatingPlatformDropsTwoSecondsAfterUriLandsLessPausedTime()
+    {
+        Build(7);
+        var platform = With<Level7_FloatingPlatform>(Trigger("Floating", 320, -0.3f), p => { });
+        EngineHost.Step();
+        rig.Uri.UnPauseMovement();
+        EngineHost.Run(1.5f);
+        platform.Pause();
+        EngineHost.Run(3);
+        Assert.True(platform.transform.position.y > -1);
+        platform.Unpause();
+        EngineHost.Run(1.7f);
+        Assert.Equal(-38.8f, platform.transform.position.y);
     }
 }
