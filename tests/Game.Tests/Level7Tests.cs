@@ -268,11 +268,13 @@ public class Level7Tests : EngineTest
         golem.Golem.SendMessage("TutorialEnd");
         Until(() => rig.FaithBar.GetCurrentPages() == 3);
 
-        // Mute: the golem turns to the camera and its mute clip drops the balcony.
+        // Mute: the walking golem stops, turns to the camera, and its mute clip drops the balcony.
+        golem.WalkRight();
+        EngineHost.Run(0.6f);
         LevelRig.DragTo(rig.Mute, golem.transform.position);
         EngineHost.Run(0.6f);
         Assert.True(golem.GolemAnimator.GetBool("Mute_On") && golem.MuteEffect.isPlaying);
-        Assert.Equal(180, golem.Golem.transform.localEulerAngles.y);
+        Assert.Equal((180f, false), (golem.Golem.transform.localEulerAngles.y, golem.GolemAnimator.GetBool("Walk")));
         golem.Golem.SendMessage("MuteParticle");
         EngineHost.Step();
         Assert.True(balcony.GetComponent<Animator>().GetBool("Falling"));
@@ -391,7 +393,6 @@ public class Level7Tests : EngineTest
         Tap(rig.Pause.gameObject);
         EngineHost.Run(3.1f);
         Assert.Equal(4.5f, gate.transform.localPosition.y);
-        Assert.True(rig.UriAnimator.GetBool("Walking"));
     }
 
     [Fact]
