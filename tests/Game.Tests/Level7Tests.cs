@@ -136,6 +136,7 @@ public class Level7Tests : EngineTest
         });
         balcony = With<Level7_FallingBalcony>(LevelRig.Sprite("Balcony", null, new Vector3(100, 5, 0)), b => (b.Uri, b.UriObject, b.AM) = (rig.Uri, rig.Uri.gameObject, am));
         balcony.gameObject.AddComponent<Animator>();
+        ck.Balcony = balcony;
         var escalator = With<Level7_Escalator>(new GameObject("Escalator"), e => (e.Camera, e.Uri, e.Golem, e.AM) = (cam, rig.UriAnimator, golem.GolemAnimator, am));
         gem = With<Level7_GolemEventManager>(new GameObject("GolemEventManager") { tag = "GolemEventManager" }, m =>
             (m.Golem, m.GolemAnimation, m.GolemAnimator, m.UIcont, m.Camera, m.Escalator, m.FallingBalcony) = (golem, golemAnimation, golem.GolemAnimator, rig.UI, cam, escalator, balcony));
@@ -255,15 +256,17 @@ public class Level7Tests : EngineTest
     {
         Build(2);
         GolemTrigger("Scene3Event1", 92);
+        Trigger("CheckPoint3", 76.5f).AddComponent<CheckPoint>();
+        ck.FinalDoor_3 = With<Level7_NewDoor>(new GameObject("NewDoor"), d => (d.Button1, d.Button2) = (Plate(200, d), Plate(210, d)));
         LevelRig.Box("Wall", null, new Vector3(70, 1, 0), new Vector3(1, 6, 4), "Wall");
         LevelRig.Box("Wall", null, new Vector3(86, 1, 0), new Vector3(1, 6, 4), "Wall");
         EngineHost.Step();
         Assert.Equal((new Vector3(96, 0, -10), new Vector3(76, 1, 0), new Vector3(82, 1.2f, 0)), (cam.transform.position, Uri.position, golem.transform.position));
         Assert.True(am.BGMusic.isPlaying);
         Until(() => golem.GolemAnimator.GetBool("Tutorial"));
-        float x = golem.transform.position.x;
+        float stop = golem.transform.position.x, x;
         EngineHost.Run(1);
-        Assert.Equal(x, golem.transform.position.x);
+        Assert.Equal(stop, golem.transform.position.x);
         Until(() => rig.MainCamera.orthographicSize <= 7.1f);
         golem.Golem.SendMessage("TutorialEnd");
         Until(() => rig.FaithBar.GetCurrentPages() == 3);
@@ -306,6 +309,14 @@ public class Level7Tests : EngineTest
         (x, float exitX) = (golem.transform.position.x, rig.Exit.transform.position.x);
         EngineHost.Run(1);
         Assert.Equal(golem.transform.position.x - x, rig.Exit.transform.position.x - exitX, 3);
+
+        // A reset after CheckPoint3 puts the golem back where its trigger stopped it, the exit back
+        // in the UI and the balcony up.
+        Tap(rig.Reset.gameObject);
+        EngineHost.Run(2.5f);
+        Assert.Equal(stop, golem.transform.position.x);
+        Assert.Equal(rig.UIRoot.transform, rig.Exit.transform.parent);
+        Assert.False(balcony.GetComponent<Animator>().GetBool("Falling"));
     }
 
     [Fact]
