@@ -219,6 +219,7 @@ public class Level2Tests : EngineTest
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockedLevel"));
         EngineHost.Run(4.9f);
         Assert.Empty(EngineHost.SceneLoads);
+        Assert.Equal(24.5f, s.Horse.transform.position.z, 0);
         EngineHost.Run(0.2f);
         Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
     }
@@ -278,14 +279,14 @@ public class Level2Tests : EngineTest
         Assert.True(uri.b_Die);
         Assert.True(s.Audio.SFX[0].isPlaying);
         Tap(s.Rig.Reset.gameObject);
-        var pitGuard = X(s.PitGuard);
-        EngineHost.Run(1f);
-        Assert.NotEqual(pitGuard, X(s.PitGuard));
         Assert.False(guard.GetComponent<BoxCollider>().enabled);
-        EngineHost.Run(1.1f);
+        Assert.True(Until(() => !uri.b_Die, 2.1f));
         Assert.Equal(new Vector3(30, 1, 5), uri.transform.position);
         Assert.Equal(new Vector3(40, 1, 5), guard.transform.position);
         Assert.False(guard.animator.GetBool("Hit"));
+        // The first scene's pit guard was neither put back nor stopped: it patrols on.
+        Assert.NotEqual(-3f, X(s.PitGuard));
+        Assert.InRange(X(s.PitGuard), -3.45f, -2.55f);
         EngineHost.Run(0.3f);
         Assert.True(guard.GetComponent<BoxCollider>().enabled);
     }
@@ -310,5 +311,103 @@ public class Level2Tests : EngineTest
         Assert.True(Until(() => !guard.animator.GetBool("Walk"), 2));
         Assert.Equal(40f, X(guard), 0);
         Assert.False(uri.b_Die);
+    }
+
+    [Fact]
+    public void ResumedInTheCinematicUriWalksOnWithoutTheUI()
+    {
+        var s = Level2Scene.Build(3);
+        var uri = s.Rig.Uri;
+        EngineHost.Step();
+        Assert.Equal(new Vector3(76, 1, 5), uri.transform.position);
+        Assert.Equal(new Vector3(96, 0, -15), s.Camera.transform.position);
+        Assert.Equal(new Vector3(96, 8, 1.7f), s.Background.transform.position);
+        EngineHost.Run(6.4f);
+        Assert.Equal(76f, X(uri));
+        Assert.Equal(22f, X(s.Moon), 0);
+        Assert.True(s.Audio.CinematicMusic.volume > 0.5f);
+        Assert.Equal(13f, s.Camera.TopBar.transform.localPosition.y);
+        EngineHost.Run(1f);
+        Assert.True(X(uri) > 78);
+        Assert.Equal(0, s.Rig.FaithBar.GetCurrentPages());
+    }
+
+    [Fact]
+    public void ResumedInTheLastSceneTheThirdCheckpointWaitsForTheFade()
+    {
+        var s = Level2Scene.Build(4);
+        s.Checkpoints.Step = new[] { 3, 3, 5, 3 };
+        var checkPoint = s.Level.CheckPoint[4];
+        EngineHost.Step();
+        Assert.Equal(new Vector3(126, 1, 5), s.Rig.Uri.transform.position);
+        Assert.Equal(new Vector3(144, 0, -15), s.Camera.transform.position);
+        Assert.Equal(new Vector3(110, 8, 1.7f), s.Background.transform.position);
+        Assert.Equal(13.45f, s.Rig.MainCamera.orthographicSize);
+        Assert.False(checkPoint.activeSelf);
+        Assert.True(Until(() => checkPoint.activeSelf, 7));
+        EngineHost.Step();
+        Assert.False(checkPoint.activeSelf);
+        Assert.Equal(5, s.Rig.FaithBar.TotalPages);
+        Assert.Equal(28f, X(s.Moon), 0);
+    }
+
+    [Fact]
+    public void OnIphoneXTheLastSceneIsWiderLiveAndWhenResumed()
+    {
+        var s = Level2Scene.Build(3);
+        PlayerPrefs.SetString("ScreenSize", "IphoneX");
+        EngineHost.Step();
+        Assert.Equal(11f, s.Rig.MainCamera.orthographicSize);
+        s.Rig.EventManager.SendMessage("Event4");
+        Assert.Equal(13f, s.Rig.UICamera.orthographicSize);
+        EngineHost.Run(3f);
+        Assert.InRange(s.Rig.MainCamera.orthographicSize, 12.99f, 13f);
+
+        EngineHost.Clear();
+        s = Level2Scene.Build(4);
+        PlayerPrefs.SetString("ScreenSize", "IphoneX");
+        EngineHost.Step();
+        Assert.Equal(13f, s.Rig.MainCamera.orthographicSize);
+        Assert.Equal(13f, s.Rig.UICamera.orthographicSize);
+    }
+
+    [Fact]
+    public void TheHorseLeavesAHigherUnlockedLevelAlone()
+    {
+        var s = Level2Scene.Build(4);
+        PlayerPrefs.SetInt("OldUnlockedLevel", 2);
+        PlayerPrefs.SetInt("UnlockedLevel", 5);
+        EngineHost.Step();
+        s.Horse.gameObject.SendMessage("animatorstart");
+        EngineHost.Run(5.1f);
+        Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void TheCinematicControllerStartsTheOpeningOnceThoughAskedEveryFrame()
+    {
+        var s = Level2Scene.Build(1);
+        var c = new GameObject("Cinematic").AddComponent<Level2_CinematicController>();
+        (c.B_Cinematic1, c.UICont, c.Title, c.PlayerAnimator) = (true, s.Rig.UI, s.Title, s.Rig.UriAnimator);
+        s.Rig.UriAnimator.SetBool("Level2Cinematic", true);
+        EngineHost.Run(2.9f);
+        Assert.True(c.B_Cinematic1);
+        EngineHost.Run(2f);
+        Assert.False(c.B_Cinematic1);
+        Assert.Equal(new[] { "LV2Cinematic1" }, EngineHost.Triggers(s.Rig.UriAnimator));
+        Assert.False(s.Rig.UriAnimator.GetBool("Level2Cinematic"));
+        Assert.Equal(0f, Alpha(s.Rig.Fade.gameObject), 2);
+    }
+
+    [Fact]
+    public void TheMuteButtonMutesTheMusic()
+    {
+        var s = Level2Scene.Build(1);
+        EngineHost.Step();
+        Tap(s.Rig.Mute.gameObject);
+        Assert.True(s.Audio.BGMusic.mute);
+        Tap(s.Rig.Mute.gameObject);
+        Assert.False(s.Audio.BGMusic.mute);
     }
 }
