@@ -419,7 +419,7 @@ public class StagePickerTests : EngineTest
 public class LocalisedArtTests : EngineTest
 {
     /// <summary>Gives every public field of type T a new T named after the field.</summary>
-    public static void Fill<T>(object target, Func<T> make) where T : UnityEngine.Object
+    internal static void Fill<T>(object target, Func<T> make) where T : UnityEngine.Object
     {
         foreach (var f in target.GetType().GetFields())
             if (f.FieldType == typeof(T))
