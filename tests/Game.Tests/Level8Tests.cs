@@ -1,0 +1,281 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The Level8 scene (build index 8). Saved stage n puts Uri at X[n] (row y 1; stage 6 on the upper
+/// row, y 37; stage 12 in the tree) inside checkpoint n, named CheckPoint(n+1) up to stage 3 and
+/// CheckPoint(n) from stage 5 (stage 4 has none). Scene 1: the escalator shaft at x 0, the switch
+/// over x 4..28, the gate at 31; scene 2: the roots at 54 and 66; the infinity doors land Uri on a
+/// lower floor; scene 5: the branch at 242, the plant's launcher at 256, the elevator at 264/268
+/// up to the upper row, where the music platform waits at 256 under the three mummy birds.
+/// </summary>
+public class Level8Scene
+{
+    public static readonly float[] X = { 0, 44, 84, 140, 188, 236, 262, 300, 340, 380, 420, 460, 166 };
+    public static float Y(int n) => n == 6 ? 37 : n == 12 ? 98.5f : 1;
+    public LevelRig Rig;
+    public Level8_LevelController Controller;
+    public Level8_EventManager Events;
+    public Level8_CheckPointManager Checkpoints;
+    public Level8_CameraAnimation Cam;
+    public Level8_AudioManager Audio;
+    public Level8_UriAnimation Model;
+    public Level8_DoorSwitch Switch;
+    public Level8_Root1 Root1;
+    public Level8_Root2 Root2;
+    public Level8_InfinityLevel Infinity;
+    public Level8_Branch1 Branch;
+    public Level8_Branch1_Animation BranchClip;
+    public Level8_GrowingPlant Plant;
+    public Level8_GrappingPlanAnimation Launcher;
+    public Level8_MummyBird[] Birds = new Level8_MummyBird[3];
+    public Level8_MusicPlatform MusicPlatform;
+    public Level8_UriAnimationWithBird WithBird;
+    public Level8_MummyBird3 Singer;
+    public Level8_Lotus Lotus;
+    public Level8_Symbol Symbol;
+    public Level8_LotusGirl Girl;
+    public Level8_LotusEntrance Entrance;
+    public GameObject Escalator;
+    public GameObject[] Points = new GameObject[12];
+
+    public static Level8Scene Build()
+    {
+        var s = new Level8Scene();
+        var rig = s.Rig = LevelRig.Build<Level8_UriAnimation>();
+        var m = s.Model = (Level8_UriAnimation)rig.UriModel;
+        GameObject uri = rig.Uri.gameObject;
+        uri.transform.position = new Vector3(0, 13.7f, 0);
+        rig.UI.gameObject.AddComponent<Camera>(); // the UIController sits on the UI camera
+        Floor("Ground", 250, -0.5f, 497);
+        Floor("Lower", 95, -12, 60);
+        Floor("Upper", 233.25f, 35.5f, 66.5f);
+        Floor("Tree", 180, 97, 60);
+        LevelRig.Box("TreeWall", null, new Vector3(200, 100, 0), new Vector3(1, 4, 40), "Wall");
+
+        var cam = new GameObject("Camera");
+        cam.transform.position = new Vector3(0, 0, -10);
+        rig.MainCamera.transform.parent = cam.transform;
+        var ca = s.Cam = cam.AddComponent<Level8_CameraAnimation>();
+        var am = s.Audio = new GameObject("AudioManager").AddComponent<Level8_AudioManager>();
+        am.Mute = rig.Mute;
+        var cp = s.Checkpoints = rig.CheckpointManager.AddComponent<Level8_CheckPointManager>();
+        var em = s.Events = rig.EventManager.AddComponent<Level8_EventManager>();
+        em.CS = rig.EventManager.AddComponent<CloundSave>();
+        (ca.MainCamera, ca.UICont, ca.PlayerAnimator, ca.CK) = (rig.MainCamera, rig.UI, rig.UriAnimator, cp);
+        (em.Player, em.PlayerAnimator, em.UICont, em.Camera, em.CameraAnimation, em.level8camera, em.AM, em.UICamera, em.Achivement) =
+            (uri, rig.UriAnimator, rig.UI, ca, ca, ca, am, rig.UICamera, rig.Achievement);
+        (cp.UICont, cp.Player, cp.Step, cp.CameraAnimation) = (rig.UI, rig.Uri, Enumerable.Repeat(4, 11).ToArray(), ca);
+        for (int n = 0; n < 12; n++)
+            if (n == 4) s.Points[n] = new GameObject("Stage4");
+            else (s.Points[n] = Trigger("CheckPoint" + (n < 4 ? n + 1 : n), X[n], Y(n) + 1, n == 6 ? 14 : 1)).AddComponent<CheckPoint>();
+        s.Points[0].SetActive(false);
+        s.Points[6].SetActive(false);
+
+        var lc = s.Controller = new GameObject("LevelController").AddComponent<Level8_LevelController>();
+        (lc.UICont, lc.Uri, lc.UriAnimator, lc.Camera, lc.Maincamera, lc.UIcamera, lc.CK, lc._level, lc.CameraAnimation, lc.AM) =
+            (rig.UI, uri, rig.UriAnimator, cam, rig.MainCamera, rig.UICamera, cp, 6, ca, am);
+        lc.CheckPoint = s.Points;
+        lc.PlayerPosition = X.Select((x, n) => new Vector3(x, Y(n), 0)).ToArray();
+        lc.CameraPosition = X.Select((x, n) => new Vector3(x, Y(n) - 1, -10)).ToArray();
+        var title = new GameObject("ChapterTitle").AddComponent<ChapterTitle>();
+        (title.LevelController, lc.Title) = (lc, title);
+        var shaft = new GameObject("Shaft");
+        shaft.transform.position = new Vector3(0, 12.7f, 0);
+        lc.Escalator = s.Escalator = LevelRig.Child("Escalator", shaft, Vector3.zero);
+        LevelRig.Box("Step", s.Escalator, new Vector3(0, 12.2f, 0), new Vector3(3, 1, 40));
+        var le = s.Entrance = lc.LotusEntrance = em.LotusEntrance = new GameObject("LotusEntrance").AddComponent<Level8_LotusEntrance>();
+        le.StartPosition = Enumerable.Range(0, 8).Select(i => new Vector3(200 + 40 * i, 10, 0)).ToArray();
+
+        var sw = s.Switch = cp.DoorSwitch = em.doorswtich = Trigger("Switch", 16, 2, 24).AddComponent<Level8_DoorSwitch>();
+        (sw.Camera, sw.AM) = (ca, am);
+        var gate = new GameObject("Gate");
+        gate.transform.position = new Vector3(31, 3, 0);
+        sw.TopGate = LevelRig.Box("TopGate", gate, new Vector3(31, 3, 0), new Vector3(1, 6, 40), "Wall");
+        sw.BtmGate = LevelRig.Box("BtmGate", gate, new Vector3(31, 3, 0), new Vector3(1, 1, 1), "Untagged", 0, true);
+        var dg = LevelRig.Box("DoorGate", sw.TopGate, new Vector3(31, 3, 0), new Vector3(3, 6, 40), "Untagged", 0, true).AddComponent<Level8_DoorGate>();
+        (dg.UICont, dg.Switch, dg.Top, dg.Btm) = (rig.UI, sw, sw.TopGate.GetComponent<BoxCollider>(), sw.BtmGate.GetComponent<BoxCollider>());
+        EventAt("Scene1_Event1", 38);
+        EventAt("Scene2_Event1", 76);
+        var r1 = s.Root1 = cp.Root1 = Trigger("Root1", 54, 2, 8).AddComponent<Level8_Root1>();
+        var r2 = s.Root2 = cp.Root2 = Trigger("Root2", 66, 2, 8).AddComponent<Level8_Root2>();
+        (r1.Uri, r1.AM, r2.Uri, r2.AM) = (rig.Uri, am, rig.Uri, am);
+        var inf = s.Infinity = em.InfinityLevel = cp.Infinitylevel = new GameObject("Infinity").AddComponent<Level8_InfinityLevel>();
+        (inf.Uri, inf.EM, inf.AM) = (uri, em, am);
+
+        var br = s.Branch = Trigger("Branch", 242, 2, 2).AddComponent<Level8_Branch1>();
+        var clip = s.BranchClip = cp.Branch1 = new GameObject("BranchClip").AddComponent<Level8_Branch1_Animation>();
+        var plant = s.Plant = cp.GrowingPlant = new GameObject("Plant").AddComponent<Level8_GrowingPlant>();
+        var launcher = LevelRig.Box("Launcher", null, new Vector3(256, 2.5f, 0), new Vector3(0.2f, 0.2f, 8), "Untagged", 0, true);
+        launcher.transform.localScale = new Vector3(3, 3, 5);
+        s.Launcher = launcher.AddComponent<Level8_GrappingPlanAnimation>();
+        (clip.GrowingPlant, clip.AM, plant.Collider, s.Launcher.Uri) = (plant, am, launcher, rig.Uri);
+        var open = Trigger("ElevatorOpen", 264).AddComponent<Level8_ElavatorOpen>();
+        (open.Uri, open.UICont, open.Scene) = (rig.Uri, rig.UI, 6);
+        var lift = LevelRig.Box("Lift", null, new Vector3(268, -0.5f, 0), new Vector3(3, 1, 40));
+        var ep = Trigger("ElevatorPlatform", 268).AddComponent<Level8_ElavatorPlatform>();
+        (ep.Uri, ep.Platform, ep.CameraAnimation, ep.CheckPoint, ep.Type, ep.EndPosition, ep.InitialPosition) =
+            (uri, lift, ca, s.Points[6], 1, new Vector3(268, 35.5f, 0), lift.transform.position);
+
+        var ride = new GameObject("MusicRig");
+        ride.transform.position = new Vector3(256, 36, 0);
+        var deck = LevelRig.Box("Platform", ride, new Vector3(256, 35.5f, 0), new Vector3(3, 1, 40));
+        var mpo = LevelRig.Box("MusicPlatform", ride, new Vector3(256, 38, 0), new Vector3(1, 4, 40), "Untagged", 0, true);
+        var mp = s.MusicPlatform = cp.MusicPlatform = mpo.AddComponent<Level8_MusicPlatform>();
+        (mp.Platform, mp.Uri, mp.Dectetion, mp.UICont, mp.InitialPosiiton) = (deck, uri, mpo.GetComponent<BoxCollider>(), rig.UI, ride.transform.position);
+        mpo.SetActive(false);
+        lc.MusicPlatform = open.MusicPlatform = mpo;
+        for (int i = 0; i < 3; i++)
+        {
+            var b = s.Birds[i] = LevelRig.Box("MummyBird" + i, null, new Vector3(256 - 6 * i, 44, 0), new Vector3(3, 3, 40), "Untagged", 0, true).AddComponent<Level8_MummyBird>();
+            (b.Mute, b.MusicPlatform, b.MusicPlatformPosition, b.CurrentBird, b.AM, b.SnapPositionIphone) = (rig.Mute, mp, 250 - 6 * i, i + 1, am, new Vector3(-6 - 6 * i, 8, 1));
+        }
+        (cp.Mummybird1, cp.Mummybird2, cp.Mummybird3) = (s.Birds[0], s.Birds[1], s.Birds[2]);
+
+        var carry = LevelRig.Child("UriWithBird", uri, Vector3.zero);
+        var wb = s.WithBird = carry.AddComponent<Level8_UriAnimationWithBird>();
+        em.AnimatorUriWithBird = carry.AddComponent<Animator>();
+        carry.SetActive(false);
+        var baby = new GameObject("BirdWithBaby");
+        var sing = s.Singer = LevelRig.Child("Singer", baby, Vector3.zero).AddComponent<Level8_MummyBird3>();
+        baby.SetActive(false);
+        (wb.Uri, wb.UriWithBird, wb.UriMovment, wb.BirdWithBaby) = (m.gameObject, carry, rig.Uri, baby);
+        (em.Uri, em.UriWithBird, cp.Uri, cp.UriWithBird) = (m.gameObject, carry, m.gameObject, carry);
+        (sing.UICont, sing.Uri, sing.AM) = (rig.UI, rig.Uri, am);
+        em.Event4 = sing.Event4 = new GameObject("Event4");
+
+        var lotus = s.Lotus = LevelRig.Sprite("TreeLotus", null, new Vector3(170, 100, 17)).AddComponent<Level8_Lotus>();
+        var sym = s.Symbol = lotus.Symbol = new GameObject("Symbol").AddComponent<Level8_Symbol>();
+        var girl = s.Girl = LevelRig.Sprite("LotusGirl", null, new Vector3(190, 99, 17)).AddComponent<Level8_LotusGirl>();
+        var girlAnimator = girl.gameObject.AddComponent<Animator>();
+        var sky = LevelRig.Sprite("Sky", null, Vector3.zero).GetComponent<SpriteRenderer>();
+        var black = LevelRig.Sprite("Black", null, Vector3.zero);
+        black.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+        (lotus.Camera, lotus.UriAnimator, lotus.UICont, lotus.YellowSky, lotus.Sky, lc.Sky, m.Sky) = (ca, rig.UriAnimator, rig.UI, new Sprite(), sky, sky, sky);
+        (girl.Lotus, girl.Uri, m.LotusTree, m.TreeSceneLotus, lc.TreeSceneLotus) = (lotus.gameObject, uri, lotus, lotus, lotus);
+        (m.LotusGirl, ca.LostusGirl, em.LotusGirl, m.FadeFilter, ca.FadeFilter) = (girlAnimator, girlAnimator, girlAnimator, black, black);
+        (m.Camera, m.MainCamera, m.Uri, m.CameraAnimation, m.AM) = (cam, rig.MainCamera, uri, ca, am);
+        LevelRig.Fill(lc, title, ca, am, em, cp, sw, r1, r2, inf, br, clip, plant, s.Launcher, open, ep, mp, s.Birds[0], s.Birds[1], s.Birds[2], wb, sing, lotus, sym, girl, m);
+        return s;
+    }
+
+    static void Floor(string name, float x, float y, float width) =>
+        LevelRig.Box(name, null, new Vector3(x, y, 0), new Vector3(width, 1, 40));
+
+    static GameObject Trigger(string name, float x, float y = 2, float width = 1) =>
+        LevelRig.Box(name, null, new Vector3(x, y, 0), new Vector3(width, 4, 40), "Untagged", 0, true);
+
+    static void EventAt(string name, float x) => Trigger(name, x).AddComponent<Event>().Player = true;
+}
+
+public class Level8Tests : EngineTest
+{
+    [Fact]
+    public void TheEscalatorSwitchRootsDoorsBirdAndLotusBringUriToTheCredits()
+    {
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri;
+        var anim = s.Rig.UriAnimator;
+        EngineHost.Step();
+        Assert.Equal(8, PlayerPrefs.GetInt("Lastplaylevel"));
+        Assert.Same(s.Escalator.transform, uri.transform.parent);
+        Assert.Equal(5f, s.Rig.MainCamera.orthographicSize);
+        RunUntil(() => uri.transform.parent == null, 15);
+        EngineHost.Step();
+        Assert.False(s.Points[0].activeSelf);
+        Near(new Vector3(0, 1, 0), uri.transform.position);
+        Assert.Equal(4, s.Rig.FaithBar.TotalPages);
+
+        RunUntil(() => s.Switch.TopGate.transform.localPosition.y > 0, 30);
+        Assert.True(s.Rig.MainCamera.orthographicSize > 13.44f);
+        RunUntil(() => PlayerPrefs.GetInt("Level8") == 1, 20);
+        Assert.True(uri.transform.position.x > 31 && s.Switch.PassLevel);
+        Assert.Equal(1, NPBinding.CloudServices.GetDouble("Level8"));
+        RunUntil(() => s.Audio.SFX[3].isPlaying, 20);
+        Assert.False(anim.GetBool("Walking"));
+        RunUntil(() => PlayerPrefs.GetInt("Level8") == 2, 20);
+        RunUntil(() => s.Root2.Root2.GetBool("GoUp"));
+        Assert.True(s.Root1.Root1.GetBool("GoDown"));
+        RunUntil(() => !s.Points[2].activeSelf);
+
+        foreach (var door in new[] { "Scene3_Event3", "Scene3_Event5", "Scene3_Event2", "Scene3_Event5", "Scene3_Event4" })
+        {
+            s.Events.SendMessage(door);
+            EngineHost.Run(1f);
+        }
+        Assert.True(s.Infinity.Bird3.GetComponent<Animator>().GetBool("Fly"));
+        RunUntil(() => PlayerPrefs.GetInt("Level8") == 3);
+        Near(new Vector3(75, 27, -40), s.Infinity.Bird3.transform.localPosition);
+        foreach (var (e, stage) in new[] { ("Event9", 4), ("Scene5_Event4", 4), ("Scene5_Event2", 5), ("Scene6_Event1", 7), ("Scene7_Event1", 8), ("Scene9_Event1", 10), ("Scene10_Event2", 11) })
+        {
+            s.Events.SendMessage(e);
+            Assert.Equal(stage, PlayerPrefs.GetInt("Level8"));
+        }
+
+        s.Events.SendMessage("Scene11_Event1");
+        Assert.False(s.Model.gameObject.activeSelf);
+        Assert.True(s.Events.AnimatorUriWithBird.GetBool("PitBird"));
+        s.Events.SendMessage("Scene11_Event2");
+        Assert.Contains("6: 100%", Achieved());
+        Assert.True(s.Events.Event4.activeSelf && s.Events.AnimatorUriWithBird.GetBool("PutBird"));
+        s.WithBird.SendMessage("PutBirdEnd");
+        Assert.True(s.Model.gameObject.activeSelf && !s.WithBird.gameObject.activeSelf);
+        EngineHost.Run(3.1f);
+        Assert.Equal(-116f, s.Singer.MusicPlatform.transform.localPosition.x, 2);
+        Assert.False(s.Events.Event4.activeSelf);
+        EngineHost.Run(1.1f);
+        Assert.True(anim.GetBool("Walking"));
+        s.Events.SendMessage("Scene11_Event3");
+        Assert.Equal(12, NPBinding.CloudServices.GetDouble("Level8"));
+
+        s.Model.SendMessage("ClimbEnd");
+        EngineHost.Run(3.1f);
+        Near(new Vector3(166, 98.5f, 17), uri.transform.position);
+        EngineHost.Run(3f);
+        Assert.True(s.Audio.Pre_Credit.isPlaying);
+        Assert.Equal(new[] { "LV8Cinematic9", "LV8Cinematic3", "LV8Cinematic4" }, EngineHost.Triggers(anim).Where(t => t.StartsWith("LV8")));
+        s.Model.SendMessage("LotusMove");
+        EngineHost.Run(2.1f);
+        Assert.Same(s.Lotus.Parent.transform, s.Lotus.transform.parent);
+        s.Model.SendMessage("Tree_1End");
+        RunUntil(() => s.Controller.TreeSceneLotus.Camera.LostusGirl.GetBool("Saw"), 15);
+        s.Girl.SendMessage("UriMoveIn");
+        s.Girl.SendMessage("LotusFly");
+        RunUntil(() => EngineHost.Triggers(anim).Contains("LV8Cinematic7"), 20);
+        Assert.Equal(Vector3.zero, s.Symbol.Mute.transform.localScale);
+        RunUntil(() => EngineHost.Triggers(anim).Contains("LV8Cinematic8"), 15);
+        EngineHost.Run(6f);
+        s.Model.SendMessage("LotusFlow");
+        RunUntil(() => EngineHost.SceneLoads.Count > 0, 40);
+        Assert.Equal(7, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 9 }, EngineHost.SceneLoads);
+        Assert.Equal(new[] { 1, 2, 3, 4, 6, 5, 7, 8, 10, 11, 12 }.Select(n => "Pass7-" + n), EngineHost.AnalyticsEvents);
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) =>
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
+
+    static void Drop(UIBaseClass button, Component at)
+    {
+        LevelRig.DragTo(button, at.transform.position);
+        EngineHost.Step();
+    }
+
+    static void RunUntil(Func<bool> done, float seconds = 10)
+    {
+        for (float t = 0; !done(); t += EngineHost.FrameTime)
+        {
+            Assert.True(t < seconds, "timed out");
+            EngineHost.Step();
+        }
+    }
+
+    static string Achieved()
+    {
+        string ids = "";
+        NPBinding.GameServices.LoadAchievements((a, e) => ids = string.Join(",", a.Select(x => x.ToString())));
+        return ids;
+    }
+}
