@@ -254,6 +254,210 @@ public class Level8Tests : EngineTest
         Assert.Equal(new[] { 1, 2, 3, 4, 6, 5, 7, 8, 10, 11, 12 }.Select(n => "Pass7-" + n), EngineHost.AnalyticsEvents);
     }
 
+    [Fact]
+    public void AGateShuttingOnUriSnapsClosedAndTheResetReopensTheSwitch()
+    {
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri.transform;
+        var top = s.Switch.TopGate;
+        EngineHost.Step();
+        RunUntil(() => uri.parent == null, 15);
+        EngineHost.Step();
+        uri.position = new Vector3(20, 1, 0);
+        EngineHost.Run(1f);
+        uri.position = new Vector3(28.8f, 1, 0);
+        EngineHost.Step();
+        uri.position = new Vector3(29.2f, 1, 0);
+        EngineHost.Run(0.2f);
+        Assert.Equal(0f, top.transform.localPosition.y, 2);
+        Assert.False(top.GetComponent<BoxCollider>().enabled);
+        EngineHost.Run(2.3f);
+        Near(new Vector3(0, 1, 0), uri.position);
+        Assert.True(top.GetComponent<BoxCollider>().enabled);
+        Assert.Equal(-11.7f, s.Switch.Button.transform.localPosition.y, 2);
+    }
+
+    [Fact]
+    public void AWrongInfinityDoorCallsTheFlownBirdsBackAndTheResetHomesThemAll()
+    {
+        PlayerPrefs.SetInt("Level8", 2);
+        var s = Level8Scene.Build();
+        var inf = s.Infinity;
+        EngineHost.Step();
+        RunUntil(() => s.Points[2].activeSelf);
+        EngineHost.Step();
+        s.Events.SendMessage("Scene3_Event2");
+        Assert.Equal(0, inf.CurrentLevel);
+        Assert.False(inf.Bird1.GetComponent<Animator>().GetBool("Fly"));
+        Near(new Vector3(70, -4.5f, 1), s.Rig.Uri.transform.position);
+        s.Events.SendMessage("Scene3_Event3");
+        s.Events.SendMessage("Scene3_Event2");
+        EngineHost.Run(3.1f);
+        Near(new Vector3(96, 25, -10), inf.Bird2.transform.localPosition);
+        s.Events.SendMessage("Scene3_Event1");
+        Assert.Equal(0, inf.CurrentLevel);
+        Assert.True(inf.Event5_1.activeSelf);
+        EngineHost.Run(2.1f);
+        Near(new Vector3(108, 5.8f, 3), inf.Bird1.transform.localPosition);
+        Near(new Vector3(106.5f, 6.3f, 2.7f), inf.Bird2.transform.localPosition);
+        Assert.False(inf.Bird2.GetComponent<Animator>().GetBool("Fly"));
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.3f);
+        Near(new Vector3(105, 5.8f, 3), inf.Bird3.transform.localPosition);
+        Assert.False(inf.Event5_1.activeSelf);
+        Near(s.Controller.PlayerPosition[2], s.Rig.Uri.transform.position);
+    }
+
+    [Fact]
+    public void TheBranchWatersThePlantThatLaunchesUriOnToTheElevator()
+    {
+        PlayerPrefs.SetInt("Level8", 5);
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri.transform;
+        RunUntil(() => s.Branch.animator.GetBool("GoDown"), 20);
+        s.BranchClip.SendMessage("MoveWaterDown");
+        s.BranchClip.SendMessage("WaterFlow");
+        Assert.False(s.BranchClip.WaterCollierA.activeSelf);
+        RunUntil(() => EngineHost.Triggers(s.Rig.UriAnimator).Contains("Jumpping"));
+        Assert.True(s.Plant.animator.GetBool("Growing") && !s.Branch.animator.GetBool("GoDown"));
+        Assert.Contains("Jump", EngineHost.Triggers(s.Launcher.GrappingAnimator));
+        s.Model.SendMessage("Jumpping");
+        EngineHost.Run(0.6f);
+        Assert.True(uri.position.y > 5, "launched " + uri.position);
+        RunUntil(() => PlayerPrefs.GetInt("Level8") == 6);
+        Assert.Equal("Pass7-9", EngineHost.AnalyticsEvents.Last());
+        Assert.True(s.MusicPlatform.gameObject.activeSelf);
+        RunUntil(() => s.Points[6].activeSelf);
+        Assert.Null(uri.parent);
+        Assert.Equal(new Vector2(37, 5.5f), new Vector2(uri.position.y, uri.position.z));
+        EngineHost.Step();
+        Assert.False(s.Points[6].activeSelf);
+    }
+
+    [Fact]
+    public void MuteOnEachMummyBirdInTurnSingsTheMusicPlatformAcross()
+    {
+        PlayerPrefs.SetInt("Level8", 6);
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri.transform;
+        var ride = s.MusicPlatform.Platform.transform.parent;
+        RunUntil(() => uri.parent != null, 15);
+        Assert.True(s.MusicPlatform.animator.GetBool("GetOn"));
+        Drop(s.Rig.Mute, s.Birds[1]);
+        Assert.True(s.Birds[1].animator.GetBool("StartSing") && s.Birds[1].RingEffect.isPlaying);
+        EngineHost.Run(2.1f);
+        Assert.Equal(256f, ride.position.x);
+        for (int i = 0; i < 3; i++)
+        {
+            Drop(s.Rig.Mute, s.Birds[i]);
+            Assert.False(s.Birds[i == 0 ? 1 : i - 1].animator.GetBool("StartSing"));
+            EngineHost.Run(2.1f);
+            Assert.Equal(250f - 6 * i, ride.position.x, 2);
+        }
+        Assert.Null(uri.parent);
+        EngineHost.Run(1.1f);
+        Assert.True(s.Rig.UriAnimator.GetBool("Walking"));
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.3f);
+        Assert.Equal(256f, ride.position.x);
+        Assert.True(s.MusicPlatform.Dectetion.enabled);
+        Assert.False(s.Birds[2].animator.GetBool("StartSing"));
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(5)]
+    [InlineData(6)]
+    [InlineData(7)]
+    [InlineData(8)]
+    [InlineData(9)]
+    [InlineData(10)]
+    [InlineData(11)]
+    public void ASavedStagePlacesUriAndTheCameraAndArmsItsCheckpointAfterTheFade(int stage)
+    {
+        PlayerPrefs.SetInt("Level8", stage);
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri;
+        EngineHost.Step();
+        Near(s.Controller.CameraPosition[stage], s.Controller.Camera.transform.localPosition);
+        Near(s.Controller.PlayerPosition[stage], uri.transform.localPosition);
+        Assert.Equal(stage >= 6 && stage != 8 ? -1 : 1, uri.Direction);
+        Assert.Equal(stage == 6, s.MusicPlatform.gameObject.activeSelf);
+        Assert.Equal(stage == 7 || stage == 10, s.Audio.SFX[4].isPlaying);
+        if (stage >= 5)
+            Assert.Equal(s.Entrance.StartPosition[stage - 5], s.Entrance.transform.localPosition);
+        Assert.True(s.Audio.BackgroundMusic.isPlaying);
+        Assert.False(s.Points[stage].activeSelf);
+        RunUntil(() => s.Points[stage].activeSelf);
+        EngineHost.Step();
+        Assert.False(s.Points[stage].activeSelf);
+    }
+
+    [Fact]
+    public void StageFourStartsTheSteamAndTheCinematicBarsAndUriWalksAfterTheFade()
+    {
+        PlayerPrefs.SetInt("Level8", 4);
+        var s = Level8Scene.Build();
+        EngineHost.Run(1.1f);
+        Assert.True(s.Audio.SFX[4].isPlaying);
+        Assert.Equal(13f, s.Cam.TopBar.transform.localPosition.y, 2);
+        Near(s.Controller.PlayerPosition[4], s.Rig.Uri.transform.localPosition);
+        Assert.False(s.Rig.UriAnimator.GetBool("Walking"));
+        RunUntil(() => s.Rig.UriAnimator.GetBool("Walking"));
+        Assert.Equal(3, s.Rig.FaithBar.TotalPages);
+    }
+
+    [Fact]
+    public void StageTwelveReopensTheTreeSceneAndPlaysThePreCreditAfterTheFade()
+    {
+        PlayerPrefs.SetInt("Level8", 12);
+        var s = Level8Scene.Build();
+        EngineHost.Step();
+        Assert.Equal(111 / 255f, s.Controller.Sky.color.r, 3);
+        Assert.Equal(5f, s.Rig.MainCamera.orthographicSize);
+        Near(new Vector3(-30, -9, 0), s.Rig.MainCamera.transform.localPosition);
+        Near(s.Controller.CameraPosition[12], s.Controller.Camera.transform.localPosition);
+        Assert.True(s.Rig.UriAnimator.GetBool("Level8Cinematic"));
+        Assert.Equal(new[] { "LV8Cinematic3" }, EngineHost.Triggers(s.Rig.UriAnimator));
+        RunUntil(() => s.Audio.Pre_Credit.isPlaying);
+        Assert.Equal("LV8Cinematic4", EngineHost.Triggers(s.Rig.UriAnimator).Last());
+        Assert.True(s.Lotus.transform.localPosition.y > 100);
+    }
+
+    [Fact]
+    public void TheLotusBurstsOnlyWhenAllFourButtonsHaveReachedIt()
+    {
+        var s = Level8Scene.Build();
+        s.Lotus.gameObject.AddComponent<BoxCollider>();
+        EngineHost.Step();
+        foreach (UIBaseClass b in new UIBaseClass[] { s.Rig.Mute, s.Rig.Pause, s.Rig.Exit, s.Rig.Reset })
+        {
+            Assert.False(s.Lotus.Explosion.isPlaying);
+            s.Lotus.transform.position = b.transform.position;
+            EngineHost.Step();
+            Assert.True(s.Lotus.FireWork.isPlaying);
+        }
+        Assert.True(s.Lotus.Explosion.isPlaying);
+        Assert.Contains("LV8Cinematic7", EngineHost.Triggers(s.Rig.UriAnimator));
+    }
+
+    [Fact]
+    public void TheCreditsKeepAHigherUnlock()
+    {
+        PlayerPrefs.SetInt("OldUnlockedLevel", 7);
+        PlayerPrefs.SetInt("UnlockedLevel", 8);
+        var s = Level8Scene.Build();
+        var credit = new GameObject("Credit").AddComponent<Credit_Lotus2>();
+        (credit.UICont, credit.CK) = (s.Rig.UI, s.Checkpoints);
+        EngineHost.Step();
+        credit.LoadScene();
+        EngineHost.Run(2.1f);
+        Assert.Equal(8, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(new[] { 9 }, EngineHost.SceneLoads);
+    }
+
     static void Near(Vector3 expected, Vector3 actual) =>
         Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
 
