@@ -8,8 +8,9 @@ using Xunit;
 /// row, y 37; stage 12 in the tree) inside checkpoint n, named CheckPoint(n+1) up to stage 3 and
 /// CheckPoint(n) from stage 5 (stage 4 has none). Scene 1: the escalator shaft at x 0, the switch
 /// over x 4..28, the gate at 31; scene 2: the roots at 54 and 66; the infinity doors land Uri on a
-/// lower floor; scene 5: the branch at 242, the plant's launcher at 256, the elevator at 264/268
-/// up to the upper row, where the music platform waits at 256 under the three mummy birds.
+/// lower floor; scene 4: the third root at 148; scene 5: the branch at 242, the plant's launcher at
+/// 256, the elevator at 264/268 up to the upper row, where the music platform waits at 256 under
+/// the three mummy birds; scene 11: the music bird's platform at 452; the tree floor at y 97.
 /// </summary>
 public class Level8Scene
 {
@@ -25,6 +26,7 @@ public class Level8Scene
     public Level8_DoorSwitch Switch;
     public Level8_Root1 Root1;
     public Level8_Root2 Root2;
+    public Level8_Root3 Root3;
     public Level8_InfinityLevel Infinity;
     public Level8_Branch1 Branch;
     public Level8_Branch1_Animation BranchClip;
@@ -32,6 +34,7 @@ public class Level8Scene
     public Level8_GrappingPlanAnimation Launcher;
     public Level8_MummyBird[] Birds = new Level8_MummyBird[3];
     public Level8_MusicPlatform MusicPlatform;
+    public Level8_MummyBird2 MusicBird;
     public Level8_UriAnimationWithBird WithBird;
     public Level8_MummyBird3 Singer;
     public Level8_Lotus Lotus;
@@ -101,7 +104,10 @@ public class Level8Scene
         EventAt("Scene2_Event1", 76);
         var r1 = s.Root1 = cp.Root1 = Trigger("Root1", 54, 2, 8).AddComponent<Level8_Root1>();
         var r2 = s.Root2 = cp.Root2 = Trigger("Root2", 66, 2, 8).AddComponent<Level8_Root2>();
-        (r1.Uri, r1.AM, r2.Uri, r2.AM) = (rig.Uri, am, rig.Uri, am);
+        var r3 = s.Root3 = cp.Root3 = Trigger("Root3", 148, 2, 8).AddComponent<Level8_Root3>();
+        (r1.Uri, r1.AM, r2.Uri, r2.AM, r3.Uri, r3.AM) = (rig.Uri, am, rig.Uri, am, rig.Uri, am);
+        (r3.RootWall = LevelRig.Box("RootWall", null, new Vector3(156, 2, 0), new Vector3(1, 4, 40), "Wall").GetComponent<BoxCollider>()).enabled = false;
+        var book = cp.BookCharge_Scene4 = Trigger("Book", -500).AddComponent<BookCharge>();
         var inf = s.Infinity = em.InfinityLevel = cp.Infinitylevel = new GameObject("Infinity").AddComponent<Level8_InfinityLevel>();
         (inf.Uri, inf.EM, inf.AM) = (uri, em, am);
 
@@ -119,12 +125,8 @@ public class Level8Scene
         (ep.Uri, ep.Platform, ep.CameraAnimation, ep.CheckPoint, ep.Type, ep.EndPosition, ep.InitialPosition) =
             (uri, lift, ca, s.Points[6], 1, new Vector3(268, 35.5f, 0), lift.transform.position);
 
-        var ride = new GameObject("MusicRig");
-        ride.transform.position = new Vector3(256, 36, 0);
-        var deck = LevelRig.Box("Platform", ride, new Vector3(256, 35.5f, 0), new Vector3(3, 1, 40));
-        var mpo = LevelRig.Box("MusicPlatform", ride, new Vector3(256, 38, 0), new Vector3(1, 4, 40), "Untagged", 0, true);
-        var mp = s.MusicPlatform = cp.MusicPlatform = mpo.AddComponent<Level8_MusicPlatform>();
-        (mp.Platform, mp.Uri, mp.Dectetion, mp.UICont, mp.InitialPosiiton) = (deck, uri, mpo.GetComponent<BoxCollider>(), rig.UI, ride.transform.position);
+        var mp = s.MusicPlatform = cp.MusicPlatform = Ride(rig, 256, 36);
+        var mpo = mp.gameObject;
         mpo.SetActive(false);
         lc.MusicPlatform = open.MusicPlatform = mpo;
         for (int i = 0; i < 3; i++)
@@ -133,6 +135,8 @@ public class Level8Scene
             (b.Mute, b.MusicPlatform, b.MusicPlatformPosition, b.CurrentBird, b.AM, b.SnapPositionIphone) = (rig.Mute, mp, 250 - 6 * i, i + 1, am, new Vector3(-6 - 6 * i, 8, 1));
         }
         (cp.Mummybird1, cp.Mummybird2, cp.Mummybird3) = (s.Birds[0], s.Birds[1], s.Birds[2]);
+        var mb = s.MusicBird = cp.MummyBird_Scene11 = Trigger("MusicBird", 450, 8, 3).AddComponent<Level8_MummyBird2>();
+        (mb.Mute, mb.MusicPlatform, mb.MusicPlatformPosition, mb.AM, mb.SnapPositionIphone) = (rig.Mute, cp.MusicPlatform_Scene11 = Ride(rig, 452, 0), 440, am, new Vector3(-10, 8, 1));
 
         var carry = LevelRig.Child("UriWithBird", uri, Vector3.zero);
         var wb = s.WithBird = carry.AddComponent<Level8_UriAnimationWithBird>();
@@ -157,8 +161,20 @@ public class Level8Scene
         (girl.Lotus, girl.Uri, m.LotusTree, m.TreeSceneLotus, lc.TreeSceneLotus) = (lotus.gameObject, uri, lotus, lotus, lotus);
         (m.LotusGirl, ca.LostusGirl, em.LotusGirl, m.FadeFilter, ca.FadeFilter) = (girlAnimator, girlAnimator, girlAnimator, black, black);
         (m.Camera, m.MainCamera, m.Uri, m.CameraAnimation, m.AM) = (cam, rig.MainCamera, uri, ca, am);
-        LevelRig.Fill(lc, title, ca, am, em, cp, sw, r1, r2, inf, br, clip, plant, s.Launcher, open, ep, mp, s.Birds[0], s.Birds[1], s.Birds[2], wb, sing, lotus, sym, girl, m);
+        LevelRig.Fill(lc, title, ca, am, em, cp, sw, r1, r2, r3, book, inf, br, clip, plant, s.Launcher, open, ep, mp, mb, mb.MusicPlatform, s.Birds[0], s.Birds[1], s.Birds[2], wb, sing, lotus, sym, girl, m);
         return s;
+    }
+
+    /// <summary>A music platform at (x, y): the rig that the birds move, its deck, and the boarding trigger.</summary>
+    static Level8_MusicPlatform Ride(LevelRig rig, float x, float y)
+    {
+        var ride = new GameObject("MusicRig");
+        ride.transform.position = new Vector3(x, y, 0);
+        var deck = LevelRig.Box("Platform", ride, new Vector3(x, y - 0.5f, 0), new Vector3(3, 1, 40));
+        var mp = Trigger("MusicPlatform", x, y + 2).AddComponent<Level8_MusicPlatform>();
+        mp.transform.parent = ride.transform;
+        (mp.Platform, mp.Uri, mp.Dectetion, mp.UICont, mp.InitialPosiiton) = (deck, rig.Uri.gameObject, mp.GetComponent<BoxCollider>(), rig.UI, ride.transform.position);
+        return mp;
     }
 
     static void Floor(string name, float x, float y, float width) =>
@@ -362,6 +378,45 @@ public class Level8Tests : EngineTest
         Assert.Equal(256f, ride.position.x);
         Assert.True(s.MusicPlatform.Dectetion.enabled);
         Assert.False(s.Birds[2].animator.GetBool("StartSing"));
+    }
+
+    [Fact]
+    public void TheMusicBirdRidesUriOverAndARetryPutsTheCarriedBirdBack()
+    {
+        PlayerPrefs.SetInt("Level8", 11);
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri.transform;
+        var ride = s.MusicBird.MusicPlatform.Platform.transform.parent;
+        EngineHost.Step();
+        RunUntil(() => uri.parent != null, 45);
+        Drop(s.Rig.Mute, s.MusicBird);
+        Assert.True(s.MusicBird.animator.GetBool("StartSing"));
+        EngineHost.Run(4.1f);
+        Assert.Equal(440f, ride.position.x, 2);
+        Assert.Null(uri.parent);
+        s.Events.SendMessage("Scene11_Event1");
+        Assert.False(s.Model.gameObject.activeSelf);
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.6f);
+        Assert.True(s.Model.gameObject.activeSelf);
+        Assert.False(s.WithBird.gameObject.activeSelf || s.MusicBird.animator.GetBool("StartSing"));
+        Assert.Contains("Reset", EngineHost.Triggers(s.Events.AnimatorUriWithBird));
+        Assert.Equal(452f, ride.position.x);
+        Near(s.Controller.PlayerPosition[11], uri.position);
+    }
+
+    [Fact]
+    public void TheThirdRootWallsTheWayWhileUpAndARetryLowersIt()
+    {
+        PlayerPrefs.SetInt("Level8", 3);
+        var s = Level8Scene.Build();
+        RunUntil(() => s.Root3.RootWall.enabled, 20);
+        Assert.False(s.Root3.animator.GetBool("GoUp") || s.Rig.UriAnimator.GetBool("Walking"));
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.3f);
+        Assert.False(s.Root3.RootWall.enabled);
+        Assert.True(s.Root3.animator.GetBool("GoUp") && s.Checkpoints.BookCharge_Scene4.gameObject.activeSelf);
+        Near(s.Controller.PlayerPosition[3], s.Rig.Uri.transform.position);
     }
 
     [Theory]
