@@ -105,16 +105,6 @@ public class Level1Tests : EngineTest
         return go;
     }
 
-    static void Near(Vector3 expected, Vector3 actual) =>
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
-
-    static string Achievements()
-    {
-        string list = null;
-        NPBinding.GameServices.LoadAchievements((a, e) => list = string.Join(",", (object[])a));
-        return list;
-    }
-
     [Fact]
     public void WhiteFadeCinematicBookFaithBarAndEndingUnlockLevel1()
     {
@@ -158,9 +148,9 @@ public class Level1Tests : EngineTest
         EngineHost.Run(2.5f);
         Assert.Contains("WalkingFirst", EngineHost.Triggers(rig.UriAnimator));
         Assert.False(rig.FaithBar.B_Dragable);
-        Assert.Empty(Achievements());
+        Assert.Empty(Achieved());
         s.Model.SendMessage("Unpauseplayer");
-        Assert.Equal("1: 100%", Achievements());
+        Assert.Equal("1: 100%", Achieved());
         Assert.True(rig.FaithBar.B_Dragable);
 
         EngineHost.Run(5f);

@@ -411,20 +411,4 @@ public class Level3Tests : EngineTest
         LevelRig.DragTo(button, new Vector3(x, y, 0));
         EngineHost.Step();
     }
-
-    static void RunUntil(Func<bool> done, float seconds = 10)
-    {
-        for (float t = 0; !done(); t += EngineHost.FrameTime)
-        {
-            Assert.True(t < seconds, "timed out");
-            EngineHost.Step();
-        }
-    }
-
-    static string Achieved()
-    {
-        string ids = "";
-        NPBinding.GameServices.LoadAchievements((a, e) => ids = string.Join(",", a.Select(x => x.ToString())));
-        return ids;
-    }
 }

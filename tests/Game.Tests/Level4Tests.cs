@@ -177,11 +177,7 @@ class Level4Scene
     }
 
     /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
-    public static void Until(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += EngineHost.FrameTime) EngineHost.Step();
-        Assert.True(done(), "timed out");
-    }
+    public static void Until(Func<bool> done, float seconds) => EngineTest.RunUntil(done, seconds);
 }
 
 public class Level4Tests : EngineTest

@@ -32,14 +32,7 @@ public class Level7Tests : EngineTest
 
     Transform Uri => rig.Uri.transform;
 
-    static void Until(Func<bool> done, float seconds = 20)
-    {
-        for (float t = 0; !done(); t += EngineHost.FrameTime)
-        {
-            Assert.True(t < seconds, "timed out");
-            EngineHost.Step();
-        }
-    }
+    static void Until(Func<bool> done, float seconds = 20) => RunUntil(done, seconds);
 
     static GameObject Trigger(string name, float x, float y = 1)
     {

@@ -513,28 +513,9 @@ public class Level8Tests : EngineTest
         Assert.Equal(new[] { 9 }, EngineHost.SceneLoads);
     }
 
-    static void Near(Vector3 expected, Vector3 actual) =>
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
-
     static void Drop(UIBaseClass button, Component at)
     {
         LevelRig.DragTo(button, at.transform.position);
         EngineHost.Step();
-    }
-
-    static void RunUntil(Func<bool> done, float seconds = 10)
-    {
-        for (float t = 0; !done(); t += EngineHost.FrameTime)
-        {
-            Assert.True(t < seconds, "timed out");
-            EngineHost.Step();
-        }
-    }
-
-    static string Achieved()
-    {
-        string ids = "";
-        NPBinding.GameServices.LoadAchievements((a, e) => ids = string.Join(",", a.Select(x => x.ToString())));
-        return ids;
     }
 }

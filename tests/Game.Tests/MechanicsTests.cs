@@ -3,7 +3,6 @@ using Xunit;
 
 public class MechanicsTests : EngineTest
 {
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 
     [Fact]
     public void UriWalksAndTurnsAtAWall()

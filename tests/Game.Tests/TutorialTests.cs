@@ -101,14 +101,7 @@ public class TutorialTests : EngineTest
     /// <summary>Where a button dropped on the door at x, 3 sits under part 2's camera.</summary>
     static Vector3 Snap(float x) => new Vector3(x - Cameras[1].x, 3 - Cameras[1].y, 1);
 
-    static void Until(Func<bool> done, float seconds = 30)
-    {
-        for (float t = 0; !done(); t += EngineHost.FrameTime)
-        {
-            Assert.True(t < seconds, "timed out");
-            EngineHost.Step();
-        }
-    }
+    static void Until(Func<bool> done, float seconds = 30) => RunUntil(done, seconds);
 
     static float X(LevelRig rig) => rig.Uri.transform.position.x;
 
