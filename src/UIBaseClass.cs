@@ -171,6 +171,12 @@ public class UIBaseClass : MonoBehaviour {
                 {
                     B_DragEffectStart = true;
 
+                    // Only the drag whose Update removed a page drops the count.
+                    if (!B_Tutorial)
+                    {
+                        UICont.CalculateNoPage();
+                    }
+
                     if (DragPauseEffect != null)
                     {
                         // Cancelling the grow tween first stops its completion from setting
@@ -190,11 +196,6 @@ public class UIBaseClass : MonoBehaviour {
                 foreach (BoxCollider B in AllBoxCollider)
                 {
                     B.enabled = true;
-                }
-
-                if (!B_Tutorial)
-                {
-                    UICont.CalculateNoPage();
                 }
 
                 if (DragEffect != null)

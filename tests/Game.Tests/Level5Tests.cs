@@ -204,7 +204,7 @@ public class Level5Tests : EngineTest
     static readonly List<int> Stages = new List<int>();
 
     /// <summary>Runs frames until the condition holds (at most the given seconds), noting each Level5 stage written.</summary>
-    static void RunUntil(System.Func<bool> done, float seconds = 30)
+    static new void RunUntil(System.Func<bool> done, float seconds = 30)
     {
         for (float t = 0; t < seconds && !done(); t += EngineHost.FrameTime)
         {

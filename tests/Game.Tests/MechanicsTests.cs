@@ -296,6 +296,29 @@ public class MechanicsTests : EngineTest
         Assert.True(rig.Uri.transform.position.x > 6.5f, "walks on from " + rig.Uri.transform.position);
     }
 
+    [Fact]
+    public void AHeldPressWithNoPageLeftSpendsNothingSoATwoPageBookAllowsTwoDrags()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>(0);
+        LevelRig.Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 4));
+        var book = LevelRig.Box("Book", null, new Vector3(6, 1, 0), new Vector3(1, 2, 4), "Untagged", 0, true).AddComponent<BookCharge>();
+        (book.Player, book.FeithBar, book.ResetButton, book.ChargeNumber) = (rig.Uri, rig.FaithBar, rig.Reset.gameObject, 2);
+        LevelRig.Fill(book);
+        EngineHost.Step();
+        rig.UI.Spawn();
+        EngineHost.Step();
+        Vector3 exitAt = rig.Exit.transform.localPosition;
+        LevelRig.DragTo(rig.Exit, new Vector3(-10, 5, 0));
+        Assert.Equal(exitAt, rig.Exit.transform.localPosition);
+        Assert.Equal(0, rig.FaithBar.GetCurrentPages());
+        EngineHost.Run(5f);
+        Assert.Equal((2, 2), (rig.FaithBar.GetCurrentPages(), rig.FaithBar.ReturnPageNumber()));
+        LevelRig.DragTo(rig.Mute, new Vector3(-10, 5, 0));
+        LevelRig.DragTo(rig.Pause, new Vector3(-14, 5, 0));
+        Near(new Vector3(-14, 5, 1), rig.Pause.transform.localPosition);
+        Assert.Equal((0, 0), (rig.FaithBar.GetCurrentPages(), rig.FaithBar.ReturnPageNumber()));
+    }
+
     static T Target<T>(float x) where T : MonoBehaviour
     {
         var target = LevelRig.Box(typeof(T).Name, null, new Vector3(x, 0, 0), new Vector3(2, 2, 4), "Untagged", 0).AddComponent<T>();
