@@ -34,6 +34,7 @@ public class Level8_Branch1_Animation : MonoBehaviour
     }
 
     public void MoveWaterUp() {
+        StopAllCoroutines();
         WaterCollierA.SetActive(true);
         LeanTween.moveLocalY(Water, 0, 1);
         GrowingPlant.StopDrinking();
@@ -45,6 +46,7 @@ public class Level8_Branch1_Animation : MonoBehaviour
     /// </summary>
     public void Reset() {
         AM.StopSoundEffect(5);
+        StopAllCoroutines();
         WaterCollierA.SetActive(true);
         LeanTween.moveLocalY(Water, 0, 0.1f);
         GrowingPlant.StopDrinking();

@@ -32,10 +32,8 @@ public class Level8_CameraAnimation : CameraAnimation {
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 11f, ref size, 2f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0f, 0f, 0f), ref velocity, 2f);
                 yield return new WaitForSeconds(0f);
-                // This runs on every frame of the zoom, not once after it, and it does not run at
-                // all if the size already starts at or above the threshold.
-                EndCinematic();
             }
+            EndCinematic();
         }
         else if (ScreenSize == "16:9")
         {
@@ -43,8 +41,8 @@ public class Level8_CameraAnimation : CameraAnimation {
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 13.45f, ref size, 2f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0f, 0f, 0f), ref velocity, 2f);
                 yield return new WaitForSeconds(0f);
-                EndCinematic();
             }
+            EndCinematic();
         }
         else if (ScreenSize == "4:3")///Thi is the normal photo on mini iPad, 
         {
@@ -52,8 +50,8 @@ public class Level8_CameraAnimation : CameraAnimation {
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 18f, ref size, 2f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0f, 0f, 0f), ref velocity, 2f);
                 yield return new WaitForSeconds(0f);
-                EndCinematic();
             }
+            EndCinematic();
         }
        
 

@@ -136,8 +136,8 @@ public class Level8_CheckPointManager : CheckpointManager {
 
         FadeFilter.ResetEvent -= Scene3;
         FadeFilter.ResetEvent += Scene4;
-        // The early reset is added here and removed at CheckPoint5. Scene10Early is added at
-        // CheckPoint10 and removed only in the teardown methods.
+        // The early reset is added here and removed at CheckPoint5 or in the teardown methods.
+        // Scene10Early is added at CheckPoint10 and removed only in the teardown methods.
         FadeFilter.ResetEventEarly += Scene4EarlyReset;
 
 
@@ -289,6 +289,7 @@ public class Level8_CheckPointManager : CheckpointManager {
         FadeFilter.ResetEvent -= Scene9;
         FadeFilter.ResetEvent -= Scene10;
         FadeFilter.ResetEvent -= Scene11;
+        FadeFilter.ResetEventEarly -= Scene4EarlyReset;
         FadeFilter.ResetEventEarly -= Scene10Early;
         // Scene 1 loads 0.3 s later. base.LoadLevel runs right away, before that load.
         StartCoroutine(LoadLevelDelay(1));
@@ -309,7 +310,7 @@ public class Level8_CheckPointManager : CheckpointManager {
         FadeFilter.ResetEvent -= Scene9;
         FadeFilter.ResetEvent -= Scene10;
         FadeFilter.ResetEvent -= Scene11;
-        // Scene4EarlyReset is not removed here. It is removed only at CheckPoint5.
+        FadeFilter.ResetEventEarly -= Scene4EarlyReset;
         FadeFilter.ResetEventEarly -= Scene10Early;
     }
     IEnumerator LoadLevelDelay(int scenenumber) {

@@ -222,6 +222,7 @@ public class Level8_EventManager : EventManager
         Camera.MoveNextSceneHardcode(145);
         UICont.UIFadeOut();
         UICont.RemoveAllPages();
+        CS.Save();
         // Only on the IphoneX layout, the UI camera widens to size 13, the same size the loader
         // uses on IphoneX when resuming at value 11.
         if (ScreenSize == "IphoneX")

@@ -13,9 +13,8 @@ public class Level8_GrowingPlant : MonoBehaviour
 
         if (b_Drinking) {
             Timer += Time.deltaTime;
-            // StartGrowing is called again on every frame after 2 seconds, restarting the scale
-            // tween, until drinking stops.
-            if (Timer >= 2) {
+            // StartGrowing runs once, on the frame the count passes 2 seconds.
+            if (Timer >= 2 && Timer - Time.deltaTime < 2) {
                 StartGrowing();
             }
         }

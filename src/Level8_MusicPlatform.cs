@@ -38,8 +38,10 @@ public class Level8_MusicPlatform : MonoBehaviour
     /// </summary>
     public void Move(int YPosition, int BirdNum)
     {
-        // Cancels any running tween so two moves never fight over the position.
-        LeanTween.cancel(Platform.transform.parent.gameObject);
+        // Cancels any running tween so two moves never fight over the position; a bird out of
+        // turn starts no move, so it leaves the running one to finish.
+        if (CurrentNumber + 1 == BirdNum || CurrentNumber - 1 == BirdNum)
+            LeanTween.cancel(Platform.transform.parent.gameObject);
         if (CurrentNumber + 1 == BirdNum)
         {
             CurrentNumber = CurrentNumber + 1;
@@ -116,6 +118,10 @@ public class Level8_MusicPlatform : MonoBehaviour
         B_Moving = false;
         b_PlayerTrigger = false;
         Dectetion.enabled = true;
+        // A ride under way stops, and a player still aboard is set down.
+        LeanTween.cancel(Platform.transform.parent.gameObject);
+        if (Uri.transform.parent == Platform.transform)
+            Uri.transform.parent = null;
         Platform.transform.parent.transform.localPosition = InitialPosiiton;
         CurrentNumber = 0;
         animator.SetBool("GetOn", false);

@@ -513,6 +513,56 @@ public class Level8Tests : EngineTest
         Assert.Equal(new[] { 9 }, EngineHost.SceneLoads);
     }
 
+    [Fact]
+    public void ABirdOutOfTurnLeavesTheRunningStepToEnd()
+    {
+        PlayerPrefs.SetInt("Level8", 6);
+        var s = Level8Scene.Build();
+        var ride = s.MusicPlatform.Platform.transform.parent;
+        RunUntil(() => s.Rig.Uri.transform.parent != null, 15);
+        Drop(s.Rig.Mute, s.Birds[0]);
+        EngineHost.Run(1f);
+        Drop(s.Rig.Mute, s.Birds[2]);
+        EngineHost.Run(1.1f);
+        Assert.Equal(250f, ride.position.x, 2);
+        Assert.False(s.MusicPlatform.animator.GetBool("Move"));
+    }
+
+    [Fact]
+    public void AResetMidRideStopsThePlatformAndSetsUriDown()
+    {
+        PlayerPrefs.SetInt("Level8", 11);
+        var s = Level8Scene.Build();
+        var uri = s.Rig.Uri.transform;
+        var ride = s.MusicBird.MusicPlatform.Platform.transform.parent;
+        EngineHost.Step();
+        RunUntil(() => uri.parent != null, 45);
+        Drop(s.Rig.Mute, s.MusicBird);
+        EngineHost.Run(0.5f);
+        s.Rig.UI.ResetLevel();
+        EngineHost.Run(2.6f);
+        Assert.Equal(452f, ride.position.x);
+        Assert.Null(uri.parent);
+    }
+
+    [Fact]
+    public void LeavingForTheBookAfterTheFourthCheckpointLeavesNoResetBehind()
+    {
+        PlayerPrefs.SetInt("Level8", 3);
+        var s = Level8Scene.Build();
+        EngineHost.Step();
+        RunUntil(() => s.Points[3].activeSelf);
+        EngineHost.Step();
+        s.Rig.Exit.Y.GetComponent<UIButton>().Ck8 = s.Checkpoints;
+        Tap(s.Rig.Exit.gameObject);
+        Tap(s.Rig.Exit.Y);
+        EngineHost.Run(2.5f);
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+        var next = LevelRig.Build<Level8_UriAnimation>();
+        EngineHost.Step();
+        next.UI.ResetLevel();
+    }
+
     static void Drop(UIBaseClass button, Component at)
     {
         LevelRig.DragTo(button, at.transform.position);
