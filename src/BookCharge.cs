@@ -37,6 +37,8 @@ public class BookCharge : MonoBehaviour {
 	public void EarlyReset()
 	{
 		// B_Reset halts Update and Moveforward; only Reset clears it, 0.3 s after reactivation.
+		// A pending DelayDeactive is stopped so it cannot act on the reset book.
+		StopAllCoroutines();
 		GetComponent<BoxCollider>().enabled = false;
 		B_Reset = true;
 
@@ -69,6 +71,7 @@ public class BookCharge : MonoBehaviour {
 		B_Spawn = false;
 		B_Start = false;
 
+		LeanTween.cancel(Book);
 		LeanTween.rotateAround(Book, new Vector3(0,1,0), 360, 10).setLoopType(LeanTweenType.linear);
 	}
 
@@ -98,7 +101,8 @@ public class BookCharge : MonoBehaviour {
 
 	IEnumerator DelayDeactive(float delay)
 	{
-		// After a reset the coroutine ends without deactivating the object.
+		// After a reset the coroutine ends without deactivating the object; EarlyReset stops it
+		// while it waits.
 		if(!B_Reset)
 		{
 			yield return new WaitForSeconds(delay);

@@ -77,12 +77,17 @@ public class CameraAnimation : MonoBehaviour
             transform.position = originPosition + Random.insideUnitSphere * shake_intensity;
             transform.rotation = new Quaternion(
             originRotation.x + Random.Range(-shake_intensity, shake_intensity) * 0.05f,
-            0,
-            0,
+            originRotation.y,
+            originRotation.z,
             originRotation.w + Random.Range(-shake_intensity, shake_intensity) * 0.01f);
             // The shake lasts intensity / decay frames: 0.1 / 0.01 is about 10 frames for Shake,
-            // and 0.5 / 0.01 is about 50 frames for Earthquake.
+            // and 0.5 / 0.01 is about 50 frames for Earthquake; then the camera goes back.
             shake_intensity -= shake_decay;
+            if (shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
         }
 
          if (B_nextscene)

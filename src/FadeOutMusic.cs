@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -10,10 +11,17 @@ public class FadeOutMusic : MonoBehaviour {
     {
         if(AS!=null)
         {
-            // The volume change completes within this one call, before Stop runs.
+            // A new fade replaces one still running, so the two cannot pull the volume both ways.
+            StopAllCoroutines();
+            StartCoroutine(Fade());
+        }
+        // The volume falls by 1 per second, a step each frame, before Stop runs.
+        IEnumerator Fade()
+        {
             while(AS.volume>0f)
             {
                 AS.volume -= 1f * Time.deltaTime;
+                yield return null;
             }
 
             AS.Stop();
@@ -23,10 +31,17 @@ public class FadeOutMusic : MonoBehaviour {
     {
         if (AS != null)
         {
+            StopAllCoroutines();
             AS.Play();
+            StartCoroutine(Fade());
+        }
+        // The volume rises by 0.5 per second, a step each frame.
+        IEnumerator Fade()
+        {
             while (AS.volume < 1f)
             {
                 AS.volume += 0.5f * Time.deltaTime;
+                yield return null;
             }
         }
     }

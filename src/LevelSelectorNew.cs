@@ -398,8 +398,8 @@ public class LevelSelectorNew : MonoBehaviour
         }
         else if (CurrentLevel - 1 >= 0)
         {
-            // Leaving page 7 brings the Facebook button back, even when a flip is already running.
-            if (CurrentLevel == 7)
+            // Leaving page 7 brings the Facebook button back once its flip starts.
+            if (CurrentLevel == 7 && !Fliping)
             {
                 LeanTween.move(Facebook, new Vector3(-6.4f, 1.77f, -0.8f), 1.0f);
                 Facebook.GetComponent<BoxCollider>().enabled = true;
@@ -515,6 +515,8 @@ public class LevelSelectorNew : MonoBehaviour
             }
             else if(secondPressPos.y > 250 && b_LoadLevel && !B_Credit && !B_Setting && CurrentLevel != 7)
             {
+                // Input freezes so the fade and load run once, on this page.
+                FreezeControl = true;
                 AM.FadeOutMusic();
                 // The level loads only after the fade to black completes.
                 LeanTween.alpha(FadeFilter, 1.0f, 1.0f).setOnComplete(LoadLevel);
@@ -540,8 +542,9 @@ public class LevelSelectorNew : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.Escape))
         {
             PrevPage();
-            // Escape first tries to go back a page; the quit menu toggles only on the first page.
-            if (CurrentLevel - 1 >= 0)
+            // Escape first tries to go back a page; the quit menu toggles only on the first page,
+            // with neither settings nor credits open.
+            if (CurrentLevel - 1 >= 0 || B_Setting || B_Credit)
             {
                 return;
             }

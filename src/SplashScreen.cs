@@ -107,6 +107,12 @@ public class SplashScreen : MonoBehaviour
             LeanTween.alpha(Language5, 1.0f, 2.0f);
             LeanTween.alpha(Language6, 1.0f, 2.0f);
         }
+        else
+        {
+            // A language is chosen but no chapter was reached: start the tutorial, as the
+            // language buttons do.
+            SceneManager.LoadScene(2);
+        }
     }
     void ResetGame()
     {

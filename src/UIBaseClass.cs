@@ -586,7 +586,10 @@ public class UIBaseClass : MonoBehaviour {
                     {
                         if (PressedSprite != null)
                         {
-                            animator.enabled = false;
+                            if (animator != null)
+                            {
+                                animator.enabled = false;
+                            }
                             S.sprite = PressedSprite;
                         }
                         
@@ -594,7 +597,7 @@ public class UIBaseClass : MonoBehaviour {
                     }
                     else if (S.sprite == PressedSprite)
                     {
-                        if(B_Dragable == true)
+                        if(B_Dragable == true && animator != null)
                         {
                             animator.enabled = true;
                         }
@@ -629,7 +632,7 @@ public class UIBaseClass : MonoBehaviour {
                     if (S.sprite == PressedSprite)
                     {
 
-                        if (B_Dragable == true)
+                        if (B_Dragable == true && animator != null)
                         {
                             animator.enabled = true;
                         }

@@ -55,9 +55,9 @@ public class UIPause : UIBaseClass
         else if(pauseapplication == true)
         {
             pauseapplication = false;
-            // On resume the pause menu opens once. onApplicationPausing blocks further opens until
-            // UIFunction unpauses.
-            if (onApplicationPausing == false)
+            // On resume the pause menu opens once, unless the game is already paused.
+            // onApplicationPausing blocks further opens until an unpause.
+            if (onApplicationPausing == false && Pause == false)
             {
                 onApplicationPausing = true;
                 UIFunction();
@@ -72,6 +72,15 @@ public class UIPause : UIBaseClass
     {
         if (B_PauseButtonPause == true)
         {
+            PauseFunction.GetComponent<SpriteRenderer>().sortingOrder = 0;
+            onApplicationPausing = false;
+            if (onApplicationPause == true)
+            {
+                onApplicationPause = false;
+                BoxCollider temp = GetComponent<BoxCollider>();
+                temp.enabled = false;
+                PauseFunction.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
+            }
             UICont.EnableButtonFunction();
             B_PauseButtonPause = false;
             LeanTween.resumeAll();
@@ -303,7 +312,14 @@ public class UIPause : UIBaseClass
             GolemPause = false;
             LeanTween.resumeAll();
             PauseMenu.SetActive(false);
-            PauseFilter.SetActive(false);
+            if (b_Dream == false)
+            {
+                PauseFilter.SetActive(false);
+            }
+            else
+            {
+                PauseFilter.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 80);
+            }
             Pause = false;
         }
     }

@@ -316,9 +316,12 @@ public class UriMovement : MonoBehaviour
                 }
                 else if (HitHorizontal[i].collider.tag == "ExitTransfer")
                 {
-                    UriCapeOn();
-                    HitHorizontal[i].collider.gameObject.GetComponentInParent<UIBaseClass>().PlayEffectSound();
-                    HitHorizontal[i].transform.parent.GetComponent<UIExit>().DoorStart();
+                    if (HitHorizontal[i].transform.parent.GetComponent<UIExit>().b_DoorOpen)
+                    {
+                        UriCapeOn();
+                        HitHorizontal[i].collider.gameObject.GetComponentInParent<UIBaseClass>().PlayEffectSound();
+                        HitHorizontal[i].transform.parent.GetComponent<UIExit>().DoorStart();
+                    }
                 }
             }
         }
@@ -1110,9 +1113,14 @@ public class UriMovement : MonoBehaviour
         {
             animator.SetBool("Walking", false);
             animator.SetBool("Running", true);
-            // Running in the rotated world always uses -Direction, unlike walking, which flips
-            // only for type 1.
-            moveDirection.y = (RunSpeed) * -Direction;
+            if (RotateWorldType == 1)
+            {
+                moveDirection.y = (RunSpeed) * -Direction;
+            }
+            else
+            {
+                moveDirection.y = (RunSpeed) * Direction;
+            }
             CurrentMoveType = 2;
         }
     }
@@ -1135,8 +1143,15 @@ public class UriMovement : MonoBehaviour
         }
         else
         {
-            // In the rotated world up is along x, so jump speed goes there.
-            moveDirection.x = JumpSpeed;
+            // In the rotated world up is along x, against gravity: +x for type 1, -x otherwise.
+            if (RotateWorldType == 1)
+            {
+                moveDirection.x = JumpSpeed;
+            }
+            else
+            {
+                moveDirection.x = -JumpSpeed;
+            }
         }
     }
 

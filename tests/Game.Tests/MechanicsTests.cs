@@ -492,4 +492,91 @@ public class MechanicsTests : EngineTest
         EngineHost.Run(0.1f);
         Near(new Vector3(8.5f, -3, 1), rig.Exit.transform.localPosition);
     }
+
+    [Fact]
+    public void AResetWhileACollectedBookWaitsLeavesTheBookBackAndUriStill()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>(0);
+        LevelRig.Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 4));
+        var book = LevelRig.Box("Book", null, new Vector3(6, 1, 0), new Vector3(1, 2, 4), "Untagged", 0, true).AddComponent<BookCharge>();
+        (book.Player, book.FeithBar, book.ResetButton, book.ChargeNumber) = (rig.Uri, rig.FaithBar, rig.Reset.gameObject, 1);
+        LevelRig.Fill(book);
+        EngineHost.Step();
+        rig.UI.Spawn();
+        rig.Uri.UnPauseMovement();
+        RunUntil(() => rig.FaithBar.GetCurrentPages() == 1);
+        book.EarlyReset();
+        rig.Uri.Reset(new Vector3(0, 1, 0), Vector3.zero, 1);
+        book.Reset();
+        EngineHost.Run(2f);
+        Assert.True(book.gameObject.activeSelf);
+        Assert.Equal(new Vector3(6, 1, 0), book.transform.position);
+        Assert.Equal(0f, rig.Uri.transform.position.x);
+    }
+
+    [Fact]
+    public void AButtonWithNoAnimatorTogglesItsPressedSprite()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        Object.DestroyImmediate(rig.Mute.GetComponentInChildren<Animator>().gameObject);
+        rig.Mute.PressedSprite = new Sprite();
+        var sprite = rig.Mute.GetComponent<SpriteRenderer>();
+        EngineHost.Step();
+        rig.UI.Spawn();
+        Tap(rig.Mute.gameObject);
+        Assert.Same(rig.Mute.PressedSprite, sprite.sprite);
+        Tap(rig.Mute.gameObject);
+        Assert.Null(sprite.sprite);
+        Assert.False(rig.Mute.Mute);
+    }
+
+    [Fact]
+    public void EscapeUnpausesLikeATapAndAResumeOpensThePauseMenuOnlyWhenNotPaused()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        EngineHost.Step();
+        rig.UI.Spawn();
+        var function = rig.Pause.PauseFunction.GetComponent<SpriteRenderer>();
+        EngineHost.ApplicationPause(true);
+        EngineHost.ApplicationPause(false);
+        Assert.True(rig.Pause.PauseMenu.activeSelf);
+        Assert.Equal(11, function.sortingOrder);
+        EngineHost.KeyDown(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Equal((false, 0, 1f), (rig.Pause.PauseMenu.activeSelf, function.sortingOrder, Time.timeScale));
+        EngineHost.ApplicationPause(true);
+        EngineHost.ApplicationPause(false);
+        Assert.True(rig.Pause.PauseMenu.activeSelf);
+        EngineHost.KeyDown(KeyCode.Escape);
+        EngineHost.Step();
+        Tap(rig.Pause.gameObject);
+        EngineHost.ApplicationPause(true);
+        EngineHost.ApplicationPause(false);
+        Assert.True(rig.Pause.Pause && rig.Pause.PauseMenu.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void InAWorldRotatedTowardPlusXUriJumpsOffTheFloorRunsWhereHeProbesAndPassesAClosedExit()
+    {
+        var rig = LevelRig.Build<UriAnimation_Level1>();
+        LevelRig.Box("Floor", null, new Vector3(2, 0, 0), new Vector3(1, 60, 4));
+        LevelRig.Box("Wall", null, new Vector3(0.2f, -6, 0), new Vector3(0.4f, 1, 4), "Wall");
+        EngineHost.Step();
+        rig.Uri.RotateWorld(2);
+        rig.Uri.FinishRotatingWorld();
+        EngineHost.Run(0.5f);
+        Assert.Equal(1f, rig.Uri.transform.position.x, 2);
+        rig.UriModel.SendMessage("Jumpping");
+        EngineHost.Run(0.2f);
+        Assert.True(rig.Uri.transform.position.x < 0, "jumped to " + rig.Uri.transform.position);
+        EngineHost.Run(1.5f);
+        rig.Exit.transform.position = new Vector3(1, 8, 0);
+        rig.Uri.Direction = -1;
+        rig.Uri.UnPauseMovement();
+        rig.Uri.ChangeType(2);
+        RunUntil(() => rig.Uri.transform.position.y > 8);
+        Assert.Equal(1, rig.Uri.Direction);
+        Assert.False(rig.Exit.GetComponent<AudioSource>().isPlaying);
+    }
 }

@@ -372,8 +372,10 @@ public class CarouselTests : EngineTest
             Assert.True(Shows(ms, i - 1));
             EngineHost.Run(0.8f);
             Assert.True(Shows(ms, i));
-            Assert.False(ms.Chapter[i - 1].activeSelf || ms.BGMusic[i - 1].AS.isPlaying);
+            Assert.False(ms.Chapter[i - 1].activeSelf);
             Assert.True(ms.LeftArrow.activeSelf);
+            EngineHost.Run(0.5f);
+            Assert.False(ms.BGMusic[i - 1].AS.isPlaying);
         }
         Assert.False(ms.RightArrow.activeSelf);
         Tap(ms.LeftArrow);
@@ -386,6 +388,25 @@ public class CarouselTests : EngineTest
         Assert.Empty(EngineHost.SceneLoads);
         EngineHost.Run(0.5f);
         Assert.Equal(new[] { 7 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
+    public void MusicFadesOutOverASecondThenStopsAndFadesInOverTwo()
+    {
+        var music = new GameObject("Music").AddComponent<FadeOutMusic>();
+        music.AS = music.gameObject.AddComponent<AudioSource>();
+        EngineHost.Step();
+        music.AS.Play();
+        music.FadeOut();
+        EngineHost.Run(0.5f);
+        Assert.Equal((0.5f, true), ((float)System.Math.Round(music.AS.volume, 1), music.AS.isPlaying));
+        EngineHost.Run(0.6f);
+        Assert.Equal((0f, false), (music.AS.volume, music.AS.isPlaying));
+        music.FadeIn();
+        EngineHost.Run(1f);
+        Assert.Equal((0.5f, true), ((float)System.Math.Round(music.AS.volume, 1), music.AS.isPlaying));
+        EngineHost.Run(1.1f);
+        Assert.Equal(1f, music.AS.volume);
     }
 
     [Fact]

@@ -46,6 +46,16 @@ public class SplashTests : EngineTest
     }
 
     [Fact]
+    public void AChosenLanguageWithNoSavedChapterStartsTheTutorial()
+    {
+        PlayerPrefs.SetInt("Languague", 3);
+        var scene = SplashScene.Build();
+        EngineHost.Run(5.2f);
+        Assert.False(scene.Splash.LanguageGroup.activeSelf);
+        Assert.Equal(new[] { 2 }, EngineHost.SceneLoads);
+    }
+
+    [Fact]
     public void EscapeQuits()
     {
         SplashScene.Build();
