@@ -63,9 +63,8 @@ public class CameraAnimation_Level1 : CameraAnimation
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 11, ref size, 1.5f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return new WaitForSeconds(0f);
-                // EndCinematic is called on every pass of the loop, not once after it.
-                EndCinematic();
             }
+            EndCinematic();
         }
         else if (ScreenSize == "16:9")
         {
@@ -74,8 +73,8 @@ public class CameraAnimation_Level1 : CameraAnimation
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 13.45f, ref size, 1.5f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return new WaitForSeconds(0f);
-                EndCinematic();
             }
+            EndCinematic();
         }
         else if (ScreenSize == "4:3")
         {
@@ -84,8 +83,8 @@ public class CameraAnimation_Level1 : CameraAnimation
                 MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 16, ref size, 1.5f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return new WaitForSeconds(0f);
-                EndCinematic();
             }
+            EndCinematic();
         }     
     }
     /// <summary>

@@ -103,14 +103,15 @@ public class Level2_CheckpointManager : CheckpointManager {
     }
 
     /// <summary>
-    /// Removes every scene's late handler because the player may leave from any checkpoint; only
-    /// Scene3Early is removed from the early event.
+    /// Removes every scene's handlers because the player may leave from any checkpoint.
     /// </summary>
     public void LoadLevelSelector(){
         FadeFilter.ResetEvent -= new FadeFilter.DReset(Scene3);
         FadeFilter.ResetEvent -= new FadeFilter.DReset(Scene2);
         FadeFilter.ResetEvent -= new FadeFilter.DReset(Scene1);
         FadeFilter.ResetEventEarly -= new FadeFilter.DResetEarly(Scene3Early);
+        FadeFilter.ResetEventEarly -= new FadeFilter.DResetEarly(Scene2Early);
+        FadeFilter.ResetEventEarly -= new FadeFilter.DResetEarly(Scene1Early);
         StartCoroutine(LoadLevelDelay(1));
         base.LoadLevel();
     }

@@ -29,6 +29,7 @@ public class Level2_Guard : EnemyMovement
             }
 
             b_Run = true;
+            b_Return = false;
             // The guard faces and runs toward the side the player is on: -270 with +1, -90 with
             // -1.
             if (other.transform.position.x > transform.position.x)
@@ -53,8 +54,7 @@ public class Level2_Guard : EnemyMovement
     }
 
     /// <summary>
-    /// b_Reset is checked only before the wait, so a reset during the 3.5 s does not stop b_Return
-    /// being set afterward.
+    /// Reset stops this wait, so a reset during the 3.5 s does not set b_Return afterward.
     /// </summary>
     IEnumerator DelayGoBack()
     {
@@ -130,7 +130,7 @@ public class Level2_Guard : EnemyMovement
     IEnumerator Hit(float Delay)
     {
         yield return new WaitForSeconds(Delay);
-        // Uses Player after the delay, so a Reset that nulls Player within 0.7 s would fault here.
+        // Uses Player after the delay; Reset, which nulls Player, stops this first.
         if(AM.GetComponent<Level2_AudioManager>() != null)
         {
             AM.GetComponent<Level2_AudioManager>().PlaySoundEffect(0);
@@ -158,6 +158,7 @@ public class Level2_Guard : EnemyMovement
     }
 
     public override void Reset(){
+        StopAllCoroutines();
         Stand();
         // The collider returns 0.3 s later, after the guard is back at its start, to avoid an
         // instant trigger.

@@ -4,6 +4,7 @@ using System.Collections;
 public class Level3_Horse : MonoBehaviour
 {
     bool B_ZoomIn;
+    bool B_FallOff;
     public Level3_CameraAnimation Camera;
     public GameObject Cart;
     public AudioSource AS;
@@ -55,10 +56,10 @@ public class Level3_Horse : MonoBehaviour
             }
         }
 
-        // Not latched: every frame past x -9.8 restarts the trigger and starts another
-        // ActivePlayer coroutine.
-        if (transform.localPosition.x >= -9.8)
+        // Latched by B_FallOff: the cart falls and the player is freed once, past x -9.8.
+        if (!B_FallOff && transform.localPosition.x >= -9.8)
         {
+            B_FallOff = true;
             Cart.GetComponent<Animator>().SetTrigger("FallOff");
             Cart.transform.parent = null;
             StartCoroutine(ActivePlayer());

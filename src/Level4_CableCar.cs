@@ -57,6 +57,10 @@ public class Level4_CableCar : MonoBehaviour {
 		// The b_Back guard stops the return from starting twice, whether from Update or from the
 		// trigger.
 		if (!b_Back) {
+			// A return started before the car reached 94 ends the trip out, whose end would stop
+			// the sound.
+			LeanTween.cancel(this.gameObject);
+			animator.SetBool ("Forward", false);
 			AM.PlaySoundEffect (6);
 			animator.SetBool ("Backward", true);
 			b_Back = true;

@@ -13,6 +13,7 @@ public class Level4_NaughtBoy1 : MonoBehaviour {
 	public GameObject Broom;
 	private Vector3 InitalPosition;
 	public bool B_GoHome;
+	bool B_Home;
 	void Start(){
 		InitalPosition = transform.localPosition;
 	}
@@ -22,10 +23,11 @@ public class Level4_NaughtBoy1 : MonoBehaviour {
 			// Walking stops at world x 43.
 			if(transform.position.x < 43){
 				transform.Translate(Vector3.forward * Time.deltaTime * 3);
-			}else{
+			}else if(!B_Home){
+				// B_Home starts the rotation and the fade once; B_GoHome stays set for the event
+				// manager.
+				B_Home = true;
 				LeanTween.rotateY(this.gameObject,0,0.4f);
-				// This branch runs every frame after x 43, so the rotation and fade tweens keep
-				// being started until the object is deactivated.
 				LeanTween.alpha(Door,1f,1f).setOnComplete(DoorFinishFadeIn);
 			}
 		}
@@ -62,5 +64,6 @@ public class Level4_NaughtBoy1 : MonoBehaviour {
 		animator.SetBool("Reject",false);
 		animator.SetBool("Run",false);
 		B_GoHome = false;
+		B_Home = false;
 	}
 }

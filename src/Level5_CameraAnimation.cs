@@ -163,7 +163,7 @@ public class Level5_CameraAnimation : CameraAnimation {
 			if (ScreenSize == "IphoneX") {
 				MainCamera.orthographicSize = Mathf.SmoothDamp (MainCamera.orthographicSize, 11, ref size, 1.5f);
 				MainCamera.transform.localPosition = Vector3.SmoothDamp (MainCamera.transform.localPosition, new Vector3 (0, 0, 0), ref velocity2, 1.5f);
-				if (MainCamera.orthographicSize <= 10.99f) {
+				if (MainCamera.orthographicSize <= 11.01f) {
 					b_EpicSceneZoomBack = false;
 				}
 			} else if (ScreenSize == "16:9") {

@@ -4,9 +4,16 @@ public class Level5_Cat : MonoBehaviour
 {
     bool b_Left = true;
     bool b_Pause;
+    Vector3 InitialPosition;
 
     public UIReset reset;
     public GameObject Key;
+    // Awake runs on the first activation, also the one in Reset, before Reset moves the cat.
+    void Awake()
+    {
+        InitialPosition = transform.localPosition;
+    }
+
 	// Use this for initialization
 	void Start () 
     {
@@ -24,7 +31,7 @@ public class Level5_Cat : MonoBehaviour
             Key.transform.parent = null;
         }
 
-        // Past x = -100 the cat is hidden; Reset shows it again without moving it.
+        // Past x = -100 the cat is hidden; Reset shows it again at its start.
         if (transform.localPosition.x < -100)
         {
             gameObject.SetActive(false);
@@ -36,5 +43,6 @@ public class Level5_Cat : MonoBehaviour
     public void Reset()
     {
         gameObject.SetActive(true);
+        transform.localPosition = InitialPosition;
     }
 }

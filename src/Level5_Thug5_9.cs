@@ -84,6 +84,7 @@ public class Level5_Thug5_9 : MonoBehaviour
     {
         StartAI = false;
         StartHit = false;
+        animator.SetBool("Hit", false);
         animator.SetTrigger("Initial");
         transform.localPosition = InitialPosition;
         // Facing is fixed at 90 on Y, not the placed rotation.

@@ -314,6 +314,33 @@ public class Level2Tests : EngineTest
     }
 
     [Fact]
+    public void AGuardTouchedOnItsWayHomeChasesAgain()
+    {
+        var s = Level2Scene.Build(2);
+        var (uri, guard) = (s.Rig.Uri, s.Chaser);
+        (guard.transform.position, guard.Playerrun) = (new Vector3(40, 1, 5), true);
+        Assert.True(Until(() => guard.animator.GetBool("Confuse"), 16));
+        Assert.True(Until(() => X(guard) > 37, 5));
+        float x = X(guard);
+        uri.transform.position = new Vector3(x - 3, 1, 5);
+        Assert.True(Until(() => guard.animator.GetBool("Hit"), 2));
+        Assert.True(X(guard) < x, "guard at " + X(guard));
+    }
+
+    [Fact]
+    public void LeavingFromTheSecondCheckpointLeavesNoResetBehind()
+    {
+        var s = Level2Scene.Build(2);
+        EngineHost.Step();
+        s.Rig.CheckpointManager.SendMessage("CheckPoint2");
+        s.Checkpoints.LoadLevelSelector();
+        EngineHost.Run(3.1f);
+        Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
+        // The next scene's reset runs only its own listeners.
+        LevelRig.Build<UriAnimation>().Fade.FadeOutReset();
+    }
+
+    [Fact]
     public void ResumedInTheCinematicUriWalksOnWithoutTheUI()
     {
         var s = Level2Scene.Build(3);

@@ -326,6 +326,10 @@ public class Level4Tests : EngineTest
         Level4Scene.Until(() => uri.transform.position.x > 100, 20);
         Assert.Equal(s.Car.transform.position.x, uri.transform.position.x, 0.3f);
         Assert.True(s.Car.animator.GetBool("Backward"));
+        // Uri boards before the car reaches 94: the return ends the trip out, whose end would stop its sound.
+        Level4Scene.Until(() => uri.transform.position.x > 103, 10);
+        Assert.True(s.AM.SFX[6].isPlaying);
+        Assert.False(s.Car.animator.GetBool("Forward"));
         Level4Scene.Until(() => uri.transform.position.x > 109, 10);
         Assert.Equal(108, s.Car.transform.position.x);
     }

@@ -444,6 +444,7 @@ public class Level5Tests : EngineTest
         s.Rig.UI.ResetLevel();
         EngineHost.Run(2.5f);
         Assert.False(s.Bridge.DrawBridgeAnimator.GetBool("Open"));
+        Assert.DoesNotContain(s.Guards, g => g.animator.GetBool("Hit"));
         Assert.Equal(790f, s.Guards[0].transform.position.x);
         Assert.True(s.EM.scene9event2.activeSelf);
     }
@@ -534,6 +535,31 @@ public class Level5Tests : EngineTest
         EngineHost.Run(2.5f);
         Assert.Equal(new[] { 1 }, EngineHost.SceneLoads);
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockedLevel"));
+    }
+
+    [Fact]
+    public void OnIphoneXTheEpicZoomBackEndsAndLeavesTheCameraToLaterMoves()
+    {
+        var s = Restore(9, "IphoneX");
+        s.Cam.EpicSceneZoomOut();
+        EngineHost.Run(10f);
+        s.Cam.EpicSceneZoomBack();
+        EngineHost.Run(10f);
+        Assert.InRange(s.Rig.MainCamera.orthographicSize, 11f, 11.01f);
+        s.Cam.PushUri();
+        EngineHost.Step();
+        Assert.Equal(new Vector3(-8, -6, 0), s.Rig.MainCamera.transform.localPosition);
+    }
+
+    [Fact]
+    public void TheCatHiddenPastItsWalkComesBackAtItsStartOnReset()
+    {
+        var s = Restore(0);
+        RunUntil(() => !s.Cat.gameObject.activeSelf, 8);
+        s.Cat.Reset();
+        EngineHost.Step();
+        Assert.True(s.Cat.gameObject.activeSelf);
+        Assert.True(s.Cat.transform.position.x > -81, "cat at " + s.Cat.transform.position);
     }
 
     [Fact]
