@@ -88,11 +88,12 @@ public class Level7_8_Pillar : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears Temp_Uri and B_Golem and puts the pillar back at once without a tween; Temp_Golem is
-    /// left as it is.
+    /// Cancels any rise or return still running, clears Temp_Uri and B_Golem and puts the pillar
+    /// back at once without a tween; Temp_Golem is left as it is.
     /// </summary>
     public void Reset()
     {
+        LeanTween.cancel(gameObject);
         Temp_Uri = null;
         B_Golem = false;
         transform.localPosition = InitialPosition;

@@ -240,10 +240,12 @@ public class Level7_CheckPointManager : CheckpointManager
 
 	/// <summary>
 	/// The scene load is requested before base.LoadLevel. SceneManager.LoadScene takes effect at
-	/// the end of the frame, so base.LoadLevel still runs in this scene.
+	/// the end of the frame, so base.LoadLevel still runs in this scene. The checkpoint handlers
+	/// are removed as in the other overload.
 	/// </summary>
 	public void LoadLevel(int scenenumber)
     {
+        RemoveAllFunction();
         SceneManager.LoadScene(scenenumber);
         base.LoadLevel();
     }

@@ -21,6 +21,8 @@ public class Level7_Door : MonoBehaviour
     {
         AM.PlaySoundEffect(4);
         LeanTween.cancel(gameObject);
+        // A close cut short here never finishes, so its flag is cleared too.
+        B_CloseDoor = false;
         LeanTween.moveLocalY(gameObject, DoorEndPosition.y, 3f).setOnComplete(FinishOpenDoor);
     }
 

@@ -36,9 +36,7 @@ public class Level7_DoorButton : MonoBehaviour
         {
             GolemEnter = false;
             Door.CloseDoor();
-            // The offset is taken from the world position y but applied as a local y, so the two
-            // only agree when the parent sits at y 0.
-            LeanTween.moveLocalY(gameObject, gameObject.transform.position.y+0.3f, 0.5f);
+            LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y+0.3f, 0.5f);
         }
     }
 
@@ -47,13 +45,13 @@ public class Level7_DoorButton : MonoBehaviour
         if(B_UriButton && other.gameObject.tag == "Player")
         {
             Door.OpenDoor();
-            LeanTween.moveLocalY(gameObject, gameObject.transform.position.y - 0.3f, 0.5f);
+            LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y - 0.3f, 0.5f);
         }
         if (B_GolemButton && other.gameObject.tag == "Golem")
         {
             GolemEnter = true;
             Door.OpenDoor();
-            LeanTween.moveLocalY(gameObject, gameObject.transform.position.y - 0.3f, 0.5f);
+            LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y - 0.3f, 0.5f);
         }
     }
 
@@ -62,12 +60,13 @@ public class Level7_DoorButton : MonoBehaviour
         if (B_UriButton && other.gameObject.tag == "Player")
         {
             Door.CloseDoor();
-            LeanTween.moveLocalY(gameObject, gameObject.transform.position.y + 0.3f, 0.5f);
+            LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y + 0.3f, 0.5f);
         }
         if (B_GolemButton && other.gameObject.tag == "Golem")
         {
+            GolemEnter = false;
             Door.CloseDoor();
-            LeanTween.moveLocalY(gameObject, gameObject.transform.position.y + 0.3f, 0.5f);
+            LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y + 0.3f, 0.5f);
         }
     }
 

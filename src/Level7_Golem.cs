@@ -479,6 +479,8 @@ public class Level7_Golem : MonoBehaviour {
 	public void Pre_Teleport()
 	{
 		ResetUI();
+		// ResetUI has taken the pause button off, so the WalkRight in Teleport may run.
+		B_PauseTouch = false;
 	}
 
 	public void SetPosition()
@@ -501,8 +503,8 @@ public class Level7_Golem : MonoBehaviour {
 
 	/// <summary>
 	/// A 1.2-unit ray from 0.3 below the pivot looks for floor. A FaithPlatform is made solid while
-	/// stood on and reverts to a trigger once the ray loses it; with no floor hit the golem falls
-	/// at Gravity units per second.
+	/// stood on and reverts to a trigger once the ray loses it or finds other floor; with no floor
+	/// hit the golem falls at Gravity units per second.
 	/// </summary>
 	void VerticalCheck()
 	{
@@ -514,6 +516,11 @@ public class Level7_Golem : MonoBehaviour {
 
 		if(HitVertical.collider != null)
 		{
+			if(TempFaithbar != null && TempFaithbar != HitVertical.collider)
+			{
+				TempFaithbar.isTrigger = true;
+				TempFaithbar = null;
+			}
 			if(HitVertical.collider.tag == "FaithPlatform")
 			{
 				HitVertical.collider.isTrigger = false;
@@ -533,8 +540,8 @@ public class Level7_Golem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A wall within 2 units to the right stops the golem by setting Speed to 0; otherwise Speed is
-	/// reset to 3, so any inspector value is overwritten each frame.
+	/// A wall within 2 units to the right stops the golem walking toward it by setting Speed to 0;
+	/// otherwise Speed is reset to 3, so any inspector value is overwritten each frame.
 	/// </summary>
 	void HorizontalCheck()
 	{
@@ -544,7 +551,7 @@ public class Level7_Golem : MonoBehaviour {
 
 		Physics.Raycast (ray, out HitHorizontal, 2,collisionMaskHorizontal);
 
-		if(HitHorizontal.collider != null)
+		if(HitHorizontal.collider != null && b_MoveLeft)
 		{
 			Speed = 0;
 		}

@@ -6,17 +6,18 @@ public class Level7_GolemRune : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Time.unscaledTime grows without bound, so the spin rate keeps increasing the longer the
-		// game runs.
-		transform.Rotate(Vector3.forward * Time.unscaledTime * .02f);
+		// A steady 30 degrees a second in unscaled time, so the rune also turns while the game is
+		// paused.
+		transform.Rotate(Vector3.forward * Time.unscaledDeltaTime * 30f);
 	}
 
 	/// <summary>
-	/// Disable sets alpha to 0 without clearing b_FadeIn, so a later FadeIn can be skipped.
+	/// Disable sets alpha to 0 and clears b_FadeIn, so a later FadeIn shows the rune again.
 	/// </summary>
 	public void Disable()
 	{
 		GetComponent<SpriteRenderer>().color = new Color32(255,255,255,0);
+		b_FadeIn = false;
 	}
 
 	/// <summary>

@@ -65,9 +65,10 @@ public class Level7_NewDoor : MonoBehaviour
 
     public void Reset()
     {
-        // Stops any open tween before the halves are snapped back, so a running tween cannot move
-        // them again.
-        LeanTween.cancel(gameObject);
+        // Stops the halves' open tweens before they are snapped back, so a running tween cannot
+        // move them again or run the opening callback.
+        LeanTween.cancel(GolemDoor);
+        LeanTween.cancel(UriDoor);
         B_GolemDoor = false;
         B_UriDoor = false;
         B_OpenDoor = false;

@@ -35,9 +35,7 @@ public class Level7_PillarDetaction : MonoBehaviour
                 }
                 else
                 {
-                    // Uses the world y to set a local target, so the result differs from a 0.3
-                    // sink whenever the parent is offset.
-                    LeanTween.moveLocalY(gameObject, gameObject.transform.position.y - 0.3f, 0.5f);
+                    LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y - 0.3f, 0.5f);
                     Pillar.Activate();
                     Temp = other.gameObject;
                 }
@@ -50,11 +48,12 @@ public class Level7_PillarDetaction : MonoBehaviour
                 {
                     other.transform.parent = Pillar.transform;
                     Pillar.Activate2(other.gameObject);
-                    Temp = other.gameObject;
+                    // Temp may already hold the player, so the golem goes in Temp2.
+                    Temp2 = other.gameObject;
                 }
                 else
                 {
-                    LeanTween.moveLocalY(gameObject, gameObject.transform.position.y - 0.3f, 0.5f);
+                    LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y - 0.3f, 0.5f);
                     Pillar.Activate3();
                 }
             }
@@ -65,9 +64,9 @@ public class Level7_PillarDetaction : MonoBehaviour
             // and rides them along.
             if (other.tag == "Player" && Type == 1)
             {
-                Temp2 = other.gameObject;
+                Temp = other.gameObject;
                 other.transform.parent = Pillar.transform;
-                Pillar.Activate2Add(Temp2);
+                Pillar.Activate2Add(Temp);
             }
         }
     }

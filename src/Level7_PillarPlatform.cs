@@ -51,9 +51,10 @@ public class Level7_PillarPlatform : MonoBehaviour
 
     public void OnTriggerExit(Collider other)
     {
-        // Releases any stored player on any exit, whatever the tag of the collider leaving.
-        if (Player != null)
+        // Releases the stored player when the player leaves, and stops a pending delayed pause.
+        if (Player != null && other.tag == "Player")
         {
+            StopAllCoroutines();
             Player.GetComponent<UriMovement>().UnPauseMovement();
             Player.transform.parent = null;
             Player = null;

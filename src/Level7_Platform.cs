@@ -25,6 +25,11 @@ public class Level7_Platform : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            // A player still parented here would be dragged along by later moves.
+            if (other.transform.parent == transform)
+            {
+                other.transform.parent = null;
+            }
             Player = null;
         }
     }

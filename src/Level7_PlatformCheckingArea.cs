@@ -15,6 +15,7 @@ public class Level7_PlatformCheckingArea : MonoBehaviour
     public Collider PlatformCollider_1;
     public Collider PlatformCollider_2;
     GameObject Player;
+    bool B_Inside;
 
     public Level7_PlatformCheckingArea Linkage;
 
@@ -22,6 +23,7 @@ public class Level7_PlatformCheckingArea : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            B_Inside = true;
             Player = other.gameObject;
             Player.transform.parent = gameObject.transform;
 
@@ -39,12 +41,22 @@ public class Level7_PlatformCheckingArea : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            B_Inside = false;
+            // A player still inside the linked area stays the rider of both.
+            if (Linkage != null && Linkage.B_Inside)
+            {
+                return;
+            }
             Player = null;
+            // A player left parented to either area would be dragged along by later moves.
+            if (other.transform.parent == transform || (Linkage != null && other.transform.parent == Linkage.transform))
+            {
+                other.transform.parent = null;
+            }
 
             if (Linkage != null)
             {
-                // Exiting clears the rider on both areas, even if the player is still inside the
-                // linked one.
+                // Leaving the last area the player was in clears the rider on both.
                 Linkage.Player = Player;
             }
         }

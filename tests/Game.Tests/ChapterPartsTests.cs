@@ -115,6 +115,63 @@ public class ChapterPartsTests : EngineTest
     }
 
     [Fact]
+    public void AResetMidRiseFreesUriAndTheGolemAndStopsThePillar()
+    {
+        Build();
+        var d = Pillar(1);
+        var golem = Trigger("Golem", -20, 1, "Golem").transform;
+        Put(Uri, 3);
+        Put(golem, 3);
+        EngineHost.Run(0.5f);
+        d.Reset();
+        d.Pillar.Reset();
+        Assert.True(Uri.parent == null && golem.parent == null);
+        EngineHost.Run(1.5f);
+        Assert.Equal(0, Y(d.Pillar));
+    }
+
+    [Fact]
+    public void APillarButtonUnderARaisedParentSinksFromItsOwnHeight()
+    {
+        Build();
+        var d = Pillar(0);
+        d.transform.parent = LevelRig.Child("Base", null, new Vector3(0, 2, 0)).transform;
+        Put(Uri, 3);
+        EngineHost.Run(0.5f);
+        Assert.Equal(-1.3f, Y(d), 4);
+    }
+
+    [Fact]
+    public void ADoorReopenedAsItClosesClosesAgainAndAGolemPlateStaysLevel()
+    {
+        Build();
+        var door = new GameObject("Door").AddComponent<Level7_Door>();
+        (door.DoorEndPosition, door.AM, door.Camera) = (new Vector3(0, 5, 0), (Level7_AudioManager)am, cam);
+        EngineHost.Step();
+        door.OpenDoor();
+        EngineHost.Run(3.1f);
+        door.CloseDoor();
+        EngineHost.Run(0.1f);
+        door.OpenDoor();
+        EngineHost.Run(3.1f);
+        door.CloseDoor();
+        EngineHost.Run(0.4f);
+        Assert.Equal(0, Y(door));
+
+        var plate = Trigger("Plate", 3).AddComponent<Level7_DoorButton>();
+        (plate.Door, plate.B_GolemButton) = (door, true);
+        var golem = Trigger("Golem", -20, 1, "Golem").transform;
+        Put(golem, 3);
+        EngineHost.Run(0.6f);
+        Put(golem, -20);
+        EngineHost.Run(0.6f);
+        plate.Pause();
+        plate.Unpause();
+        EngineHost.Run(0.6f);
+        Assert.Equal(1, Y(plate), 4);
+    }
+
+    [Fact]
     public void ALongPillarTriggerCarriesUriWhileInside()
     {
         Build();
@@ -167,6 +224,29 @@ public class ChapterPartsTests : EngineTest
     }
 
     [Fact]
+    public void UriLeavingAPillarPlatformWithinHalfASecondWalksOn()
+    {
+        Platform(0);
+        Put(Uri, 1);
+        EngineHost.Run(0.2f);
+        Put(Uri, -10);
+        EngineHost.Run(0.4f);
+        Assert.True(Walking);
+    }
+
+    [Fact]
+    public void AGolemRuneSpinsAtASteadyRate()
+    {
+        var rune = new GameObject("Rune").AddComponent<Level7_GolemRune>().transform;
+        EngineHost.Run(1);
+        float early = rune.localEulerAngles.z;
+        EngineHost.Run(10);
+        float z = rune.localEulerAngles.z;
+        EngineHost.Run(1);
+        Assert.Equal(early, (rune.localEulerAngles.z - z + 360) % 360, 2);
+    }
+
+    [Fact]
     public void AFloatingPlatformBobsAfterItsDelay()
     {
         var p = Trigger("Floating", 0).AddComponent<Level7_PlatformFloathing>();
@@ -208,6 +288,26 @@ public class ChapterPartsTests : EngineTest
         LevelRig.DragTo(rig.Exit, exit.transform.position);
         EngineHost.Run(1.1f);
         Assert.Equal(new Vector3(-5, 1, 0), m.Object1.transform.localPosition);
+    }
+
+    [Fact]
+    public void SlotPlatformsLetGoOfUriOnlyOnceHeIsOffThem()
+    {
+        Build();
+        Trigger("Platform", 3).AddComponent<Level7_Platform>();
+        Put(Uri, 3);
+        Put(Uri, -5);
+        Assert.Null(Uri.parent);
+
+        var floor = LevelRig.Box("Floor", null, new Vector3(20, -0.5f, 0), new Vector3(4, 1, 4)).GetComponent<BoxCollider>();
+        var a = Trigger("AreaA", 20, 2).AddComponent<Level7_PlatformCheckingArea>();
+        var b = Trigger("AreaB", 21.5f, 2).AddComponent<Level7_PlatformCheckingArea>();
+        foreach (var (x, y) in new[] { (a, b), (b, a) })
+            (x.Linkage, x.CheckingCollider, x.PlatformCollider_1, x.PlatformCollider_2) = (y, x.GetComponent<BoxCollider>(), floor, floor);
+        Put(Uri, 20.75f);
+        Put(Uri, 22);
+        b.StartMove();
+        Assert.True(floor.enabled);
     }
 
     [Fact]

@@ -362,6 +362,17 @@ public class Level7Tests : EngineTest
     }
 
     [Fact]
+    public void LeavingByASceneNumberDropsTheCheckpointResetHandlers()
+    {
+        Build();
+        EngineHost.Step();
+        Until(() => !scene1Events[0].activeSelf);
+        ck.LoadLevel(1);
+        var handlers = (Delegate)typeof(FadeFilter).GetField("ResetEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.True(handlers == null || handlers.GetInvocationList().All(h => h.Target != ck));
+    }
+
+    [Fact]
     public void EachLaterStagePlacesUriTheCameraAndTheGolem()
     {
         for (int stage = 3; stage <= 9; stage++)
@@ -378,6 +389,42 @@ public class Level7Tests : EngineTest
             Assert.Equal((placed, stage == 8), (golem.GolemAnimator.GetBool("Walk"), rig.UriAnimator.GetBool("Walking")));
             Assert.Equal(stage == 8 ? 13 : 0, cam.TopBar.transform.localPosition.y);
         }
+    }
+
+    [Fact]
+    public void AResetWhileTheNewDoorOpensPutsItsHalvesBack()
+    {
+        Build(2);
+        var door = With<Level7_NewDoor>(new GameObject("NewDoor"), d => (d.Uri, d.Golem, d.Camera, d.AM, d.UICont) = (rig.Uri, golem, cam, am, rig.UI));
+        (door.Button1, door.Button2) = (Plate(200, door), Plate(210, door));
+        EngineHost.Step();
+        door.UriDoorActive();
+        door.GolemDoorActive();
+        Until(() => door.UriDoor.transform.localPosition.y > 4);
+        door.Reset();
+        EngineHost.Run(1.1f);
+        Assert.Equal((0f, 0f), (door.UriDoor.transform.localPosition.y, door.GolemDoor.transform.localPosition.y));
+    }
+
+    [Fact]
+    public void TheGolemWalksOnAfterATeleportAndLeftFromAWall()
+    {
+        Build(3);
+        EngineHost.Step();
+        rig.UI.Spawn();
+        LevelRig.DragTo(rig.Pause, golem.transform.position);
+        EngineHost.Run(0.6f);
+        Assert.True(golem.B_PauseTouch);
+        golem.Pre_Teleport();
+        golem.Teleport(200);
+        LevelRig.Box("Wall", null, new Vector3(204, 1, 0), new Vector3(1, 6, 4), "Untagged", GolemWall);
+        EngineHost.Run(2);
+        float x = golem.transform.position.x;
+        Assert.True(x > 201);
+        golem.StopMove();
+        golem.WalkLeft();
+        EngineHost.Run(1.5f);
+        Assert.True(golem.transform.position.x < x - 1);
     }
 
     [Fact]
