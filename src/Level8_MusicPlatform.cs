@@ -33,10 +33,10 @@ public class Level8_MusicPlatform : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name, YPosition is used as a local X target. CurrentNumber only steps by one:
+    /// XPosition is the local X target. CurrentNumber only steps by one:
     /// from 0, bird 1 moves it to 1; bird 3 from 2 reaches 3.
     /// </summary>
-    public void Move(int YPosition, int BirdNum)
+    public void Move(int XPosition, int BirdNum)
     {
         // Cancels any running tween so two moves never fight over the position; a bird out of
         // turn starts no move, so it leaves the running one to finish.
@@ -46,7 +46,7 @@ public class Level8_MusicPlatform : MonoBehaviour
         {
             CurrentNumber = CurrentNumber + 1;
             animator.SetBool("Move", true);
-            LeanTween.moveLocalX(Platform.transform.parent.gameObject, YPosition, 2.0f).setOnComplete(FinishMove);
+            LeanTween.moveLocalX(Platform.transform.parent.gameObject, XPosition, 2.0f).setOnComplete(FinishMove);
         }
         // Checked after the first branch, but a bird number can't be both one above and one below
         // CurrentNumber, so only one branch runs per call.
@@ -57,7 +57,7 @@ public class Level8_MusicPlatform : MonoBehaviour
             if (CurrentNumber != 3)
             {
                 animator.SetBool("Move", true);
-                LeanTween.moveLocalX(Platform.transform.parent.gameObject, YPosition, 2.0f).setOnComplete(FinishMoveDeduct);
+                LeanTween.moveLocalX(Platform.transform.parent.gameObject, XPosition, 2.0f).setOnComplete(FinishMoveDeduct);
             }
         }
     }
