@@ -91,16 +91,16 @@ public class Credit_Lotus : MonoBehaviour {
         yield return new WaitForSeconds(3f);
         Level4.SetActive(true);
         yield return new WaitForSeconds(5f);
-        LeanTween.alpha(FadeFilter, 1f, 1f).setOnComplete(FadeInCredit5);
+        LeanTween.alpha(FadeFilter, 1f, 1f).setOnComplete(FadeInCredit4);
     }
 
-    void FadeInCredit5()
+    void FadeInCredit4()
     {
         Level4.SetActive(false);
-        LeanTween.alpha(Credit4, 1f, 2f).setOnComplete(FadeOutCredit5);
+        LeanTween.alpha(Credit4, 1f, 2f).setOnComplete(FadeOutCredit4);
     }
 
-    void FadeOutCredit5()
+    void FadeOutCredit4()
     {
         LeanTween.alpha(Credit4, 0f, 1f).setDelay(3f);
         LeanTween.alpha(FadeFilter, 0f, 1f).setDelay(3f);
