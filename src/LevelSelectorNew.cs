@@ -569,11 +569,11 @@ public class LevelSelectorNew : MonoBehaviour
     /// </summary>
     public void RemoveMenu()
     {
-        StartCoroutine(DelayUnfree());
+        StartCoroutine(DelayUnfreeze());
         b_ShowMenu = false;
         QuiteGameMenu.SetActive(false);
     }
-    IEnumerator DelayUnfree()
+    IEnumerator DelayUnfreeze()
     {
         yield return new WaitForSeconds(1.0f);
         unfreezecontrol();
