@@ -111,10 +111,10 @@ public class Level4_EventManager : EventManager
     }
 
     /// <summary>
-    /// Waits 3.5 s, turns Uri by type, then after 1 more second re-enables the trigger chosen by E;
-    /// an E of 2 re-enables nothing.
+    /// Waits 3.5 s, turns Uri by type, then after 1 more second re-enables the trigger chosen by
+    /// eventIndex; an eventIndex of 2 re-enables nothing.
     /// </summary>
-    IEnumerator DelayTurn(int type, int E)
+    IEnumerator DelayTurn(int type, int eventIndex)
     {
         yield return new WaitForSeconds(3.5f);
         switch (type)
@@ -132,7 +132,7 @@ public class Level4_EventManager : EventManager
 
         yield return new WaitForSeconds(1.0f);
 
-        switch (E)
+        switch (eventIndex)
         {
             case 0:
                 // event3 stays off once the boy has gone home, so this exchange cannot repeat.
