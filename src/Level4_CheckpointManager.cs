@@ -78,7 +78,7 @@ public class Level4_CheckpointManager : CheckpointManager {
 		NaughtBoy2.Reset ();
 		NaughtBoy1.Reset ();
 		// The spider deactivates itself after unlocking, so it is reactivated before Reset.
-		Spider.gameObject.transform.gameObject.SetActive (true);
+		Spider.gameObject.SetActive (true);
 		Spider.Reset ();
 		WatchGuardTower.Reset ();
 		Puase.B_Dragable = false;
