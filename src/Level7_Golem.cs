@@ -25,8 +25,8 @@ public class Level7_Golem : MonoBehaviour {
 	public Level7_GolemRune Rune4;
 
 	bool b_Mute;
-	bool b_MoveLeft;
 	bool b_MoveRight;
+	bool b_MoveLeft;
 
 	Vector3 ResetPosition;
 	public bool B_ExitTouch;
@@ -110,13 +110,12 @@ public class Level7_Golem : MonoBehaviour {
 		// move flag is still set.
 		if(!B_PauseTouch)
 		{	
-			// b_MoveLeft translates along +X in local space, so with the golem turned to 90
-			// degrees by WalkRight it walks to screen right; the flag names are swapped relative
-			// to the direction on screen.
-			if(b_MoveLeft)
+			// b_MoveRight translates along +X in local space, toward screen right, and b_MoveLeft
+			// along -X.
+			if(b_MoveRight)
 				transform.Translate(Vector3.right * Speed * Time.deltaTime);
 
-			if(b_MoveRight)
+			if(b_MoveLeft)
 				transform.Translate(-Vector3.right * Speed * Time.deltaTime);
 		}
 
@@ -247,8 +246,8 @@ public class Level7_Golem : MonoBehaviour {
 	public void RemovePause()
 	{
 		GolemAnimator.SetBool("Pause", false);
-		b_MoveLeft = false;
 		b_MoveRight = false;
+		b_MoveLeft = false;
 	}
 
 	/// <summary>
@@ -308,7 +307,7 @@ public class Level7_Golem : MonoBehaviour {
 
 	void walkright()
 	{
-		b_MoveLeft = true;
+		b_MoveRight = true;
 	}
 
 	public void WalkRight()
@@ -367,7 +366,7 @@ public class Level7_Golem : MonoBehaviour {
 
 	void walkleft()
 	{
-		b_MoveRight = true;
+		b_MoveLeft = true;
 	}
 
 	public void WalkLeft()
@@ -381,8 +380,8 @@ public class Level7_Golem : MonoBehaviour {
 
 	public void StopMove()
 	{
-		b_MoveRight = false;
 		b_MoveLeft = false;
+		b_MoveRight = false;
 		GolemAnimator.SetBool("Walk", false);
 	}
 
@@ -394,8 +393,8 @@ public class Level7_Golem : MonoBehaviour {
 		ResetButton.B_Dragable = true;
 		Feithbar.B_Dragable = true;
 
-		b_MoveRight = false;
 		b_MoveLeft = false;
+		b_MoveRight = false;
 		GolemAnimator.SetBool("Walk", false);
 		LeanTween.rotateY(Golem, 180, .1f);
 		B_GolemPause = false;
@@ -414,8 +413,8 @@ public class Level7_Golem : MonoBehaviour {
 
 	public void Stop()
 	{
-		b_MoveRight = false;
 		b_MoveLeft = false;
+		b_MoveRight = false;
 		GolemAnimator.SetBool("Walk", false);
 		LeanTween.rotateY(Golem, 180, .5f);
 		B_GolemPause = false;
@@ -426,11 +425,11 @@ public class Level7_Golem : MonoBehaviour {
 
 	public void StopPause()
 	{
-		if(b_MoveLeft)
-			b_MoveLeft = false;
-
 		if(b_MoveRight)
 			b_MoveRight = false;
+
+		if(b_MoveLeft)
+			b_MoveLeft = false;
 		
 		GolemAnimator.SetBool("Walk", false);
 		LeanTween.rotateY(Golem, 180, .1f);
@@ -445,8 +444,8 @@ public class Level7_Golem : MonoBehaviour {
 
 	void ResetUI()
 	{
-		b_MoveLeft = false;
 		b_MoveRight = false;
+		b_MoveLeft = false;
 
 		Mute.transform.parent = UICamera.transform;
 		Mute.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -551,7 +550,7 @@ public class Level7_Golem : MonoBehaviour {
 
 		Physics.Raycast (ray, out HitHorizontal, 2,collisionMaskHorizontal);
 
-		if(HitHorizontal.collider != null && b_MoveLeft)
+		if(HitHorizontal.collider != null && b_MoveRight)
 		{
 			Speed = 0;
 		}
@@ -597,8 +596,8 @@ public class Level7_Golem : MonoBehaviour {
 
 	public void Cinematic()
 	{
-		b_MoveRight = false;
 		b_MoveLeft = false;
+		b_MoveRight = false;
 		LeanTween.rotateY(Golem, 270, 1f).setOnComplete(CinematicEnd);
 	}
 
