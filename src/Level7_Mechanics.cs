@@ -16,8 +16,8 @@ public class Level7_Mechanics : MonoBehaviour
     public Level7_PlatformCheckingArea Object4Checking2;
     public CameraAnimation Camera;
 
-    private bool B_GolemDoor;
-    byte byteGolemColor;
+    private bool B_Glow;
+    byte byteGlowColor;
     public Renderer Platform1;
     public Renderer Platform2;
     public Renderer Platform3;
@@ -34,29 +34,29 @@ public class Level7_Mechanics : MonoBehaviour
     {
         // Glow changes by 1 per frame toward 60 when on or toward 0 when off, so a full fade is 60
         // frames.
-        if (B_GolemDoor)
+        if (B_Glow)
         {
-            if (byteGolemColor < 60)
+            if (byteGlowColor < 60)
             {
-                byteGolemColor += 1;
+                byteGlowColor += 1;
             }
 
-            Platform1.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform2.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform3.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform4.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
+            Platform1.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform2.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform3.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform4.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
         }
         else
         {
-            if (byteGolemColor > 0)
+            if (byteGlowColor > 0)
             {
-                byteGolemColor -= 1;
+                byteGlowColor -= 1;
             }
 
-            Platform1.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform2.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform3.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
-            Platform4.material.SetColor("_EmissionColor", new Color32(byteGolemColor, byteGolemColor, byteGolemColor, 255));
+            Platform1.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform2.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform3.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
+            Platform4.material.SetColor("_EmissionColor", new Color32(byteGlowColor, byteGlowColor, byteGlowColor, 255));
         }
     }
 
@@ -67,13 +67,13 @@ public class Level7_Mechanics : MonoBehaviour
     public IEnumerator Glow()
     {
         yield return new WaitForSeconds(3f);
-        B_GolemDoor = true;
+        B_Glow = true;
     }
 
     public IEnumerator NoGlow()
     {
         yield return new WaitForSeconds(3f);
-        B_GolemDoor = false;
+        B_Glow = false;
     }
 
     /// <summary>
