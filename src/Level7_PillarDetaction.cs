@@ -11,8 +11,8 @@ public class Level7_PillarDetaction : MonoBehaviour
     bool b_Activated = false;
     Vector3 InitialPosition;
 
-    GameObject Temp;
-    GameObject Temp2;
+    GameObject Temp_Uri;
+    GameObject Temp_Golem;
 
     public void Start()
     {
@@ -31,13 +31,13 @@ public class Level7_PillarDetaction : MonoBehaviour
                 {
                     other.transform.parent = Pillar.transform;
                     Pillar.Activate();
-                    Temp = other.gameObject;
+                    Temp_Uri = other.gameObject;
                 }
                 else
                 {
                     LeanTween.moveLocalY(gameObject, gameObject.transform.localPosition.y - 0.3f, 0.5f);
                     Pillar.Activate();
-                    Temp = other.gameObject;
+                    Temp_Uri = other.gameObject;
                 }
             }
 
@@ -48,8 +48,8 @@ public class Level7_PillarDetaction : MonoBehaviour
                 {
                     other.transform.parent = Pillar.transform;
                     Pillar.Activate2(other.gameObject);
-                    // Temp may already hold the player, so the golem goes in Temp2.
-                    Temp2 = other.gameObject;
+                    // Temp_Uri may already hold the player, so the golem goes in Temp_Golem.
+                    Temp_Golem = other.gameObject;
                 }
                 else
                 {
@@ -64,9 +64,9 @@ public class Level7_PillarDetaction : MonoBehaviour
             // and rides them along.
             if (other.tag == "Player" && Type == 1)
             {
-                Temp = other.gameObject;
+                Temp_Uri = other.gameObject;
                 other.transform.parent = Pillar.transform;
-                Pillar.Activate2Add(Temp);
+                Pillar.Activate2Add(Temp_Uri);
             }
         }
     }
@@ -91,15 +91,15 @@ public class Level7_PillarDetaction : MonoBehaviour
     {
         // Anything parented here gets unparented, so Reset does not leave riders attached to the
         // pillar.
-        if (Temp != null)
+        if (Temp_Uri != null)
         {
-            Temp.transform.parent = null;
-            Temp = null;
+            Temp_Uri.transform.parent = null;
+            Temp_Uri = null;
         }
-        if (Temp2 != null)
+        if (Temp_Golem != null)
         {
-            Temp2.transform.parent = null;
-            Temp2 = null;
+            Temp_Golem.transform.parent = null;
+            Temp_Golem = null;
         }
         b_Activated = false;
         GetComponent<BoxCollider>().enabled = true;
