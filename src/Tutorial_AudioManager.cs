@@ -27,14 +27,14 @@ public class Tutorial_AudioManager : AudioManager
     public void FadeInMusic()
     {
         TutorialVocal.Play();
-        StartCoroutine(FadeIn());
+        StartCoroutine(FadeOutTutorial());
     }
 
     /// <summary>
-    /// Despite its name, this lowers Tutorial at 0.1 per second, so it goes from 1 to 0 in about
+    /// Lowers Tutorial at 0.1 per second, so it goes from 1 to 0 in about
     /// 10s while TutorialVocal plays.
     /// </summary>
-    IEnumerator FadeIn()
+    IEnumerator FadeOutTutorial()
     {
         while (Tutorial.volume > 0)
         {
@@ -64,7 +64,7 @@ public class Tutorial_AudioManager : AudioManager
     }
 
     /// <summary>
-    /// Half the rate of FadeIn: from volume 1 it takes about 20s.
+    /// Half the rate of FadeOutTutorial: from volume 1 it takes about 20s.
     /// </summary>
     IEnumerator FadeOutBGMucis()
     {
