@@ -11,7 +11,7 @@ public class ExitObject : MonoBehaviour
     public Vector3 SnapPositionIphoneX;
     public ParticleSystem HintParticle;
     public UIExit Exit;
-    private GameObject Temp;
+    private GameObject SnappedButton;
     public bool b_ExitDoor;
     private string ScreenSize;
 
@@ -39,21 +39,21 @@ public class ExitObject : MonoBehaviour
 
             // The parent of the transfer collider is what moves. It is kept so Update can see when
             // a drag starts again.
-            Temp = other.transform.parent.gameObject;
+            SnappedButton = other.transform.parent.gameObject;
             if (ScreenSize == "IphoneX")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphoneX.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphoneX.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphoneX.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphoneX.y, 0.5f);
             }
             else if (ScreenSize == "16:9")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphone.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphone.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphone.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphone.y, 0.5f);
             }
             else if (ScreenSize == "4:3")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIpad.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIpad.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIpad.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIpad.y, 0.5f);
             }
             else
             {
@@ -69,7 +69,7 @@ public class ExitObject : MonoBehaviour
     {
         HintParticle.Stop();
         HintParticle.Clear();
-        Temp = null;
+        SnappedButton = null;
     }
 
     protected virtual void PressFunction()
@@ -94,10 +94,10 @@ public class ExitObject : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Temp != null)
+        if (SnappedButton != null)
         {
             // Dragging the snapped object again releases it and stops the hint.
-            if (Temp.GetComponent<UIExit>().B_Drag)
+            if (SnappedButton.GetComponent<UIExit>().B_Drag)
             {
                 OffTriggerFunction();
             }

@@ -11,7 +11,7 @@ public class MuteObject : MonoBehaviour
     public Vector3 SnapPositionIphoneX;
     public ParticleSystem HintParticle;
     public UIMute Mute;
-    private GameObject Temp;
+    private GameObject SnappedButton;
     public bool b_MuteDoor;
     private string ScreenSize;
 
@@ -40,21 +40,21 @@ public class MuteObject : MonoBehaviour
 
             // The parent of the jump collider is what moves. It is kept so Update can see when a
             // drag starts again.
-            Temp = other.transform.parent.gameObject;
+            SnappedButton = other.transform.parent.gameObject;
             if (ScreenSize == "IphoneX")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphoneX.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphoneX.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphoneX.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphoneX.y, 0.5f);
             }
             else if (ScreenSize == "16:9")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphone.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphone.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphone.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphone.y, 0.5f);
             }
             else if (ScreenSize == "4:3")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIpad.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIpad.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIpad.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIpad.y, 0.5f);
             }
         }
     }
@@ -67,7 +67,7 @@ public class MuteObject : MonoBehaviour
     {
         HintParticle.Stop();
         HintParticle.Clear();
-        Temp = null;
+        SnappedButton = null;
     }
 
     protected virtual void PressFunction()
@@ -91,10 +91,10 @@ public class MuteObject : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Temp != null)
+        if (SnappedButton != null)
         {
             // Dragging the snapped button again releases it and stops the hint.
-            if (Temp.GetComponent<UIMute>().B_Drag)
+            if (SnappedButton.GetComponent<UIMute>().B_Drag)
             {
                 OffTriggerFunction();
             }

@@ -11,7 +11,7 @@ public class ResetObject : MonoBehaviour
     public Vector3 SnapPositionIphoneX;
     public ParticleSystem HintParticle;
     public UIReset ResetButton;
-    private GameObject Temp;
+    private GameObject SnappedButton;
     private string ScreenSize;
 
     protected virtual void Start()
@@ -35,21 +35,21 @@ public class ResetObject : MonoBehaviour
 
             // The parent of the reset collider is what moves. It is kept so Update can see when a
             // drag starts again.
-            Temp = other.transform.parent.gameObject;
+            SnappedButton = other.transform.parent.gameObject;
             if (ScreenSize == "IphoneX")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphoneX.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphoneX.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphoneX.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphoneX.y, 0.5f);
             }
             else if (ScreenSize == "16:9")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIphone.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIphone.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIphone.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIphone.y, 0.5f);
             }
             else if (ScreenSize == "4:3")
             {
-                LeanTween.moveLocalX(Temp, SnapPositionIpad.x, 0.5f);
-                LeanTween.moveLocalY(Temp, SnapPositionIpad.y, 0.5f);
+                LeanTween.moveLocalX(SnappedButton, SnapPositionIpad.x, 0.5f);
+                LeanTween.moveLocalY(SnappedButton, SnapPositionIpad.y, 0.5f);
             }
         }
     }
@@ -62,7 +62,7 @@ public class ResetObject : MonoBehaviour
     {
         HintParticle.Stop();
         HintParticle.Clear();
-        Temp = null;
+        SnappedButton = null;
     }
 
     public void PlayHint()
@@ -82,10 +82,10 @@ public class ResetObject : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Temp != null)
+        if (SnappedButton != null)
         {
             // Dragging the snapped button again releases it and stops the hint.
-            if (Temp.GetComponent<UIReset>().B_Drag)
+            if (SnappedButton.GetComponent<UIReset>().B_Drag)
             {
                 OffTriggerFunction();
             }
