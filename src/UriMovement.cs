@@ -150,18 +150,18 @@ public class UriMovement : MonoBehaviour
         for (int i = 0; i < HitHorizontal.Length; i++)
         {
             // With i from 0 to 3 the offset is 1, 0.4, -0.2 and -0.8 along y.
-            Vector3 temp = new Vector3(0, 1-(i * 0.6f), 0);
+            Vector3 offset = new Vector3(0, 1-(i * 0.6f), 0);
       
             Ray ray = new Ray();
             if (Direction == 1)
             {
-                ray = new Ray(transform.position+ temp, Vector2.right);
-                Debug.DrawRay(transform.position + temp, Vector2.right * RayLenghtHorizontal ,Color.green);
+                ray = new Ray(transform.position+ offset, Vector2.right);
+                Debug.DrawRay(transform.position + offset, Vector2.right * RayLenghtHorizontal ,Color.green);
             }
             else
             {
-                ray = new Ray(transform.position + temp, -Vector2.right);
-                Debug.DrawRay(transform.position + temp, -Vector2.right * RayLenghtHorizontal, Color.green);
+                ray = new Ray(transform.position + offset, -Vector2.right);
+                Debug.DrawRay(transform.position + offset, -Vector2.right * RayLenghtHorizontal, Color.green);
             }
             Physics.Raycast(ray, out HitHorizontal[i], RayLenghtHorizontal, collisionMaskHorizontal);
                   
@@ -243,7 +243,7 @@ public class UriMovement : MonoBehaviour
         
         for (int i = 0; i < HitHorizontal.Length; i++)
         {
-            Vector3 temp = new Vector3(1-(i * 0.6f), 0, 0);
+            Vector3 offset = new Vector3(1-(i * 0.6f), 0, 0);
             Ray ray = new Ray();
             if (Direction == 1)
             {
@@ -251,26 +251,26 @@ public class UriMovement : MonoBehaviour
                 // otherwise.
                 if (RotateWorldType == 1)
                 {
-                    ray = new Ray(transform.position + temp, Vector2.down);
-                    Debug.DrawRay(transform.position + temp, Vector2.down * RayLenghtHorizontal, Color.red);
+                    ray = new Ray(transform.position + offset, Vector2.down);
+                    Debug.DrawRay(transform.position + offset, Vector2.down * RayLenghtHorizontal, Color.red);
                 }
                 else
                 {
-                    ray = new Ray(transform.position + temp, Vector2.up);
-                    Debug.DrawRay(transform.position + temp, Vector2.up * RayLenghtHorizontal, Color.red);
+                    ray = new Ray(transform.position + offset, Vector2.up);
+                    Debug.DrawRay(transform.position + offset, Vector2.up * RayLenghtHorizontal, Color.red);
                 }
             }
             else
             {
                 if (RotateWorldType == 1)
                 {
-                    ray = new Ray(transform.position + temp, Vector2.up);
-                    Debug.DrawRay(transform.position + temp, Vector2.up * RayLenghtHorizontal, Color.green);
+                    ray = new Ray(transform.position + offset, Vector2.up);
+                    Debug.DrawRay(transform.position + offset, Vector2.up * RayLenghtHorizontal, Color.green);
                 }
                 else
                 {
-                    ray = new Ray(transform.position + temp, Vector2.down);
-                    Debug.DrawRay(transform.position + temp, Vector2.down * RayLenghtHorizontal, Color.green);
+                    ray = new Ray(transform.position + offset, Vector2.down);
+                    Debug.DrawRay(transform.position + offset, Vector2.down * RayLenghtHorizontal, Color.green);
                 }
             }
             Physics.Raycast(ray, out HitHorizontal[i], RayLenghtHorizontal, collisionMaskHorizontal);
