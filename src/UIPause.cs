@@ -32,9 +32,9 @@ public class UIPause : UIBaseClass
     /// Unity passes true on suspend and false on resume. pauseapplication makes repeated calls with
     /// the same value do nothing.
     /// </summary>
-    private void OnApplicationPause(bool _bool)
+    private void OnApplicationPause(bool pauseStatus)
     {
-        if(_bool == true)
+        if(pauseStatus == true)
         {
             if(pauseapplication == false)
             {
