@@ -43,8 +43,7 @@ public class UIPause : UIBaseClass
                 // onApplicationPause records this so unpausing hides it again.
                 if (PauseFunction.GetComponent<SpriteRenderer>().color.a == 0)
                 {
-                    BoxCollider temp = GetComponent<BoxCollider>();
-                    temp.enabled = true;
+                    GetComponent<BoxCollider>().enabled = true;
                     PauseFunction.GetComponent<SpriteRenderer>().color = new Color32(255,255,255,255);
                     onApplicationPause = true;
                 }
@@ -77,8 +76,7 @@ public class UIPause : UIBaseClass
             if (onApplicationPause == true)
             {
                 onApplicationPause = false;
-                BoxCollider temp = GetComponent<BoxCollider>();
-                temp.enabled = false;
+                GetComponent<BoxCollider>().enabled = false;
                 PauseFunction.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
             }
             UICont.EnableButtonFunction();
@@ -182,8 +180,7 @@ public class UIPause : UIBaseClass
                         if (onApplicationPause == true)
                         {
                             onApplicationPause = false;
-                            BoxCollider temp = GetComponent<BoxCollider>();
-                            temp.enabled = false;
+                            GetComponent<BoxCollider>().enabled = false;
                             PauseFunction.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
                         }
                         UICont.EnableButtonFunction();
