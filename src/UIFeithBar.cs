@@ -195,7 +195,7 @@ public class UIFeithBar : UIBaseClass {
 
 			// Setup runs on the prefab before each Instantiate, so every copy inherits the
 			// settings of its own loop turn.
-			GameObject SinglePage = Instantiate (Page, transform.position, transform.rotation) as GameObject;
+			GameObject SinglePage = Instantiate (Page, transform.position, transform.rotation);
 			SinglePage.transform.parent = transform; 
 			PageList.Add(SinglePage);
 
@@ -274,7 +274,7 @@ public class UIFeithBar : UIBaseClass {
 					Page.GetComponent<UIPage>().Setup(i, true, B_Dragable);
 				}
 
-				GameObject SinglePage = Instantiate (Page, transform.position, transform.rotation) as GameObject;
+				GameObject SinglePage = Instantiate (Page, transform.position, transform.rotation);
 				SinglePage.transform.parent = transform; 
 				PageList.Add(SinglePage);
 			}
