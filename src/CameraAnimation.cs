@@ -15,7 +15,7 @@ public class CameraAnimation : MonoBehaviour
     private Quaternion originRotation;
     private float shake_decay;
     private float shake_intensity;
-    protected float _size;
+    protected float sizeVelocity;
 	protected Vector3 velocity = Vector3.zero;
     private float CamereXPosition;
     private float CamereYPosition;
@@ -180,7 +180,7 @@ public class CameraAnimation : MonoBehaviour
             while (MainCamera.orthographicSize < 13.44f)
             {
 
-                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 13.45f, ref _size, 1.5f);
+                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 13.45f, ref sizeVelocity, 1.5f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return null;
             }
@@ -191,7 +191,7 @@ public class CameraAnimation : MonoBehaviour
             while (MainCamera.orthographicSize < 15.9f)
             {
 
-                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 16f, ref _size, 1.5f);
+                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 16f, ref sizeVelocity, 1.5f);
                 MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return null;
             }
@@ -202,7 +202,7 @@ public class CameraAnimation : MonoBehaviour
             while (MainCamera.orthographicSize < 10.99f)
             {
 
-                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 11f, ref _size, 1.5f);
+                MainCamera.orthographicSize = Mathf.SmoothDamp(MainCamera.orthographicSize, 11f, ref sizeVelocity, 1.5f);
                MainCamera.transform.localPosition = Vector3.SmoothDamp(MainCamera.transform.localPosition, new Vector3(0, 0, 0), ref velocity, 1.5f);
                 yield return null;
             }
